@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using CommonMP.HYMCO.Interface.Data;
 
 
-using CommonMP.HYMCO.Interface.Common;
 
 namespace jp.or.talnonix.UnitGraph
 {
