@@ -20,6 +20,12 @@ namespace Tests
             return d;
         }
 
+        /// <summary>The arguments of a run with more after them.</summary>
+        public static string[] Concat(string[] args, params string[] more)
+        {
+            return args.Concat(more).ToArray();
+        }
+
         /// <summary>Writes a series: one row per step.</summary>
         public static string Series(string dir, string name, params string[] rows)
         {

@@ -63,9 +63,9 @@ namespace Tests
             string rain = Series(dir, "rain.csv", "10", "20", "5", "0", "0", "0");
             string xml = Path.Combine(dir, "f.xml");
             string[] run = { "--in", "dre3HuWr=" + rain, "--out", "febRe2EF" };
-            double[] plain = Item(Run(Dll, new[] { "--set", "m_Area=3", "--save", xml }.Concat(run).ToArray()), "febRe2EF");
-            Assert.Equal(plain, Item(Run(Dll, new[] { "--load", xml }.Concat(run).ToArray()), "febRe2EF"));
-            Assert.Equal(plain, Item(Run(Dll, new[] { "--load", xml, "--resume-at", "3" }.Concat(run).ToArray()), "febRe2EF"));
+            double[] plain = Item(Run(Dll, Concat(run, "--set", "m_Area=3", "--save", xml)), "febRe2EF");
+            Assert.Equal(plain, Item(Run(Dll, Concat(run, "--load", xml)), "febRe2EF"));
+            Assert.Equal(plain, Item(Run(Dll, Concat(run, "--load", xml, "--resume-at", "3")), "febRe2EF"));
         }
     }
 }

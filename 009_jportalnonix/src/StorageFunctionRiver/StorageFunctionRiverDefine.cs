@@ -17,6 +17,9 @@ namespace jp.or.talnonix.StorageFunctionRiver
         //モデルライブラリが提供するモデルの名称
         public static readonly HySString SFR_MODEL_NAME = new HySString(Properties.Resources.STRING_MODEL_NAME);
 
+        //モデルのマニュアルファイル名
+        public static readonly string SFR_MODEL_MANUAL_FILENAME = "jp.or.talnonix.StorageFunctionRiver_Factory/jp.or.talnonix.StorageFunctionRiver.pdf";
+
         //モデルライブラリが持つポートの種類（kind）
         //入力ポート
         public static readonly HySID INFLOW = new HySID("InFlow");

@@ -7,13 +7,11 @@ using CommonMP.HYSSOP.CoreImpl.HSData;
 using CommonMP.HYSSOP.CoreImpl.HSTools;
 using CommonMP.HYSSOP.CoreImpl.HSController;
 using CommonMP.HYSSOP.Interface.HSData;
-using CommonMP.HYSSOP.Interface.HSTools;
 
 using CommonMP.HYMCO.Interface;
-using CommonMP.HYMCO.Interface.McDefine;
+using static CommonMP.HYMCO.Interface.McDefine;
 using CommonMP.HYMCO.Interface.Model;
 using CommonMP.HYMCO.Interface.Data;
-using CommonMP.HYMCO.CoreImpl.Tools;
 using CommonMP.HYMCO.CoreImpl.Data;
 using jp.or.talnonix.Properties;
 

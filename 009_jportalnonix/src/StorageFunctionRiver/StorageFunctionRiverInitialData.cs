@@ -2,13 +2,10 @@ using System;
 using System.Windows.Forms;
 using CommonMP.HYSSOP.Interface.HSData;
 using CommonMP.HYSSOP.CoreImpl.HSData;
-using CommonMP.HYSSOP.Interface.HSTools;
 using CommonMP.HYSSOP.CoreImpl.HSTools;
-using CommonMP.HYMCO.Interface.McDefine;
+using static CommonMP.HYMCO.Interface.McDefine;
 using CommonMP.HYMCO.Interface.Data;
-using CommonMP.HYMCO.Interface.Exception;
 using CommonMP.HYMCO.Interface.Model;
-using CommonMP.HYMCO.Interface.MessageCode;
 using CommonMP.HYMCO.CoreImpl.Data;
 using jp.or.talnonix.Properties;
 

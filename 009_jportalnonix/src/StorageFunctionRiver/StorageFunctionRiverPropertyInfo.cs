@@ -3,15 +3,11 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using CommonMP.HYSSOP.Interface.HSData;
 using CommonMP.HYSSOP.CoreImpl.HSData;
-using CommonMP.HYSSOP.Interface.HSTools;
 using CommonMP.HYSSOP.CoreImpl.HSTools;
-using CommonMP.HYMCO.Interface.McDefine;
+using static CommonMP.HYMCO.Interface.McDefine;
 using CommonMP.HYMCO.Interface.Data;
-using CommonMP.HYMCO.Interface.Exception;
 using CommonMP.HYMCO.Interface.Model;
-using CommonMP.HYMCO.Interface.MessageCode;
 using CommonMP.HYMCO.CoreImpl.Data;
-using CommonMP.HYMCO.CoreImpl.Tools;
 using jp.or.talnonix.Properties;
 
 namespace jp.or.talnonix.StorageFunctionRiver {

@@ -1,6 +1,5 @@
 using CommonMP.HYMCO.Interface; //モデルインターフェース定義
 using CommonMP.HYMCO.Interface.Model; //モデルインターフェース定義
-using CommonMP.HYMCO.Interface.Define;
 
 using CommonMP.HYSSOP.Interface; //共通のインターフェース定義
 using CommonMP.HYSSOP.CoreImpl.HSData; //共通のデータ

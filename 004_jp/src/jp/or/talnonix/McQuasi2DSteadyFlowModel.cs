@@ -5,16 +5,11 @@ using System.Collections.Generic;
 using System.Text;
 
 using CommonMP.HYMCO.Interface.Model;
-using CommonMP.HYMCO.CoreImpl.Model;
 using CommonMP.HYSSOP.Interface.HSData;
 using CommonMP.HYSSOP.CoreImpl.HSData;
-using CommonMP.HYMCO_HYSSOP.Interface.HSData;
-using CommonMP.HYMCO_HYSSOP.CoreImpl.HSData;
 using CommonMP.HYMCO.Interface.Data;
 using CommonMP.HYMCO.CoreImpl.Data;
 using CommonMP.HYMCO.CoreImpl.Tool;
-using CommonMP.HYMCO.CoreImpl.Math;
-using SYSDATA = CommonMP.HYMCO.CoreImpl.Data.McSystemDataRoot;
 
 namespace jp.or.talnonix
 {

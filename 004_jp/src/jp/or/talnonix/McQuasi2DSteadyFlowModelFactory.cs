@@ -12,7 +12,7 @@ using CommonMP.HYMCO.Interface.Data;
 using CommonMP.HYMCO.CoreImpl.Data;  
 
 using CommonMP.HYSSOP.CoreImpl; 
-using CommonMP.HYSSOP.CoreImpl.HySDefine; 
+using static CommonMP.HYSSOP.CoreImpl.HySDefine;
 
 using CommonMP.HYMCO.CoreImpl;  
 using CommonMP.HYMCO.Interface;  

@@ -13,7 +13,7 @@ namespace jp.or.talnonix.DamConstantRateDischargingModel
     /// <summary>
     /// モデルファクトリクラス
     /// </summary>
-    public class DamConstantRateDischargingFactory : McBasicModelFactoryBase
+    public partial class DamConstantRateDischargingFactory : McBasicModelFactoryBase
     {
         /// <summary>
         /// モデルライブラリのIDを生成します

@@ -13,7 +13,7 @@ namespace jp.or.talnonix.DamConstantRateDischargingModel {
     /// Builds the model, its initial data and its property objects, all under the same library ID
     /// and model kind.
     /// </summary>
-    public class DamConstantRateDischargingFactory : McModelFactory {
+    public partial class DamConstantRateDischargingFactory : McModelFactory {
         //--------------------------------
         #region モデル生成関数
         public DamConstantRateDischargingFactory() : base() {

@@ -1,7 +1,7 @@
 using CommonMP.HYMCO.CoreImpl.Data;
 using CommonMP.HYMCO.CoreImpl.Tool;
 using CommonMP.HYMCO.Interface.Data;
-using CommonMP.HYMCO.Interface.McDefine;
+using static CommonMP.HYMCO.Interface.McDefine;
 using CommonMP.HYMCO.Interface.Model;
 using CommonMP.HYSSOP.CoreImpl.HSData;
 using CommonMP.HYSSOP.Interface.HSData;
@@ -63,7 +63,7 @@ namespace jp.@or.talnonix.DamNoGateDischarging
                 long iInNum = 0;
                 for (long iRecv = 0; iRecv < lInputDataNum; iRecv++)
                 {
-                    HySCellData[] srcValueList = csInputCellData[iRecv].GetCellIDData();
+                    McModelCellCorrespondenceInf srcValueList = csInputCellData[iRecv].GetCellIDData();
                     if (DamNoGateDischargingDefine.IN_PATTERN.Equals(csInputCellData[iRecv].GetReceivePatternID()) || DamNoGateDischargingDefine.IN_PATTERN_P.Equals(csInputCellData[iRecv].GetReceivePatternID()))
                     {
                         // IN

@@ -1,8 +1,7 @@
 using CommonMP.HYMCO.CoreImpl.Data;
 using CommonMP.HYMCO.CoreImpl.Tool;
 using CommonMP.HYMCO.Interface.Data;
-using CommonMP.HYMCO.Interface.McDefine;
-using CommonMP.HYMCO.Interface.Tool;
+using static CommonMP.HYMCO.Interface.McDefine;
 using CommonMP.HYSSOP.CoreImpl.HSData;
 using CommonMP.HYSSOP.CoreImpl.HSTools;
 using CommonMP.HYSSOP.Interface.HSData;

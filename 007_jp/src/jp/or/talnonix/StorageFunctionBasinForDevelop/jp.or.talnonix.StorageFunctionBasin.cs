@@ -5,8 +5,8 @@ using CommonMP.HYSSOP.CoreImpl.HSData;
 using CommonMP.HYSSOP.CoreImpl.HSTools;
 using CommonMP.HYSSOP.Interface;
 using CommonMP.HYSSOP.Interface.HSData;
-using CommonMP.HYSSOP.Interface.HSTools;
 
+using CommonMP.HYMCO.Interface;
 using CommonMP.HYMCO.Interface.Model;
 using CommonMP.HYMCO.CoreImpl.Data;
 using CommonMP.HYMCO.Interface.Data;

@@ -192,9 +192,7 @@ namespace jp.or.talnonix.TankModel
                                                                            Resources.STRING_EVAPORATION_WITH_UOM) as McTranInfoPattern;//内容
 
                 cellDataChar = tranInfoPattern.CreateCellDataCharacteristic(1);
-                // This one-slot characteristic is filled at index 1, not 0 as in the rainfall
-                // patterns.
-                cellDataChar.SetDataKind(1, Resources.STRING_EVAPORATION, HySDataKindDefine.SCALOR_RAIN_FALL, Resources.STRING_UOM_MM_PER_H);
+                cellDataChar.SetDataKind(0, Resources.STRING_EVAPORATION, HySDataKindDefine.SCALOR_RAIN_FALL, Resources.STRING_UOM_MM_PER_H);
                 tranInfoPattern.SetCellDataCharacteristic(cellDataChar);
                 tranInfoPattern.SetInterpolateType(HySDefine.InterpolateType.T9_Z_type);
 
@@ -206,7 +204,7 @@ namespace jp.or.talnonix.TankModel
                                                                            Resources.STRING_EVAPORATION_WITH_UOM) as McTranInfoPattern;//内容
 
                 cellDataChar = tranInfoPattern.CreateCellDataCharacteristic(1);
-                cellDataChar.SetDataKind(1, Resources.STRING_EVAPORATION, HySDataKindDefine.SCALOR_RAIN_FALL, Resources.STRING_UOM_MM_PER_H);
+                cellDataChar.SetDataKind(0, Resources.STRING_EVAPORATION, HySDataKindDefine.SCALOR_RAIN_FALL, Resources.STRING_UOM_MM_PER_H);
                 tranInfoPattern.SetCellDataCharacteristic(cellDataChar);
                 tranInfoPattern.SetInterpolateType(HySDefine.InterpolateType.T9_Z_type);
 
