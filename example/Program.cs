@@ -183,6 +183,21 @@ namespace Example
             }
         }
 
+        /// <summary>Prints the tables that a property keeps in its XML, one row a line.</summary>
+        private void PrintTables(McPropertyInfo info)
+        {
+            HySXmlWriter w = new HySXmlWriter();
+            foreach (XmlElement table in info.XmlOUT(ref w).GetElement().ChildNodes.OfType<XmlElement>().Where(e => e.Name == "Table"))
+            {
+                Out.WriteLine("  table {0} | {1}", table.GetAttribute("Key"), table.GetAttribute("Name"));
+                foreach (XmlElement row in table.ChildNodes.OfType<XmlElement>().Where(e => e.Name == "Row"))
+                {
+                    Out.WriteLine("    row " + string.Join(" ", row.ChildNodes.OfType<XmlElement>()
+                        .Select(c => c.GetAttribute("Key") + c.GetAttribute("No") + "=" + c.GetAttribute("Value"))));
+                }
+            }
+        }
+
         private void PrintPatterns(string title, McTranInfoPattern[] patterns)
         {
             foreach (McTranInfoPattern p in patterns)
@@ -205,6 +220,7 @@ namespace Example
                     Out.WriteLine("model {0}: kind {1}, version {2}", info.GetModelName(), info.GetModelKind(), info.GetVersionInf());
                 }
                 PrintInfo("property", prop);
+                PrintTables(prop);
                 PrintInfo("initial", init);
                 Out.WriteLine("  step time {0}", Text(prop.GetStepTime()));
                 PrintPatterns("receive", prop.GetReceivePatterns());

@@ -86,27 +86,27 @@ namespace jp.@or.talnonix.DamNoGateDischarging
         {
             bool ret = true;
             m_csRMInf.m_lOutFlowDataNum = 0;
-            m_csRMInf.m_lOutFlowIndx = null;
+            m_csRMInf.m_lOutFlowIndx = new long[lOutputDataNum];
             m_csRMInf.m_lOutStageDataNum = 0;
-            m_csRMInf.m_lOutStageIndx = null;
+            m_csRMInf.m_lOutStageIndx = new long[lOutputDataNum];
             m_csRMInf.m_lOutStorageDataNum = 0;
-            m_csRMInf.m_lOutStorageIndx = null;
+            m_csRMInf.m_lOutStorageIndx = new long[lOutputDataNum];
             for (long iRect = 0; iRect < lOutputDataNum; iRect++)
             {
                 if (DamNoGateDischargingDefine.OUT_FLOW_PATTERN.Equals(csOutputCellData[iRect].GetSendPatternID()) || DamNoGateDischargingDefine.OUT_FLOW_PATTERN_P.Equals(csOutputCellData[iRect].GetSendPatternID()))
                 {
                     // OUT_FLOW
-                    m_csRMInf.m_lOutFlowDataNum++;
+                    m_csRMInf.m_lOutFlowIndx[m_csRMInf.m_lOutFlowDataNum++] = iRect;
                 }
                 else if (DamNoGateDischargingDefine.OUT_STAGE_PATTERN.Equals(csOutputCellData[iRect].GetSendPatternID()) || DamNoGateDischargingDefine.OUT_STAGE_PATTERN_P.Equals(csOutputCellData[iRect].GetSendPatternID()))
                 {
                     // OUT_STAGE
-                    m_csRMInf.m_lOutStageDataNum++;
+                    m_csRMInf.m_lOutStageIndx[m_csRMInf.m_lOutStageDataNum++] = iRect;
                 }
                 else if (DamNoGateDischargingDefine.OUT_STORAGE_PATTERN.Equals(csOutputCellData[iRect].GetSendPatternID()) || DamNoGateDischargingDefine.OUT_STORAGE_PATTERN_P.Equals(csOutputCellData[iRect].GetSendPatternID()))
                 {
                     // OUT_STORAGE
-                    m_csRMInf.m_lOutStorageDataNum++;
+                    m_csRMInf.m_lOutStorageIndx[m_csRMInf.m_lOutStorageDataNum++] = iRect;
                 }
                 else
                 {
