@@ -69,14 +69,17 @@ namespace jp.or.talnonix.StorageFunctionRiver
             this.m_dTlz = csOrg.m_dTlz;
 
             // Arrays are sized by m_lParaNum already copied above, so that assignment must stay
-            // first; m_dQl and the port index arrays are not copied.
+            // first; the port index arrays are not copied.
             this.m_dSc = new double[m_lParaNum];
             this.m_dPc = new double[m_lParaNum];
+            this.m_dQl = new double[m_lParaNum];
             for (long i = 0; i < m_lParaNum; i++)
             {
                 this.m_dSc[i] = csOrg.m_dSc[i];
                 this.m_dPc[i] = csOrg.m_dPc[i];
+                this.m_dQl[i] = csOrg.m_dQl[i];
             }
+            this.m_dQin = csOrg.m_dQin;
             this.m_dQout = csOrg.m_dQout;
             this.m_dQoutTlz = csOrg.m_dQoutTlz;
             this.m_lDim = csOrg.m_lDim;
