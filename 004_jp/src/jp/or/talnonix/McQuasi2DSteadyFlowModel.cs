@@ -71,9 +71,8 @@ namespace jp.or.talnonix
 
                 for (int i = 0; i < this.throughFile.sections.Count; i++)
                 {
-                    // The search starts at j = i. Sections that were already placed are not
-                    // considered, and iCodeChecker is never set, so duplicate codes are matched
-                    // again.
+                    // The search starts at j = i, so sections that were already placed are not
+                    // considered; the match is swapped into place i.
                     for (int j = i; j < this.throughFile.sections.Count; j++)
                     {
                         int result;
@@ -81,7 +80,9 @@ namespace jp.or.talnonix
                         {
                             if (iCode[i] == result && iCodeChecker[i] == false)
                             {
-                                this.throughFile.sections[i] = throughFileSectionOrigin[j];
+                                ThroughFileSection swap = this.throughFile.sections[i];
+                                this.throughFile.sections[i] = this.throughFile.sections[j];
+                                this.throughFile.sections[j] = swap;
                                 break;
                             }
                         }
@@ -99,8 +100,6 @@ namespace jp.or.talnonix
                     if (!(throughFileSection.records[0].RiverName.Equals(signpoint.records[0].RiverName) && throughFileSection.records[0].TopoId.Equals(signpoint.records[0].TopoId)))
                     {
                         // A marker section is moved forward when its river name and TopoId match.
-                        // The loop keeps going after the move, so the indices it walks have
-                        // shifted.
                         for (int j = i + 1; j < this.signpostFile.sections.Count; j++)
                         {
                             signpoint = this.signpostFile.sections[j];
@@ -108,6 +107,7 @@ namespace jp.or.talnonix
                             {
                                 this.signpostFile.sections.RemoveAt(j);
                                 this.signpostFile.sections.Insert(i, signpoint);
+                                break;
                             }
                         }
                     }
@@ -1492,9 +1492,9 @@ namespace jp.or.talnonix
 
                 for (int i = start; i <= end; i++)
                 {
-                    // Junction codes are looked up on the main stem (section 0) only. RIVC[i] is
+                    // Junction codes are kept for the main stem (section 0) only. RIVC[i] is
                     // the tributary index joining at main-stem index i; every other index is -1.
-                    int q = this.inputFiles.throughFile.sections[0].records[i - start].connected_RiverCode();
+                    int q = this.inputFiles.throughFile.sections[j].records[i - start].connected_RiverCode();
                     if (q != -1 && j == 0)
                     {
                         this.ModelCalInfo.COMDAN_RIVC[i] = q;
@@ -1782,7 +1782,7 @@ namespace jp.or.talnonix
 
             writer.WriteLine("");
             writer.WriteLine("[境界混合係数]");
-            writer.WriteLine("混合係数急拡,混合係数b/B<0.6,混合係数0.6≦b/B,混合係数0.8＜b/B,混合係数堤防,混合係数流れに挟まる,混合係数流れに挟まれ水没");
+            writer.WriteLine("粗度係数水没樹木,混合係数急拡,混合係数b/B<0.6,混合係数0.6≦b/B,混合係数0.8＜b/B,混合係数堤防,混合係数流れに挟まる,混合係数流れに挟まれ水没");
             writer.Write(this.ModelCalInfo.COMFFF_TSD.ToString() + ",");
             for (int i = 0; i < 4; i++)
             {
@@ -2258,11 +2258,11 @@ namespace jp.or.talnonix
                     rx[m] = rx[m + 1];
                     x[m] = 0.5 * (lx[m] + rx[m]);
                     wid[m] = rx[m] - lx[m];
-                    lx.Remove(lx[m + 1]);
-                    rx.Remove(rx[m + 1]);
-                    x.Remove(x[m + 1]);
-                    wid.Remove(wid[m + 1]);
-                    hei.Remove(hei[m + 1]);
+                    lx.RemoveAt(m + 1);
+                    rx.RemoveAt(m + 1);
+                    x.RemoveAt(m + 1);
+                    wid.RemoveAt(m + 1);
+                    hei.RemoveAt(m + 1);
                     m--;
                     lqq--;
                 }
@@ -3129,7 +3129,7 @@ namespace jp.or.talnonix
                             bb2 = this.ModelCalInfo.COMTBL_BB2[lix];
                             bb3 = this.ModelCalInfo.COMTBL_BB3[lix];
                             ang1 = this.ModelCalInfo.COMTBL_ANG1[lix];
-                            ang2 = this.ModelCalInfo.COMTBL_ANG1[lix];
+                            ang2 = this.ModelCalInfo.COMTBL_ANG2[lix];
                             q2 = this.ModelCalInfo.COMCAL_QQ[liz];
                             q1 = this.ModelCalInfo.COMCAL_QQ[liy];
                             qk1 = this.ModelCalInfo.COMCAL_QQ[m];
@@ -3748,15 +3748,15 @@ namespace jp.or.talnonix
 
                                 if (dq / bt <= 1)
                                 {
-                                    this.ModelCalInfo.COMWET_F2[ID][k] = this.ModelCalInfo.COMFFF_TAU[0];
+                                    this.ModelCalInfo.COMWET_F0[ID][k] = this.ModelCalInfo.COMFFF_TAU[0];
                                 }
                                 else if (1.0 < dq / bt && dq / bt < 34.5)
                                 {
-                                    this.ModelCalInfo.COMWET_F2[ID][k] = this.ModelCalInfo.COMFFF_TAU[0] * Math.Pow(dq / bt, 0.34);
+                                    this.ModelCalInfo.COMWET_F0[ID][k] = this.ModelCalInfo.COMFFF_TAU[0] * Math.Pow(dq / bt, 0.34);
                                 }
                                 else
                                 {
-                                    this.ModelCalInfo.COMWET_F2[ID][k] = this.ModelCalInfo.COMFFF_TAU[1];
+                                    this.ModelCalInfo.COMWET_F0[ID][k] = this.ModelCalInfo.COMFFF_TAU[1];
                                 }
                             }
                             else
@@ -3764,7 +3764,7 @@ namespace jp.or.talnonix
                                 this.ModelCalInfo.COMWET_S1[ID][k] = 0;
                                 this.ModelCalInfo.COMWET_S0[ID][k] = Math.Max(0, HH - this.ModelCalInfo.COMXYZ_YZ[this.ModelCalInfo.COSODO_IDX[ID][k - 1], ID]);
                                 this.ModelCalInfo.COMWET_F1[ID][k] = 0;
-                                this.ModelCalInfo.COMWET_F0[ID][k] = this.ModelCalInfo.COMFFF_FT[1];
+                                this.ModelCalInfo.COMWET_F0[ID][k] = this.ModelCalInfo.COMFFF_TAU[1];
                             }
                         }
                     }
@@ -4019,7 +4019,7 @@ namespace jp.or.talnonix
                 else if (i == NBUN - 1)
                 {
                     double U00 = this.ModelCalInfo.COMUUU_U[i - 1, ID]; double U01 = this.ModelCalInfo.COMUUU_U[i, ID];
-                    JMAT[i, i] = 2.0 * ((Math.Pow(fnn, 2) / Math.Pow(W1, 1.0 / 3.0) * W2 + (WA + WG) / 9.8f) * U01 + WC * (U01 - U00) * SIGN(U01, U00)) / 9.8f;
+                    JMAT[i, i] = 2.0 * ((Math.Pow(fnn, 2) / Math.Pow(W1, 1.0 / 3.0) * W2 + (WA + WG) / 9.8f) * U01 + WC * (U01 - U00) * SIGN(U01, U00) / 9.8f);
                     JMAT[i, i - 1] = 2.0 * (-WC * (U01 - U00) * SIGN(U01, U00) / 9.8f);
                     BMAT[i] = (Math.Pow(fnn, 2) / Math.Pow(W1, 1.0 / 3.0) * W2 + (WA + WG) * 1.0 / 9.8f) * U01 * U01 + WC * (U01 - U00) * (U01 - U00) * SIGN(U01, U00) / 9.8f - W0 * GRAD;
                 }
@@ -4080,7 +4080,7 @@ namespace jp.or.talnonix
                         A[i, i + 1] = A[i, i + 1] / ii;
                         C[i] = C[i] / ii;
                         A[i + 1, i + 1] = A[i + 1, i + 1] - jj * A[i, i + 1];
-                        C[i + 1] = C[i + 1] - C[i];
+                        C[i + 1] = C[i + 1] - jj * C[i];
                     }
                 }
                 X[N - 1] = C[N - 1];
@@ -4189,16 +4189,6 @@ namespace jp.or.talnonix
                     X[kstart[m] + i] = XXX[i];
                 }
 
-            }
-            // XX holds the zero arrays collected during splitting, and kend holds run lengths
-            // rather than end indices. This pass copies those values over the results written by
-            // the solve loop above.
-            for (int i = 0; i < kstart.Count; i++)
-            {
-                for (int k = kstart[i]; k < kend[i]; k++)
-                {
-                    X[k] = XX[i][k - kstart[i]];
-                }
             }
         }
 

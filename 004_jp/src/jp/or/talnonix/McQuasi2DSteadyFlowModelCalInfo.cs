@@ -446,6 +446,9 @@ namespace jp.or.talnonix
             // This array holds ints, so the factor is 4: 500 * 1500 * 4 = 3,000,000 bytes.
             Buffer.BlockCopy(csOrgCalInfo.COMXYZ_IFG, 0, this.COMXYZ_IFG, 0, FLOW00_MD0 * FLOW00_MD3 * 4);
             Buffer.BlockCopy(csOrgCalInfo.COMXYZ_SOD, 0, this.COMXYZ_SOD, 0, FLOW00_MD0 * FLOW00_MD3 * 8);
+            Buffer.BlockCopy(csOrgCalInfo.COMXYZ_BBL, 0, this.COMXYZ_BBL, 0, FLOW00_MD3 * 8);
+            Buffer.BlockCopy(csOrgCalInfo.COMXYZ_HHL, 0, this.COMXYZ_HHL, 0, FLOW00_MD3 * 8);
+            Buffer.BlockCopy(csOrgCalInfo.COMXYZ_BED, 0, this.COMXYZ_BED, 0, FLOW00_MD3 * 8);
 
             // The string arrays use Array.Copy, since Buffer.BlockCopy accepts only arrays of
             // primitive types. The strings themselves are not duplicated, because both arrays then
@@ -469,6 +472,7 @@ namespace jp.or.talnonix
             // bytes. A count larger than either array throws ArgumentException.
             Buffer.BlockCopy(csOrgCalInfo.COMHAR_AA,0, this.COMHAR_AA,0,FLOW00_MD1 * FLOW00_MD2 * FLOW00_MD3*8);
             Buffer.BlockCopy(csOrgCalInfo.COMHAR_RR,0, this.COMHAR_RR,0,FLOW00_MD1 * FLOW00_MD2 * FLOW00_MD3*8);
+            Buffer.BlockCopy(csOrgCalInfo.COMHAR_SS,0, this.COMHAR_SS,0,FLOW00_MD1 * FLOW00_MD2 * FLOW00_MD3*8);
             Buffer.BlockCopy(csOrgCalInfo.COMHAR_DX,0, this.COMHAR_DX,0, FLOW00_MD3*8);
             Buffer.BlockCopy(csOrgCalInfo.COMHAR_BL,0, this.COMHAR_BL, 0, FLOW00_MD1 * FLOW00_MD2 * FLOW00_MD3 * 8);
 
