@@ -96,10 +96,22 @@ namespace Example
             return new KeyValuePair<string, string>(s.Substring(0, n), s.Substring(n + 1));
         }
 
+        /// <summary>Loads a plug-in; the assemblies it needs are looked up in its own folder.</summary>
+        private static Assembly LoadPlugin(string plugin)
+        {
+            string dir = Path.GetDirectoryName(Path.GetFullPath(plugin));
+            AppDomain.CurrentDomain.AssemblyResolve += (sender, e) =>
+            {
+                string file = Path.Combine(dir, new AssemblyName(e.Name).Name + ".dll");
+                return File.Exists(file) ? Assembly.LoadFrom(file) : null;
+            };
+            return Assembly.LoadFrom(Path.GetFullPath(plugin));
+        }
+
         /// <summary>Creates the factory of a model plug-in and lists its models.</summary>
         private List<McModelInfo> OpenFactory(string plugin)
         {
-            Assembly asm = Assembly.LoadFrom(Path.GetFullPath(plugin));
+            Assembly asm = LoadPlugin(plugin);
             Type t = asm.GetType("CommonMP.HYMCO._SYSTEM_.HYMCO_MODEL_FACTORY_CREATOR_IMPLE");
             if (t == null) { throw new HostException(plugin + " holds no model factory creator"); }
             m_csFactory = ((HYMCO_MODEL_FACTORY_CREATOR)Activator.CreateInstance(t)).CreateFactory();
@@ -320,15 +332,7 @@ namespace Example
         /// <summary>Opens the detail form of a screen plug-in for the model of MODEL.dll.</summary>
         public int RunScreen(string plugin)
         {
-            Assembly asm = Assembly.LoadFrom(Path.GetFullPath(plugin));
-            Type t = asm.GetType("CommonMP.HYMCO._SYSTEM_.HYMCO_SCREEN_FACTORY_CREATOR_IMPLE");
-            if (t == null) { throw new HostException(plugin + " holds no screen factory creator"); }
-            McPropertyScreenFactoryBase sf = ((PROPERTY_SCREEN_FACTORY_CREATOR)Activator.CreateInstance(t)).CreateFactory();
-            sf.Init(new HySFactoryManager());
-            OpenFactory(Screen);
-            if (!sf.CreateFactoryID().Equals(m_csFactory.GetFactoryID())) { throw new HostException("the screen is not for " + Screen); }
-            CreateInfos(out McCellModelPropertyInfo prop, out McPropertyInfo init);
-            System.Windows.Forms.Form form = OpenForm(sf, m_csKind, Group, prop, init);
+            System.Windows.Forms.Form form = OpenScreen(plugin, out McCellModelPropertyInfo prop, out McPropertyInfo init);
             System.Windows.Forms.DialogResult result = form.ShowDialog();
             Out.WriteLine("dialog result: " + result);
             PrintInfo("property", prop);
@@ -337,8 +341,22 @@ namespace Example
             return 0;
         }
 
+        /// <summary>Creates the detail form of a screen plug-in, paired with the model factory of MODEL.dll.</summary>
+        public McDotNetModelCellPropertyDetailBaseForm OpenScreen(string plugin, out McCellModelPropertyInfo prop, out McPropertyInfo init)
+        {
+            Assembly asm = LoadPlugin(plugin);
+            Type t = asm.GetType("CommonMP.HYMCO._SYSTEM_.HYMCO_SCREEN_FACTORY_CREATOR_IMPLE");
+            if (t == null) { throw new HostException(plugin + " holds no screen factory creator"); }
+            McPropertyScreenFactoryBase sf = ((PROPERTY_SCREEN_FACTORY_CREATOR)Activator.CreateInstance(t)).CreateFactory();
+            sf.Init(new HySFactoryManager());
+            OpenFactory(Screen);
+            if (!sf.CreateFactoryID().Equals(m_csFactory.GetFactoryID())) { throw new HostException("the screen is not for " + Screen); }
+            CreateInfos(out prop, out init);
+            return OpenForm(sf, m_csKind, Group, prop, init);
+        }
+
         /// <summary>Creates the detail form for a model kind and has it take up its parameters.</summary>
-        public static McDotNetModelCellPropertyDetailBaseForm OpenForm(McPropertyScreenFactoryBase sf, HySObjectKind kind, string group, McPropertyInfoRoot prop, McPropertyInfoRoot init)
+        private static McDotNetModelCellPropertyDetailBaseForm OpenForm(McPropertyScreenFactoryBase sf, HySObjectKind kind, string group, McPropertyInfoRoot prop, McPropertyInfoRoot init)
         {
             McDotNetModelCellPropertyScreenBase screen = (McDotNetModelCellPropertyScreenBase)sf.CreatePropertyScreen(kind);
             screen.SetProjectGroupDirectory(group);

@@ -524,10 +524,6 @@ namespace jp.or.talnonix
 
 			if (csPropertyInfo != null)
 			{
-				// The step-time box is reset to the stored value before DecideButton_Click parses
-				// it.
-				textBox1.Text = csPropertyInfo.GetStepTime().ToString();
-
 				string editText = null;
 				csPropertyInfo.GetInfo(McQuasi2DSteadyFlowModelDefine.PROPERTY_KEY_WORkING_DIR, ref editText);
 				// A path containing a drive colon or ".." is taken as it is stored. Anything else
