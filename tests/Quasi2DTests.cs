@@ -86,6 +86,18 @@ namespace Tests
         }
 
         [Fact]
+        public void CompoundSectionSolvesItsBlockVelocities()
+        {
+            // Floodplain, low-water channel, floodplain: three blocks per section, so the levels rest on the
+            // Newton solve of the block velocities (Jacobian rows, tridiagonal sweep, Jacobi pass).
+            string g = Group("004_tiny");
+            File.Copy(Path.Combine(Dir, "data", "004_compound", "cross.csv"), Path.Combine(g, "cross.csv"), true);
+            string o = Run(Dll, Concat(Props(g), "--in", "honsenkaryutansuii=" + Series(g, "h.csv", "13.0"),
+                "--in", "honshisen00ryuhai=" + Series(g, "q.csv", "300,300,300"), "--out", "honshisen00suii:3"));
+            Assert.Equal(new[] { 13, 13.425, 13.65 }, Levels(o, "honshisen00suii", 3).Select(c => c[0]));
+        }
+
+        [Fact]
         public void MissingInputFileIsRefused()
         {
             HostException e = Assert.Throws<HostException>(() => Run(Dll, Concat(OneRiver(Group("004_tiny")), "--set", "InputFile1=missing.csv")));
