@@ -20,6 +20,18 @@ namespace Tests
             return d;
         }
 
+        /// <summary>A project group folder holding one of the sample input sets of tests/data and a work folder.</summary>
+        public static string Group(string set)
+        {
+            string g = TempDir();
+            foreach (string f in Directory.GetFiles(Path.Combine(Dir, "data", set)))
+            {
+                File.Copy(f, Path.Combine(g, Path.GetFileName(f)));
+            }
+            Directory.CreateDirectory(Path.Combine(g, "work"));
+            return g;
+        }
+
         /// <summary>The arguments of a run with more after them.</summary>
         public static string[] Concat(string[] args, params string[] more)
         {

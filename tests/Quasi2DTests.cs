@@ -11,18 +11,6 @@ namespace Tests
     {
         private const string Dll = "McQuasi2DSteadyFlowModel.dll";
 
-        /// <summary>A project group folder holding one of the sample input sets and a work folder.</summary>
-        private static string Group(string set)
-        {
-            string g = TempDir();
-            foreach (string f in Directory.GetFiles(Path.Combine(Dir, "data", set)))
-            {
-                File.Copy(f, Path.Combine(g, Path.GetFileName(f)));
-            }
-            Directory.CreateDirectory(Path.Combine(g, "work"));
-            return g;
-        }
-
         private static string[] Props(string g) => new[] { "--group", g, "--set", "WorkingDir=work", "--set", "InputFile1=cross.csv",
             "--set", "InputFile2=through.csv", "--set", "InputFile3=signpost.csv", "--set", "OutputFile=result.csv", "--step", "3600" };
 

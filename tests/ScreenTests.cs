@@ -46,17 +46,6 @@ namespace Tests
             return shown;
         }
 
-        private static string Group4()
-        {
-            string g = TempDir();
-            foreach (string f in Directory.GetFiles(Path.Combine(Dir, "data", "004_tiny")))
-            {
-                File.Copy(f, Path.Combine(g, Path.GetFileName(f)));
-            }
-            Directory.CreateDirectory(Path.Combine(g, "work"));
-            return g;
-        }
-
         private static string[] Paths4(string g) => new[] { "--group", g, "--set", "WorkingDir=work", "--set", "InputFile1=cross.csv",
             "--set", "InputFile2=through.csv", "--set", "InputFile3=signpost.csv", "--set", "OutputFile=result.csv", "--step", "3600" };
 
@@ -70,7 +59,7 @@ namespace Tests
         [Fact]
         public void Quasi2DScreenSavesAnEditedStepAndOutputFile()
         {
-            Form form = Open("McQuasi2DSteadyFlowModelPropertyScreen.dll", "McQuasi2DSteadyFlowModel.dll", Paths4(Group4()));
+            Form form = Open("McQuasi2DSteadyFlowModelPropertyScreen.dll", "McQuasi2DSteadyFlowModel.dll", Paths4(Group("004_tiny")));
             Assert.Equal("3600", Find<TextBox>(form, "textBox1").Text);
             Assert.Equal(new[] { "work", "cross.csv", "through.csv", "signpost.csv", "result.csv" },
                 new[] { "m_tbWorkingFolder", "m_tbInputFile1", "m_tbInputFile2", "m_tbInputFile3", "m_tbOutputFile" }.Select(n => Find<TextBox>(form, n).Text));
@@ -85,7 +74,7 @@ namespace Tests
         [Fact]
         public void Quasi2DScreenUnchangedIsCancel()
         {
-            Form form = Open("McQuasi2DSteadyFlowModelPropertyScreen.dll", "McQuasi2DSteadyFlowModel.dll", Paths4(Group4()));
+            Form form = Open("McQuasi2DSteadyFlowModelPropertyScreen.dll", "McQuasi2DSteadyFlowModel.dll", Paths4(Group("004_tiny")));
             Assert.Empty(Click(form, "DecideButton"));
             Assert.Equal(DialogResult.Cancel, form.DialogResult);
         }
@@ -93,7 +82,7 @@ namespace Tests
         [Fact]
         public void Quasi2DScreenStaysOpenForAMissingInputFile()
         {
-            Form form = Open("McQuasi2DSteadyFlowModelPropertyScreen.dll", "McQuasi2DSteadyFlowModel.dll", Concat(Paths4(Group4()), "--set", "InputFile2=missing.csv"));
+            Form form = Open("McQuasi2DSteadyFlowModelPropertyScreen.dll", "McQuasi2DSteadyFlowModel.dll", Concat(Paths4(Group("004_tiny")), "--set", "InputFile2=missing.csv"));
             Find<TextBox>(form, "textBox1").Text = "600";
             Assert.Single(Click(form, "DecideButton"));
             Assert.True(form.Visible);
