@@ -59,14 +59,18 @@ namespace Tests
         [Fact]
         public void Quasi2DScreenSavesAnEditedStepAndOutputFile()
         {
-            Form form = Open("McQuasi2DSteadyFlowModelPropertyScreen.dll", "McQuasi2DSteadyFlowModel.dll", Paths4(Group("004_tiny")));
+            string g = Group("004_tiny");
+            File.Copy(Path.Combine(g, "through.csv"), Path.Combine(g, "through2.csv"));
+            Form form = Open("McQuasi2DSteadyFlowModelPropertyScreen.dll", "McQuasi2DSteadyFlowModel.dll", Paths4(g));
             Assert.Equal("3600", Find<TextBox>(form, "textBox1").Text);
             Assert.Equal(new[] { "work", "cross.csv", "through.csv", "signpost.csv", "result.csv" },
                 new[] { "m_tbWorkingFolder", "m_tbInputFile1", "m_tbInputFile2", "m_tbInputFile3", "m_tbOutputFile" }.Select(n => Find<TextBox>(form, n).Text));
+            Find<TextBox>(form, "m_tbInputFile2").Text = "through2.csv";
             Find<TextBox>(form, "m_tbOutputFile").Text = "result2.csv";
             Find<TextBox>(form, "textBox1").Text = "600";
             Assert.Empty(Click(form, "DecideButton"));
             Assert.Equal(DialogResult.OK, form.DialogResult);
+            Assert.Equal("through2.csv", Value("InputFile2"));
             Assert.Equal("result2.csv", Value("OutputFile"));
             Assert.Equal(600, m_csProp.GetStepTime());
         }

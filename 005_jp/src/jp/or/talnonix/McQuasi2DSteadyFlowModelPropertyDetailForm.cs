@@ -553,9 +553,6 @@ namespace jp.or.talnonix
 				}
 
 				csPropertyInfo.GetInfo(McQuasi2DSteadyFlowModelDefine.PROPERTY_KEY_INPUT_FILE2, ref editText);
-				// Unlike the other fields, this one also refreshes its text box from the stored
-				// value.
-				m_tbInputFile2.Text = editText;
 				if (editText.IndexOf(":") >= 0 || editText.IndexOf("..") >= 0)
 				{
 					// 指定されたパスが ":" または ".." を含む場合はそのまま使用する
