@@ -1,6 +1,10 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using CommonMP.HYSSOP.CoreImpl.HSData;
+using CommonMP.HYSSOP.CoreImpl.HSTools;
 using Example;
+using jp.or.talnonix.DamNoGateDischarging;
 using Xunit;
 using static Tests.HostRun;
 
@@ -63,6 +67,26 @@ namespace Tests
         }
 
         [Fact]
+        public void StorageAboveTheHvTableKeepsThePreviousLevel()
+        {
+            string g = Group1();
+            string o = Run(Dll1, "--group", g, "--in", "InFlow.Point=" + Series(g, "q.csv", "200", "30000", "30000"), "--out", "OutStage.Point");
+            Assert.Equal(new[] { 107.0, 107, 107 }, Item(o, "OutStage.Point"));
+        }
+
+        [Theory]
+        [InlineData(Dll1, "HVTable.csv")]
+        [InlineData(Dll2, "HVtable.csv")]
+        [InlineData(Dll2, "HQtable02.csv")]
+        public void TableWithABadNumberIsRefused(string dll, string table)
+        {
+            string g = dll == Dll1 ? Group1() : Group2();
+            File.AppendAllText(Path.Combine(g, table), "1e,5\n");
+            HostException e = Assert.Throws<HostException>(() => Run(dll, dll == Dll1 ? Run1(g) : Run2(g)));
+            Assert.StartsWith("the model refused its property", e.Message);
+        }
+
+        [Fact]
         public void MissingHvTableIsRefused()
         {
             HostException e = Assert.Throws<HostException>(() => Run(Dll1, Concat(Run1(Group1()), "--set", "m_sHvFile=missing.csv")));
@@ -100,6 +124,16 @@ namespace Tests
             string listed = Run(Dll2, "--load", xml).Replace("\r", "");
             Assert.Contains("row m_s2=HQmoved.csv\n    row m_s2=HQtable02.csv\n", listed);
             Assert.Equal(new[] { 50, 54.5, 58.595 }, Item(Run(Dll2, Concat(Run2(g), "--load", xml)), "OutFlow.Point"));
+        }
+
+        [Fact]
+        public void PropertyWithoutAFileListIsSavedWithAnEmptyTable()
+        {
+            DamNoGateDischargingPropertyData p = new DamNoGateDischargingPropertyData(new HySID("lib"), new HySObjectKind("kind"));
+            SortedList<string, object> data = null;
+            p.GetInfoData(ref data);
+            HySXmlWriter w = new HySXmlWriter();
+            Assert.Equal(0, p.XmlOUT(ref w).GetChildNodeListByTagName("Table").GetNode(0).GetChildNodeListByTagName("Row").GetCount());
         }
 
         [Theory]

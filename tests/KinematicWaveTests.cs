@@ -54,10 +54,13 @@ namespace Tests
         }
 
         [Fact]
-        public void NoReceivePortIsACheckError()
+        public void NoReceivePortOrAOneCellAllCellPortIsACheckError()
         {
             HostException e = Assert.Throws<HostException>(() => Run(Dll, "--out", "BottomOut", "--steps", "1"));
             Assert.Contains("No receive data.", e.Message);
+            string q = Series(TempDir(), "q.csv", "400");
+            e = Assert.Throws<HostException>(() => Run(Dll, "--in", "TopIn.Point=" + q, "--out", "AllCellOut:1", "--steps", "1"));
+            Assert.Contains("Cell dimention(D1_CELL_SERIAL) is too short.", e.Message);
         }
 
         [Fact]

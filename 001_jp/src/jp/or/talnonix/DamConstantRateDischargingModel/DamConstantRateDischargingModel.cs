@@ -139,7 +139,8 @@ namespace jp.or.talnonix.DamConstantRateDischargingModel {
             HySCellData[] tmpCellData = null;
 
             double damin = 0;
-            double QR_D_sub = 0, Hdam_sub = 0;
+            // A storage outside the H-V table keeps the previous level.
+            double QR_D_sub = 0, Hdam_sub = m_csRMInf.m_dHdam;
             double dvol = 0;
 
             // All inflow connections are summed, and only the first value of the first cell is
@@ -257,14 +258,14 @@ namespace jp.or.talnonix.DamConstantRateDischargingModel {
                     {
                         string[] strAry = line.Split(',');
                         // More data rows than the declared count raise IndexOutOfRangeException,
-                        // which the catch below only prints.
+                        // which the catch below turns into a failed SetProperty.
                         if (m_csRMInf.m_ldamHV == 0)
                         {
                             m_csRMInf.m_ldamHV = long.Parse(strAry[1]);
                             m_csRMInf.m_ddamH = new double[m_csRMInf.m_ldamHV];
                             m_csRMInf.m_ddamV = new double[m_csRMInf.m_ldamHV];
                         }
-                        else if (char.IsDigit(strAry[0].Trim(), 0))
+                        else if (strAry[0].Trim().Length > 0 && char.IsDigit(strAry[0].Trim(), 0))
                         {
                             m_csRMInf.m_ddamH[index] = double.Parse(strAry[0]);
                             m_csRMInf.m_ddamV[index] = double.Parse(strAry[1]);
@@ -275,8 +276,9 @@ namespace jp.or.talnonix.DamConstantRateDischargingModel {
             }
             catch (Exception Ex)
             {
-                // A read error still lets the method return true, leaving the table partly filled.
+                // A read error fails the method, so no partly filled table is used.
                 Console.WriteLine(Ex.Message);
+                bRet = false;
             }
 
             return bRet;

@@ -333,7 +333,7 @@ namespace jp.@or.talnonix.DamNoGateDischarging
                             m_csRMInf.m_ddamV = new double[m_csRMInf.m_ldamHV];
                         }
                         else
-                        if (char.IsDigit(line[0].Trim(), 0))
+                        if (line[0].Trim().Length > 0 && char.IsDigit(line[0].Trim(), 0))
                         {
                             m_csRMInf.m_ddamH[i] = double.Parse(line[0]);
                             m_csRMInf.m_ddamV[i] = double.Parse(line[1]);
@@ -345,6 +345,7 @@ namespace jp.@or.talnonix.DamNoGateDischarging
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                bRes = false;
             }
 
             //------------------------------
@@ -359,7 +360,7 @@ namespace jp.@or.talnonix.DamNoGateDischarging
             try
             {
                 // The H–Q arrays are fixed at 600 columns, and rows past that raise an exception
-                // that the catch swallows.
+                // that fails SetProperty.
                 m_csRMInf.m_ddamHH = new double[m_csRMInf.m_lHQtbl, 600];
                 m_csRMInf.m_ddamQQ = new double[m_csRMInf.m_lHQtbl, 600];
                 for (long tbl_id = 0; tbl_id < m_csRMInf.m_lHQtbl; tbl_id++)
@@ -378,7 +379,7 @@ namespace jp.@or.talnonix.DamNoGateDischarging
                             {
                                 m_csRMInf.m_ldamHQ[tbl_id] = long.Parse(line[1]);
                             }
-                            else if (char.IsDigit(line[0].Trim(), 0))
+                            else if (line[0].Trim().Length > 0 && char.IsDigit(line[0].Trim(), 0))
                             {
                                 m_csRMInf.m_ddamHH[tbl_id, i] = double.Parse(line[0]);
                                 m_csRMInf.m_ddamQQ[tbl_id, i] = double.Parse(line[1]);
@@ -391,6 +392,7 @@ namespace jp.@or.talnonix.DamNoGateDischarging
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                bRes = false;
             }
             return bRes;
         }

@@ -106,10 +106,9 @@ namespace jp.@or.talnonix.DamNoGateDischarging
             // ===== プロパティデータの出力処理 =====
             table = new StructXmlTable(csXmlWriter, "m_csData", "H-Qテーブルファイル入力", false, true, false);
             table.AddSchema("m_s2", "ファイル名パス", ValKind.eString, false);
-            if (m_csData != null)
+            // A list without the "m_s2" key is written as an empty table.
+            if (m_csData != null && m_csData.ContainsKey("m_s2"))
             {
-                // XmlOUT expects the "m_s2" key whenever m_csData exists. A list without it throws
-                // KeyNotFoundException.
                 string[] m_s2 = (string[])m_csData["m_s2"];
                 for (int iLoop = 0; iLoop < m_s2.Length; iLoop++)
                 {

@@ -225,6 +225,13 @@ public class KinematicWaveRiverModel : McForecastModelBase
                                           ref lVarLen); 
             if(lDimCheck == 1 && lTopLen == 1)
             {
+                // A one-cell port cannot take every cell of a longer reach.
+                if(KinematicWaveRiverDefine.OUT_PATTERN_ALL.Equals(csOutputCellData[i].GetSendPatternID()) && m_KMdlInf.m_lCelNumber > lTopLen)
+                {
+                     csErrorInf.AddCheckErrorData(GetID(), KinematicWaveRiverDefine.KINEMATIC_WAVE_River_KIND,
+                         "Cell dimention(" + csOutputCellData[i].GetTranInfoKind() + ") is too short. (send to " + csOutputCellData[i].GetLowerElementID() + ")");
+                     bRet = false;
+                }
                 // Every send port receives Q, H and V in variables 0, 1 and 2, so fewer than three
                 // variables cannot be filled.
                 if(lVarLen < 3)
