@@ -1,6 +1,10 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using CommonMP.HYSSOP.CoreImpl.HSData;
+using CommonMP.HYSSOP.CoreImpl.HSTools;
 using Example;
+using jp.or.talnonix.StorageFunctionRiver;
 using Xunit;
 using static Tests.HostRun;
 
@@ -93,6 +97,38 @@ namespace Tests
             File.WriteAllText(xml, File.ReadAllText(xml).Replace("Value=\"28.3\"", "Value=\"20\""));
             Assert.Contains("row m_dSK=20 m_dP=0.6 m_dQl=240", Run(River, "--load", xml));
             Assert.Equal(new[] { 50.316018, 71.691457 }, Item(Run(River, Concat(run, "--load", xml)), "OutFlow_P", 1));
+        }
+
+        [Theory]
+        [InlineData("0.5")]
+        [InlineData("0")]
+        public void RiverOutflowAboveTheLastSegmentLimitUsesTheLastSegment(string tl)
+        {
+            string dir = TempDir(), xml = Path.Combine(dir, "f.xml");
+            Run(River, "--save", xml);
+            File.WriteAllText(xml, File.ReadAllText(xml).Replace("Value=\"99999\"", "Value=\"600\""));
+            string o = Run(River, "--load", xml, "--set", "m_dTl=" + tl, "--in", "InFlow_P=" + Series(dir, "q.csv", "800"), "--out", "OutFlow_P", "--steps", "10");
+            Assert.InRange(Item(o, "OutFlow_P", 1)[9], 600, 800);
+        }
+
+        [Fact]
+        public void RiverPropertyWithoutASegmentTableIsSavedWithAnEmptyTable()
+        {
+            StorageFunctionRiverPropertyInfo p = new StorageFunctionRiverPropertyInfo(new HySID("lib"), new HySObjectKind("kind"));
+            SortedList<string, object> data = null;
+            p.GetInfoSQData(ref data);
+            HySXmlWriter w = new HySXmlWriter();
+            Assert.Equal(0, p.XmlOUT(ref w).GetChildNodeListByTagName("Table").GetNode(0).GetChildNodeListByTagName("Row").GetCount());
+        }
+
+        [Fact]
+        public void RiverStateCloneKeepsItsOwnOutflowHistory()
+        {
+            StorageFunctionRiverCalInfo live = new StorageFunctionRiverCalInfo { m_csLastDataOutTime = new HySTime(0),
+                m_hashQout = new SortedList<string, double> { { "2020/01/01 00:00:00", 1 } } };
+            StorageFunctionRiverCalInfo saved = (StorageFunctionRiverCalInfo)live.Clone();
+            live.m_hashQout["2020/01/01 01:00:00"] = 2;
+            Assert.Equal(1, saved.m_hashQout.Count);
         }
 
         [Fact]

@@ -65,13 +65,13 @@ namespace jp.or.talnonix.StorageFunctionRiver
 
             double[] e=new double[sk.GetLength(0)];
 
-            // When the first k or p is near zero, outflow equals inflow. The storage output is not
-            // set, and sx is only local.
+            // When the first k or p is near zero, outflow equals inflow and the storage output is
+            // zero.
             if (Math.Abs(sk[0]) < 0.0001 || Math.Abs(p[0]) < 0.0001)
             {
                 //***** 定常の場合の処理の修正 *****
                 qoutxx = qinxx;
-                sx = 0;
+                sxx = 0;
                 return 0;
             }
 
@@ -105,8 +105,8 @@ namespace jp.or.talnonix.StorageFunctionRiver
                     Q = (QLOW + QHGH) * 0.5;
                     long ml = 0, mm = 0;
                     // Finds the segment of the previous outflow; if outflow exceeds every limit,
-                    // ml ends at nlim, one past the last entry.
-                    while (ml < nlim)
+                    // ml ends at the last segment.
+                    while (ml < nlim - 1)
                     {
                         ml = mm;
                         if (qoutx <= qlim[mm])
@@ -210,7 +210,7 @@ namespace jp.or.talnonix.StorageFunctionRiver
                 long kk, l1;
                 kk = 0;
                 l1 = 0;
-                while (kk < nlim)
+                while (kk < nlim - 1)
                 {
                     kk = l1;
                     if (qoutx <= qlim[l1])
@@ -240,7 +240,7 @@ namespace jp.or.talnonix.StorageFunctionRiver
                     }
                     Q = (QLOW + QHGH) * 0.5;
                     long ml = 0, mm = 0;
-                    while (ml < nlim)
+                    while (ml < nlim - 1)
                     {
                         ml = mm;
                         if (qoutx <= qlim[mm])

@@ -19,8 +19,7 @@ namespace jp.or.talnonix.StorageFunctionRiver
         private StorageFunctionRiverCalInfo m_csSFRInf;
 
         /// <summary>
-        /// Any INFLOW or INFLOW_P port resets bRtn to true, so the result reflects only the last
-        /// port checked, not all of them.
+        /// Fails when there is no input or when any input port fails its check.
         /// </summary>
         override protected bool ReceiveConnectionCheck(ref McStructErrorInfo csErrorInf, long lInputDataNum, McReceiveCellDataIF[] csInputCellData)
         {
@@ -35,7 +34,6 @@ namespace jp.or.talnonix.StorageFunctionRiver
             {
                 if (StorageFunctionRiverDefine.INFLOW.Equals(csInputCellData[i].GetReceivePatternID()))
                 {
-                    bRtn = true;
                     //データ数の取得
                     long lDim = -1;
                     long lDim2 = -1;
@@ -52,14 +50,11 @@ namespace jp.or.talnonix.StorageFunctionRiver
                 }
                 else if (StorageFunctionRiverDefine.INFLOW_P.Equals(csInputCellData[i].GetReceivePatternID()))
                 {
-                    bRtn = true;
                 }
                 else
                 {
                     bRtn = false;
-                    // The message names the upstream element of input 0, whichever port actually
-                    // failed.
-                    csErrorInf.AddCheckErrorData(m_csElement.GetID(), StorageFunctionRiverDefine.SFR_MODEL_KIND, "Unexpected receive data type. (Received from " + m_csInputData[0].GetUpperElementID().ToString() + ")");
+                    csErrorInf.AddCheckErrorData(m_csElement.GetID(), StorageFunctionRiverDefine.SFR_MODEL_KIND, "Unexpected receive data type. (Received from " + csInputCellData[i].GetUpperElementID().ToString() + ")");
                 }
             }
 
@@ -99,7 +94,6 @@ namespace jp.or.talnonix.StorageFunctionRiver
                 }
                 else if (StorageFunctionRiverDefine.OUTFLOW_P.Equals(csOutputCellData[i].GetSendPatternID()))
                 {
-                    bRtn = true;
                 }
                 else
                 {

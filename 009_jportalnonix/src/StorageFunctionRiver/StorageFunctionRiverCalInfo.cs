@@ -94,9 +94,8 @@ namespace jp.or.talnonix.StorageFunctionRiver
             this.m_dSSp = csOrg.m_dSSp;
             this.m_dQoutp = csOrg.m_dQoutp;
 
-            // The lagged-outflow history is shared by reference, so entries added by either copy
-            // appear in both.
-            this.m_hashQout = csOrg.m_hashQout;
+            // The lagged-outflow history is copied, so entries added by either copy stay its own.
+            this.m_hashQout = csOrg.m_hashQout == null ? null : new SortedList<string, double>(csOrg.m_hashQout);
 
             return true;
         }

@@ -120,7 +120,8 @@ namespace jp.or.talnonix.StorageFunctionRiver {
 			csTableNode.AddSchema("m_dP", Resources.STRING_OUT_XML3, ValKind.VAL_KIND_DOUBLE, false);
 			csTableNode.AddSchema("m_dQl", Resources.STRING_OUT_XML4, ValKind.VAL_KIND_DOUBLE, false);
 
-			if (m_csSQData != null) {
+			// A list without the table is written as an empty table, as a null one is.
+			if (m_csSQData != null && m_csSQData.ContainsKey("m_dSK")) {
 				// All three keys must be present and each array must be at least as long as m_dSK,
 				// or the loop below throws.
 				double[] dataSK = (double[])m_csSQData["m_dSK"];
