@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using CommonMP.HYSSOP.CoreImpl.HSData;
-using CommonMP.HYSSOP.CoreImpl.HSTools;
 using Example;
 using jp.or.talnonix.DamNoGateDischarging;
 using Xunit;
@@ -132,8 +131,7 @@ namespace Tests
             DamNoGateDischargingPropertyData p = new DamNoGateDischargingPropertyData(new HySID("lib"), new HySObjectKind("kind"));
             SortedList<string, object> data = null;
             p.GetInfoData(ref data);
-            HySXmlWriter w = new HySXmlWriter();
-            Assert.Equal(0, p.XmlOUT(ref w).GetChildNodeListByTagName("Table").GetNode(0).GetChildNodeListByTagName("Row").GetCount());
+            Assert.Equal(0, SavedTableRows(p));
         }
 
         [Theory]

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using CommonMP.HYMCO.Interface.Data;
+using CommonMP.HYSSOP.CoreImpl.HSTools;
 using Example;
 
 namespace Tests
@@ -71,6 +73,13 @@ namespace Tests
             return output.Split('\n').Where(l => l.StartsWith(head, StringComparison.Ordinal))
                 .Select(l => l.Substring(head.Length).Trim().Split(' ').Select(v => double.Parse(v, CultureInfo.InvariantCulture)).ToArray())
                 .ToList();
+        }
+
+        /// <summary>The rows of the first table in a property's XML.</summary>
+        public static long SavedTableRows(McPropertyInfoRoot property)
+        {
+            HySXmlWriter w = new HySXmlWriter();
+            return property.XmlOUT(ref w).GetChildNodeListByTagName("Table").GetNode(0).GetChildNodeListByTagName("Row").GetCount();
         }
 
         /// <summary>Item ITEM of one cell, step by step.</summary>
