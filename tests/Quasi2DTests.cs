@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Example;
@@ -83,6 +84,25 @@ namespace Tests
             string o = Run(Dll, Concat(Props(g), "--in", "honsenkaryutansuii=" + Series(g, "h.csv", "13.0"),
                 "--in", "honshisen00ryuhai=" + Series(g, "q.csv", "300,300,300"), "--out", "honshisen00suii:3"));
             Assert.Equal(new[] { 13, 13.425, 13.65 }, Levels(o, "honshisen00suii", 3).Select(c => c[0]));
+        }
+
+        [Fact]
+        public void SupercriticalMouthKeepsItsLevelAndItsSectionValues()
+        {
+            string g = Group("004_tiny");
+            Run(Dll, Concat(Props(g), "--in", "honsenkaryutansuii=" + Series(g, "h.csv", "10.5"), "--in", "honshisen00ryuhai=" + Series(g, "q.csv", "100,100,100")));
+            string[] mouth = File.ReadAllLines(Path.Combine(g, "result_R1_1.csv"), System.Text.Encoding.GetEncoding(932)).First(l => l.StartsWith("R1,T1,D0,")).Split(',');
+            // level, then area, hydraulic radius, width and velocity
+            Assert.Equal(new[] { 10.5, 10, 0.476, 20, 10 }, new[] { 4, 15, 16, 17, 18 }.Select(i => double.Parse(mouth[i], CultureInfo.InvariantCulture)));
+        }
+
+        [Fact]
+        public void CrossSectionWithDescendingXFailsInitialize()
+        {
+            string g = Group("004_tiny"), cross = Path.Combine(g, "cross.csv");
+            File.WriteAllText(cross, File.ReadAllText(cross).Replace("0,10,,0.03\n20,10,,0.03", "0,10,,0.03\n-1,10,,0.03"));
+            HostException e = Assert.Throws<HostException>(() => Run(Dll, OneRiver(g)));
+            Assert.StartsWith("Initialize failed", e.Message);
         }
 
         [Fact]

@@ -126,7 +126,7 @@ namespace Tests
                 m_hashQout = new SortedList<string, double> { { "2020/01/01 00:00:00", 1 } } };
             StorageFunctionRiverCalInfo saved = (StorageFunctionRiverCalInfo)live.Clone();
             live.m_hashQout["2020/01/01 01:00:00"] = 2;
-            Assert.Equal(1, saved.m_hashQout.Count);
+            Assert.Single(saved.m_hashQout);
         }
 
         [Fact]

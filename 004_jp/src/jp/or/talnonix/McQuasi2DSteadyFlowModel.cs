@@ -1160,7 +1160,10 @@ namespace jp.or.talnonix
 
             this.inputFiles = new InputFiles(this.m_sInputFile1, this.m_sInputFile2, this.m_sInputFile3);
             Set_NETWORK();
-            Set_CROSSSECTION();
+            if (!Set_CROSSSECTION())
+            {
+                ret = false;
+            }
 
             return ret;
         }
@@ -1819,9 +1822,9 @@ namespace jp.or.talnonix
 
         /// <summary>
         /// Per cross-section pipeline. Each step uses what the previous one stored, and each log is
-        /// written right after its step.
+        /// written right after its step. Returns false at the first section that Comp_XY rejects.
         /// </summary>
-        private void Set_CROSSSECTION() // 断面情報から河床情報、樹木情報、粗度ブロック情報を取得する。
+        private bool Set_CROSSSECTION() // 断面情報から河床情報、樹木情報、粗度ブロック情報を取得する。
         {
             for (int ID = 0; ID < this.inputFiles.crossFile.sections.Count; ID++)
             {
@@ -1842,7 +1845,10 @@ namespace jp.or.talnonix
                 }
 
                 this.Log_CROSSSECTION_ORG(ID, ref p0_X, ref p0_Z, ref p0_P, ref p0_S, ref p0_B);
-                this.Comp_XY(ref p0_P, ref p0_X, ref p0_Z, ref p0_S, ref p0_B, ID); /* --> 05 */
+                if (this.Comp_XY(ref p0_P, ref p0_X, ref p0_Z, ref p0_S, ref p0_B, ID) != 0) /* --> 05 */
+                {
+                    return false;
+                }
                 this.Log_CROSSSECTION_COMP(ID);  /* <-- 04 */
                 this.Set_TREE(ID);
                 this.Log_TREESET(ID);  //02
@@ -1853,6 +1859,7 @@ namespace jp.or.talnonix
                 this.Set_LOWERCHANNEL(ID);
                 this.Log_LOWERCHANNEL(ID);  // 08
             }
+            return true;
         }
 
         private void Log_CROSSSECTION_ORG(int ID, ref double[] x, ref double[] y, ref int[] panel, ref double[] sodo, ref int[] sisui)
@@ -1881,8 +1888,7 @@ namespace jp.or.talnonix
         /// Prepares one cross-section. It trims the survey to panels 1..4, strips dead-water points
         /// next to each end, and drops points that are within 0.001 of the last kept point in both
         /// x and z. The result goes into COMXYZ_*[.., ID]. Returns 0 on success, -1 if panel 1 or 4
-        /// is missing, -3 on too many points or any exception. The return value is not checked by
-        /// Set_CROSSSECTION.
+        /// is missing, -3 on too many points or any exception, whose message goes to the log.
         /// </summary>
         private int Comp_XY(ref int[] panel, ref double[] x, ref double[] y, ref double[] sodo, ref int[] sisui, int ID)// 断面の座標情報を圧縮する
         {
@@ -1893,10 +1899,10 @@ namespace jp.or.talnonix
             string N0 = this.inputFiles.crossFile.sections[ID].RiverName;
             string N1 = this.inputFiles.crossFile.sections[ID].DanmenId;
 
+            StreamWriter writer = null;
             try
             {
                 string loc;
-                StreamWriter writer;
 
                 loc = Path.Combine(m_sWorkingDir, "05_Crosssection_convert.log");
                 if (ID == 0 && File.Exists(loc))
@@ -2032,8 +2038,13 @@ namespace jp.or.talnonix
                 }
 
             }
-            catch
+            catch (Exception ex)
             {
+                if (writer != null)
+                {
+                    writer.WriteLine("【エラー】：" + ex.Message);
+                    writer.Close();
+                }
                 return -3;
             }
             return 0;
@@ -2401,7 +2412,7 @@ namespace jp.or.talnonix
         {
             StreamWriter writer;
             string path = Path.Combine(m_sWorkingDir, "02_Tree.csv");
-            // The first section only writes the header, so section 0's trees are not listed.
+            // The first section writes the header before its rows.
             if (ID == 0)
             {
                 File.Delete(path);
@@ -2412,7 +2423,6 @@ namespace jp.or.talnonix
                 writer.WriteLine("断面インデックス,河川名,断面ID,樹木群左端座標,樹木群中心座標,樹木群右端座標,樹木群幅,樹高,樹冠標高");
                 writer.Close();
             }
-            else
             {
                 writer = new StreamWriter(path, true
                      , Encoding.GetEncoding("shift_jis"));
@@ -2663,16 +2673,17 @@ namespace jp.or.talnonix
                 writer.Write(this.ModelCalInfo.COSODO_ISTREE[ID][i] + ",");
             }
             writer.WriteLine();
+            // COSODO_THH holds the crown elevation and COSODO_TTH the tree height.
             writer.Write("樹冠標高,");
             for (int i = 0; i < this.ModelCalInfo.COSODO_IDX[ID].Length; i++)
             {
-                writer.Write(this.ModelCalInfo.COSODO_TTH[ID][i] + ",");
+                writer.Write(this.ModelCalInfo.COSODO_THH[ID][i] + ",");
             }
             writer.WriteLine();
             writer.Write("樹木群樹高,");
             for (int i = 0; i < this.ModelCalInfo.COSODO_IDX[ID].Length; i++)
             {
-                writer.Write(this.ModelCalInfo.COSODO_THH[ID][i] + ",");
+                writer.Write(this.ModelCalInfo.COSODO_TTH[ID][i] + ",");
             }
             writer.WriteLine();
             writer.Write("樹木群幅,");
@@ -2978,7 +2989,7 @@ namespace jp.or.talnonix
         {
             StreamWriter writer;
             string path = Path.Combine(m_sWorkingDir, "08_LowerChannel.csv");
-            // Same header-only pattern: section 0's row is not written.
+            // The same: the header, then section 0's row.
             if (ID == 0)
             {
                 writer = new StreamWriter(path, false
@@ -2986,7 +2997,6 @@ namespace jp.or.talnonix
                 writer.WriteLine("断面インデックス,河川名,断面ID,低水路幅,低水路満杯水位,低水路平均河床高");
                 writer.Close();
             }
-            else
             {
                 writer = new StreamWriter(path, true
                      , Encoding.GetEncoding("shift_jis"));
@@ -4384,7 +4394,7 @@ namespace jp.or.talnonix
         /// Moves HH toward Froude number FR0 by scaling the depth above the lowest tabulated level
         /// YG: times 1.1 while Fr is too high, times 0.98 while too low, at most 100 steps,
         /// stopping within 0.0001. Example: 3.0 m above YG with Fr too high becomes 3.3 m. Section
-        /// 0 is left unchanged, and so are the outputs at 0.
+        /// 0 keeps its level, and the outputs are those at that level.
         /// </summary>
         private void Calc_FR2H(int ID, double FR0, ref double HH, out double V, out double ASUM, out double RC, out double WWW)
         {
@@ -4417,6 +4427,10 @@ namespace jp.or.talnonix
                         break;
                     }
                 }
+            }
+            else
+            {
+                Calc_FROUDE(ID, HH, QQ, out FR1, out V, out ASUM, out RC, out WWW);
             }
         }
 
