@@ -27,13 +27,19 @@ namespace Tests
 
         private static T Find<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true).Single();
 
-        /// <summary>Clicks a button; returns the captions of the message boxes it showed, each closed at once.</summary>
-        private static List<string> Click(Form form, string button)
+        /// <summary>Clicks a button; returns the captions of the message boxes it showed, each closed at once.
+        /// A file dialog that it opens picks PICK.</summary>
+        private static List<string> Click(Form form, string button, string pick = null)
         {
             List<string> shown = new List<string>();
             Timer t = new Timer { Interval = 50 };
             t.Tick += (s, e) =>
             {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "DialogForm").ToList())
+                {
+                    f.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = pick;
+                    f.Controls.OfType<Button>().First(c => c.Text == "Open").PerformClick();
+                }
                 foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList())
                 {
                     shown.Add(f.Text);
@@ -84,13 +90,36 @@ namespace Tests
         }
 
         [Fact]
-        public void Quasi2DScreenStaysOpenForAMissingInputFile()
+        public void Quasi2DScreenSavesABrowsedFileOnlyOnConfirm()
+        {
+            string g = Group("004_tiny"), through2 = Path.Combine(g, "through2.csv");
+            File.Copy(Path.Combine(g, "through.csv"), through2);
+            Form form = Open("McQuasi2DSteadyFlowModelPropertyScreen.dll", "McQuasi2DSteadyFlowModel.dll", Paths4(g));
+            Click(form, "m_btInputFile2", through2);
+            Assert.Equal("through2.csv", Find<TextBox>(form, "m_tbInputFile2").Text);
+            Click(form, "AbortButton");
+            Assert.Equal("through.csv", Value("InputFile2"));
+            form = Open("McQuasi2DSteadyFlowModelPropertyScreen.dll", "McQuasi2DSteadyFlowModel.dll", Paths4(g));
+            Click(form, "m_btInputFile2", through2);
+            Assert.Empty(Click(form, "DecideButton"));
+            Assert.Equal(DialogResult.OK, form.DialogResult);
+            Assert.Equal("through2.csv", Value("InputFile2"));
+        }
+
+        [Fact]
+        public void Quasi2DScreenStaysOpenForAMissingStoredOrTypedInputFile()
         {
             Form form = Open("McQuasi2DSteadyFlowModelPropertyScreen.dll", "McQuasi2DSteadyFlowModel.dll", Concat(Paths4(Group("004_tiny")), "--set", "InputFile2=missing.csv"));
             Find<TextBox>(form, "textBox1").Text = "600";
             Assert.Single(Click(form, "DecideButton"));
             Assert.True(form.Visible);
             Assert.Equal(3600, m_csProp.GetStepTime());
+            form.Close();
+            form = Open("McQuasi2DSteadyFlowModelPropertyScreen.dll", "McQuasi2DSteadyFlowModel.dll", Paths4(Group("004_tiny")));
+            Find<TextBox>(form, "m_tbInputFile1").Text = "missing.csv";
+            Assert.Single(Click(form, "DecideButton"));
+            Assert.True(form.Visible);
+            Assert.Equal("cross.csv", Value("InputFile1"));
             form.Close();
         }
 

@@ -120,12 +120,11 @@ namespace jp.or.talnonix
 				
 				m_tbWorkingFolder.Text = strRelativePath.ToString();
 
-				// This is written to the property right away rather than on confirm, so choosing a
-				// path counts even if the dialog is later cancelled.
-				csPropertyInfo.SetInfo(McQuasi2DSteadyFlowModelDefine.PROPERTY_KEY_WORkING_DIR, m_tbWorkingFolder.Text);
+				// The property is written on confirm, so cancelling the form drops this choice.
 				
 				sWorkingFolder_fullpath = dlg.SelectedPath;
 			}
+			dlg.Dispose();
 		}
 		/// <summary>
 		///  使用する横断ファイルを指定するボタンが押された場合の処理
@@ -161,13 +160,10 @@ namespace jp.or.talnonix
 				csScreen.GetRelativePathBasedOnProjectGroup(fullpath, ref strRelativePath);
 				
 				m_tbInputFile1.Text = strRelativePath.ToString();
-
-				// The property is updated immediately, so cancelling the form does not undo this
-				// choice.
-				csPropertyInfo.SetInfo(McQuasi2DSteadyFlowModelDefine.PROPERTY_KEY_INPUT_FILE1, m_tbInputFile1.Text);
 				
 				sInputFile1_fullpath = dlg.FileName;
 			}
+			dlg.Dispose();
 		}
 
 		/// <summary>
@@ -201,11 +197,10 @@ namespace jp.or.talnonix
 				csScreen.GetRelativePathBasedOnProjectGroup(fullpath, ref strRelativePath);
 				
 				m_tbInputFile2.Text = strRelativePath.ToString();
-
-				csPropertyInfo.SetInfo(McQuasi2DSteadyFlowModelDefine.PROPERTY_KEY_INPUT_FILE2, m_tbInputFile2.Text);
 				
 				sInputFile2_fullpath = dlg.FileName;
 			}
+			dlg.Dispose();
 		}
 		/// <summary>
 		///  使用する距離標ファイルを指定するボタンが押された場合の処理
@@ -238,11 +233,10 @@ namespace jp.or.talnonix
 				csScreen.GetRelativePathBasedOnProjectGroup(fullpath, ref strRelativePath);
 				
 				m_tbInputFile3.Text = strRelativePath.ToString();
-
-				csPropertyInfo.SetInfo(McQuasi2DSteadyFlowModelDefine.PROPERTY_KEY_INPUT_FILE3, m_tbInputFile3.Text);
 				
 				sInputFile3_fullpath = dlg.FileName;
 			}
+			dlg.Dispose();
 		}
 
 
@@ -283,11 +277,10 @@ namespace jp.or.talnonix
 				csScreen.GetRelativePathBasedOnProjectGroup(fullpath, ref strRelativePath);
 				
 				m_tbOutputFile.Text = strRelativePath.ToString();
-
-				csPropertyInfo.SetInfo(McQuasi2DSteadyFlowModelDefine.PROPERTY_KEY_OUTPUT_FILE, m_tbOutputFile.Text);
 				
 				sOutputFile_fullpath = dlg.FileName;
 			}
+			dlg.Dispose();
 		}
 
 		/// <summary>
@@ -295,9 +288,8 @@ namespace jp.or.talnonix
 		/// </summary>
 		private void DecideButton_Click(object sender, EventArgs e)
         {
-			// The existence checks below use the full paths rebuilt from the stored property
-			// values, not from the text boxes. This works because every browse button writes the
-			// relative path into the property as soon as a file is picked.
+			// The existence checks below use the full paths rebuilt from the text boxes, which
+			// hold what was typed or browsed.
 			SetFullPath();
 
 			// 作業フォルダ
@@ -473,7 +465,7 @@ namespace jp.or.talnonix
 		/// </summary>
 		private void AbortButton_Click(object sender, EventArgs e)
 		{
-			// Nothing is rolled back here. Properties already set by the browse buttons stay set.
+			// Nothing needs rolling back: the browse buttons only fill the text boxes.
 			DialogResult = DialogResult.Cancel;
 			Close();
 		}
@@ -525,7 +517,7 @@ namespace jp.or.talnonix
 			if (csPropertyInfo != null)
 			{
 				string editText = null;
-				csPropertyInfo.GetInfo(McQuasi2DSteadyFlowModelDefine.PROPERTY_KEY_WORkING_DIR, ref editText);
+				editText = m_tbWorkingFolder.Text.Trim();
 				// A path containing a drive colon or ".." is taken as it is stored. Anything else
 				// is joined to the project group directory, so "InputData\a.txt" becomes
 				// "<group>\InputData\a.txt".
@@ -540,7 +532,7 @@ namespace jp.or.talnonix
 					sWorkingFolder_fullpath = csScreen.GetProjectGroupDirectory().ToString() + "\\" + editText;
 				}
 
-				csPropertyInfo.GetInfo(McQuasi2DSteadyFlowModelDefine.PROPERTY_KEY_INPUT_FILE1, ref editText);
+				editText = m_tbInputFile1.Text.Trim();
 				if (editText.IndexOf(":") >= 0 || editText.IndexOf("..") >= 0)
 				{
 					// 指定されたパスが ":" または ".." を含む場合はそのまま使用する
@@ -552,7 +544,7 @@ namespace jp.or.talnonix
 					sInputFile1_fullpath = csScreen.GetProjectGroupDirectory().ToString() + "\\" + editText;
 				}
 
-				csPropertyInfo.GetInfo(McQuasi2DSteadyFlowModelDefine.PROPERTY_KEY_INPUT_FILE2, ref editText);
+				editText = m_tbInputFile2.Text.Trim();
 				if (editText.IndexOf(":") >= 0 || editText.IndexOf("..") >= 0)
 				{
 					// 指定されたパスが ":" または ".." を含む場合はそのまま使用する
@@ -563,7 +555,7 @@ namespace jp.or.talnonix
 					// 指定されたパスがプロジェクトグループからの相対パスの場合
 					sInputFile2_fullpath = csScreen.GetProjectGroupDirectory().ToString() + "\\" + editText;
 				}
-				csPropertyInfo.GetInfo(McQuasi2DSteadyFlowModelDefine.PROPERTY_KEY_INPUT_FILE3, ref editText);
+				editText = m_tbInputFile3.Text.Trim();
 				if (editText.IndexOf(":") >= 0 || editText.IndexOf("..") >= 0)
 				{
 					// 指定されたパスが ":" または ".." を含む場合はそのまま使用する
@@ -575,7 +567,7 @@ namespace jp.or.talnonix
 					sInputFile3_fullpath = csScreen.GetProjectGroupDirectory().ToString() + "\\" + editText;
 				}
 
-				csPropertyInfo.GetInfo(McQuasi2DSteadyFlowModelDefine.PROPERTY_KEY_OUTPUT_FILE, ref editText);
+				editText = m_tbOutputFile.Text.Trim();
 				if (editText.IndexOf(":") >= 0 || editText.IndexOf("..") >= 0)
 				{
 					// 指定されたパスが ":" または ".." を含む場合はそのまま使用する
