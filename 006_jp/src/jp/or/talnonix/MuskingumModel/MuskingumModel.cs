@@ -56,11 +56,9 @@ namespace jp.or.talnonix.MuskingumModel
                     if ((dim != 1) || (dataKit < 1) || (dataK < 1))
                     {
                         isResult = false;
-                        // The message names the upstream element of input 0, not of the link that
-                        // failed.
                         csErrorInf.AddCheckErrorData(m_csElement.GetID(),
                             (HySKind)MuskingumModelDefine.M_KIND, "Unexpected receive pattern. " +
-                            "(Received from " + m_csInputData[0].GetUpperElementID() + ")");
+                            "(Received from " + csReceiveCellDataIF.GetUpperElementID() + ")");
                     }
                 }
                 else
@@ -68,7 +66,7 @@ namespace jp.or.talnonix.MuskingumModel
                     isResult = false;
                     csErrorInf.AddCheckErrorData(m_csElement.GetID(),
                         (HySKind)MuskingumModelDefine.M_KIND, "Unexpected receive pattern. " +
-                        "(Received from " + m_csInputData[0].GetUpperElementID() + ")");
+                        "(Received from " + csReceiveCellDataIF.GetUpperElementID() + ")");
                 }
             }
 
@@ -115,9 +113,9 @@ namespace jp.or.talnonix.MuskingumModel
                     if ((dim != 1) || (dataKit < 1) || (dataK < 1))
                     {
                         isResult = false;
-                        csErrorInf.AddCheckErrorData(m_csElement.GetID(),
-                            (HySKind)MuskingumModelDefine.M_KIND, "Unexpected receive pattern. " +
-                            "(Received from " + m_csInputData[0].GetUpperElementID() + ")");
+                        csErrorInf.AddCheckErrorData(this.GetID(),
+                            (HySKind)MuskingumModelDefine.M_KIND, "Unexpected send pattern. " +
+                            "(Send to " + csSendCellDataIF.GetLowerElementID() + ")");
                     }
                 }
                 // 02-1-3: 状態出力データ（1次元）
@@ -131,9 +129,9 @@ namespace jp.or.talnonix.MuskingumModel
                     if ((dim != 1) || (dataKit < 1) || (dataK < 1))
                     {
                         isResult = false;
-                        csErrorInf.AddCheckErrorData(m_csElement.GetID(),
-                            (HySKind)MuskingumModelDefine.M_KIND, "Unexpected receive pattern. " +
-                            "(Received from " + m_csInputData[0].GetUpperElementID() + ")");
+                        csErrorInf.AddCheckErrorData(this.GetID(),
+                            (HySKind)MuskingumModelDefine.M_KIND, "Unexpected send pattern. " +
+                            "(Send to " + csSendCellDataIF.GetLowerElementID() + ")");
                     }
                 }
                 else

@@ -59,14 +59,14 @@ namespace jp.or.talnonix.UnitGraph
                     {
                         rtn = false;
                         csErrorInf.AddCheckErrorData(m_csElement.GetID(), UnitGraphDefine.M_KIND,
-                            "Unexpected receive pattern. (Received from " + m_csInputData[0].GetUpperElementID().ToString() + ")");
+                            "Unexpected receive pattern. (Received from " + cell.GetUpperElementID().ToString() + ")");
                     }
                 }
                 else
                 {
                     rtn = false;
                     csErrorInf.AddCheckErrorData(m_csElement.GetID(), UnitGraphDefine.M_KIND,
-                        "Unexpected receive pattern. (Received from " + m_csInputData[0].GetUpperElementID().ToString() + ")");
+                        "Unexpected receive pattern. (Received from " + cell.GetUpperElementID().ToString() + ")");
                 }
             }
 
@@ -106,8 +106,8 @@ namespace jp.or.talnonix.UnitGraph
                     if (dim != 1 || vNoCount < 1 || vlstCount < 1)
                     {
                         rtn = false;
-                        csErrorInf.AddCheckErrorData(m_csElement.GetID(), UnitGraphDefine.M_KIND,
-                            "Unexpected receive pattern. (Received from " + m_csInputData[0].GetUpperElementID().ToString() + ")");
+                        csErrorInf.AddCheckErrorData(GetID(), UnitGraphDefine.M_KIND,
+                            "Unexpected send pattern. (Send to " + cell.GetLowerElementID().ToString() + ")");
                     }
                 }
                 else

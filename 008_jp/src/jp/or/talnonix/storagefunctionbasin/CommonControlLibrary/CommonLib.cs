@@ -47,20 +47,15 @@ namespace jp.or.talnonix.storagefunctionbasin.CommonControlLibrary
         /// <returns>絶対パス</returns>
         public static String GetFullPath(String fileNamePath)
         {
-            // Null and empty input are returned unchanged, because the Uri constructor would not
-            // resolve them against the base.
+            // Null and empty input are returned unchanged, since they name no file.
             if (fileNamePath == null || fileNamePath.Length == 0)
             {
                 return fileNamePath;
             }
 
-            // The trailing backslash makes the startup folder act as a directory base; without it,
-            // the last folder name would be replaced during resolution. An absolute fileNamePath
-            // overrides the base entirely.
-            Uri uri = new Uri(new Uri(Application.StartupPath + @"\"), fileNamePath);
-            // LocalPath gives an OS file path with escaped characters decoded, for example %20
-            // becomes a space.
-            return uri.LocalPath;
+            // A relative path is taken from the startup folder; an absolute fileNamePath overrides
+            // it entirely. The name is kept as written, "#" and "%20" included.
+            return Path.GetFullPath(Path.Combine(Application.StartupPath, fileNamePath));
         }
     }
 }
