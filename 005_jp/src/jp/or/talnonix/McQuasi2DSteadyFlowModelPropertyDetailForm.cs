@@ -94,7 +94,6 @@ namespace jp.or.talnonix
 		/// </summary>
 		private void m_btWorkingFolder_Click(object sender, EventArgs e)
 		{
-			McModelPropertyInfo csPropertyInfo = m_csPropertyInfo as McModelPropertyInfo;
 			McQuasi2DSteadyFlowModelPropertyScreen csScreen = m_csScreen as McQuasi2DSteadyFlowModelPropertyScreen;
 			FolderBrowserDialog dlg = new FolderBrowserDialog();
 
@@ -131,7 +130,6 @@ namespace jp.or.talnonix
 		/// </summary>
 		private void m_btInputFile1_Click(object sender, EventArgs e)
 		{
-			McModelPropertyInfo csPropertyInfo = m_csPropertyInfo as McModelPropertyInfo;
 			McQuasi2DSteadyFlowModelPropertyScreen csScreen = m_csScreen as McQuasi2DSteadyFlowModelPropertyScreen;
 			OpenFileDialog dlg = new OpenFileDialog();
 
@@ -171,7 +169,6 @@ namespace jp.or.talnonix
 		/// </summary>
 		private void m_btInputFile2_Click(object sender, EventArgs e)
 		{
-			McModelPropertyInfo csPropertyInfo = m_csPropertyInfo as McModelPropertyInfo;
 			McQuasi2DSteadyFlowModelPropertyScreen csScreen = m_csScreen as McQuasi2DSteadyFlowModelPropertyScreen;
 			OpenFileDialog dlg = new OpenFileDialog();
 
@@ -207,7 +204,6 @@ namespace jp.or.talnonix
 		/// </summary>
 		private void m_btInputFile3_Click(object sender, EventArgs e)
 		{
-			McModelPropertyInfo csPropertyInfo = m_csPropertyInfo as McModelPropertyInfo;
 			McQuasi2DSteadyFlowModelPropertyScreen csScreen = m_csScreen as McQuasi2DSteadyFlowModelPropertyScreen;
 			OpenFileDialog dlg = new OpenFileDialog();
 
@@ -246,7 +242,6 @@ namespace jp.or.talnonix
 		/// </summary>
 		private void m_btOutputFile_Click(object sender, EventArgs e)
 		{
-			McModelPropertyInfo csPropertyInfo = m_csPropertyInfo as McModelPropertyInfo;
 			McQuasi2DSteadyFlowModelPropertyScreen csScreen = m_csScreen as McQuasi2DSteadyFlowModelPropertyScreen;
 			SaveFileDialog dlg = new SaveFileDialog();
 
