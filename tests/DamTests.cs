@@ -9,7 +9,7 @@ using static Tests.HostRun;
 
 namespace Tests
 {
-    /// <summary>DamConstantRateDischarging (constant-rate control) and 002_jp (no gates), the dam parts.</summary>
+    /// <summary>DamConstantRateDischarging (constant-rate control) and DamNoGateDischarging (no gates), the dam parts.</summary>
     public class DamTests
     {
         private const string Dll1 = "DamConstantRateDischarging.dll", Dll2 = "DamNoGateDischarging.dll";
