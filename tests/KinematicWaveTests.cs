@@ -5,7 +5,7 @@ using static Tests.HostRun;
 
 namespace Tests
 {
-    /// <summary>003_jp, the kinematic-wave river.</summary>
+    /// <summary>KinematicWaveRiver, the kinematic-wave river.</summary>
     public class KinematicWaveTests
     {
         private const string Dll = "KinematicWaveRiver.dll";
