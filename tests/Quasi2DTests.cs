@@ -7,7 +7,7 @@ using static Tests.HostRun;
 
 namespace Tests
 {
-    /// <summary>004_jp, quasi-2D steady flow.</summary>
+    /// <summary>McQuasi2DSteadyFlowModel, quasi-2D steady flow.</summary>
     public class Quasi2DTests
     {
         private const string Dll = "McQuasi2DSteadyFlowModel.dll";
