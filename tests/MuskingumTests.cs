@@ -4,7 +4,7 @@ using static Tests.HostRun;
 
 namespace Tests
 {
-    /// <summary>006_jp, Muskingum routing.</summary>
+    /// <summary>MuskingumModel, Muskingum routing.</summary>
     public class MuskingumTests
     {
         private const string Dll = "MuskingumModel.dll";
