@@ -10,7 +10,7 @@ using static Tests.HostRun;
 
 namespace Tests
 {
-    /// <summary>McQuasi2DSteadyFlowModelPropertyScreen (screen of 004) and 008_jp (screen of 007), driven under Xvfb.</summary>
+    /// <summary>McQuasi2DSteadyFlowModelPropertyScreen (screen of 004) and StorageFunctionBasinProperty (screen of 007), driven under Xvfb.</summary>
     public class ScreenTests
     {
         private McCellModelPropertyInfo m_csProp;
