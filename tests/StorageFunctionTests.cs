@@ -9,7 +9,7 @@ using static Tests.HostRun;
 
 namespace Tests
 {
-    /// <summary>StorageFunctionBasin (storage-function basin) and 009_jportalnonix (storage-function river).</summary>
+    /// <summary>StorageFunctionBasin (storage-function basin) and StorageFunctionRiver (storage-function river).</summary>
     public class StorageFunctionTests
     {
         private const string Basin = "StorageFunctionBasin.dll", River = "StorageFunctionRiver.dll";
