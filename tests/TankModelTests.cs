@@ -4,7 +4,7 @@ using static Tests.HostRun;
 
 namespace Tests
 {
-    /// <summary>010_jp, the four-stage tank model.</summary>
+    /// <summary>TankModel, the four-stage tank model.</summary>
     public class TankModelTests
     {
         private const string Dll = "TankModel.dll";
