@@ -6,7 +6,7 @@ using static Tests.HostRun;
 
 namespace Tests
 {
-    /// <summary>011_jp, the unit graph.</summary>
+    /// <summary>UnitGraph, the unit graph.</summary>
     public class UnitGraphTests
     {
         private const string Dll = "UnitGraph.dll";
