@@ -31,7 +31,7 @@ namespace jp.or.talnonix.DamConstantRateDischargingModel {
             bool bRet = true;
 
             if (lInputDataNum == 0) {
-                csErrorInf.AddCheckErrorData(this.GetID(), (HySKind)DamConstantRateDischargingDefine.DamConstantRateDischarging_MODEL_KIND,
+                csErrorInf.AddCheckErrorData(this.GetID(), DamConstantRateDischargingDefine.DamConstantRateDischarging_MODEL_KIND,
                     "No receive data");
                 return false;
             }
@@ -39,7 +39,7 @@ namespace jp.or.talnonix.DamConstantRateDischargingModel {
             for (long i = 0; i < lInputDataNum; i++) {
                 if (!(DamConstantRateDischargingDefine.IN_PATTERN.Equals(csInputCellData[i].GetReceivePatternID())) &&
                     !(DamConstantRateDischargingDefine.IN_PATTERN_P.Equals(csInputCellData[i].GetReceivePatternID()) )) {
-                    csErrorInf.AddCheckErrorData(this.GetID(), (HySKind)DamConstantRateDischargingDefine.DamConstantRateDischarging_MODEL_KIND,
+                    csErrorInf.AddCheckErrorData(this.GetID(), DamConstantRateDischargingDefine.DamConstantRateDischarging_MODEL_KIND,
                       "Unexpected receive data type. (Received from " + csInputCellData[i].GetUpperElementID().ToString() + ")");
                     bRet = false;
                 }
@@ -70,7 +70,7 @@ namespace jp.or.talnonix.DamConstantRateDischargingModel {
                 } else if (DamConstantRateDischargingDefine.OUT_STORAGE_PATTERN.Equals(csOutputCellData[i].GetSendPatternID()) || DamConstantRateDischargingDefine.OUT_STORAGE_PATTERN_P.Equals(csOutputCellData[i].GetSendPatternID())) {
                     csListOutStorage.Add(i);
                 } else {
-                    csErrorInf.AddCheckErrorData(this.GetID(), (HySKind)DamConstantRateDischargingDefine.DamConstantRateDischarging_MODEL_KIND,
+                    csErrorInf.AddCheckErrorData(this.GetID(), DamConstantRateDischargingDefine.DamConstantRateDischarging_MODEL_KIND,
                         "Unexpected send data type");
                     bRet = false;
                 }
@@ -252,9 +252,9 @@ namespace jp.or.talnonix.DamConstantRateDischargingModel {
             int index = 0;
             try
             {
-                using (StreamReader readername = new StreamReader(m_csRMInf.m_sHvFile, System.Text.Encoding.GetEncoding("Shift_JIS")))
+                using (StreamReader reader = new StreamReader(m_csRMInf.m_sHvFile, System.Text.Encoding.GetEncoding("Shift_JIS")))
                 {
-                    while ((line = readername.ReadLine()) != null)
+                    while ((line = reader.ReadLine()) != null)
                     {
                         string[] strAry = line.Split(',');
                         // More data rows than the declared count raise IndexOutOfRangeException,
@@ -302,7 +302,7 @@ namespace jp.or.talnonix.DamConstantRateDischargingModel {
         // ダム一定量放流（極値形）
 
         public void damConstRateConstDisc(double ddt, double QR_U, double QR_U_b, ref double QR_D_sub, double QR_D_b,
-            double damH3, double damH4, double damH5, double damH1, double damH2, ref double Hdam_sub, ref double Hdam_b,
+            double dQc, double da, double dQmax, double damH1, double damH2, ref double Hdam_sub, ref double Hdam_b,
             long ldamHV, double[] ddamH, double[] ddamV, bool bato, ref double dvol, ref double QR_D_tds, ref bool flg_tds)
         {
 
@@ -310,10 +310,10 @@ namespace jp.or.talnonix.DamConstantRateDischargingModel {
             double Hdam = Hdam_sub;
 
             double t_vol = 0;
-            double t_level = 0;
-            double p_level = 0;
+            double t_vol_b = 0;
+            double d_vol = 0;
 
-            double level_kijun = 0;
+            double QR_D_kijun = 0;
 
 
             // ダムの貯水容量
@@ -324,7 +324,7 @@ namespace jp.or.talnonix.DamConstantRateDischargingModel {
                 {
                     // Linear interpolation; for example, with H 10→20 and V 100→300, a level of 15
                     // gives 200.
-                    t_level = ((Hdam_b - ddamH[jj - 1]) * ddamV[jj]
+                    t_vol_b = ((Hdam_b - ddamH[jj - 1]) * ddamV[jj]
                           + (ddamH[jj] - Hdam_b) * ddamV[jj - 1]) / (ddamH[jj] - ddamH[jj - 1]);
                     break;
                 }
@@ -332,7 +332,7 @@ namespace jp.or.talnonix.DamConstantRateDischargingModel {
 
             // Below the control flow, the outflow equals the inflow and the frozen state is
             // cleared.
-            if (QR_U <= damH3 && QR_D_b < damH3)
+            if (QR_U <= dQc && QR_D_b < dQc)
             {
                 QR_D = QR_U;
                 flg_tds = false;
@@ -340,10 +340,10 @@ namespace jp.or.talnonix.DamConstantRateDischargingModel {
             else
             {
                 //-------------------------------------
-                // 計算用水位算出
-                level_kijun = (QR_U - damH3) * damH4 + damH3;
-                if (level_kijun >= damH5)
-                    level_kijun = damH5;
+                // 計算用放流量算出
+                QR_D_kijun = (QR_U - dQc) * da + dQc;
+                if (QR_D_kijun >= dQmax)
+                    QR_D_kijun = dQmax;
 
                 //-------------------------------------
                 if (QR_U <= QR_U_b)
@@ -375,8 +375,8 @@ namespace jp.or.talnonix.DamConstantRateDischargingModel {
                 }
                 else
                 {
-                    if (level_kijun >= QR_D_b)
-                        QR_D = level_kijun;
+                    if (QR_D_kijun >= QR_D_b)
+                        QR_D = QR_D_kijun;
                     else
                         QR_D = QR_D_b;
                 }
@@ -385,8 +385,8 @@ namespace jp.or.talnonix.DamConstantRateDischargingModel {
 
             // The storage change equals (inflow - outflow) × step seconds, and storage is clamped
             // at zero.
-            p_level = (QR_U - QR_D) * ddt;
-            t_vol = t_level + p_level;
+            d_vol = (QR_U - QR_D) * ddt;
+            t_vol = t_vol_b + d_vol;
 
             if (t_vol <= 0)
                 t_vol = 0;

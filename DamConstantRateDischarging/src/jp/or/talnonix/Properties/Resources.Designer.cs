@@ -158,9 +158,9 @@ namespace jp.or.talnonix.Properties {
         /// <summary>
         ///   Looks up a localized string similar to 水位.
         /// </summary>
-        internal static string STRING_ROBISOS_LEVEL {
+        internal static string STRING_RULE_CURVE_LEVEL {
             get {
-                return ResourceManager.GetString("STRING_ROBISOS_LEVEL", resourceCulture);
+                return ResourceManager.GetString("STRING_RULE_CURVE_LEVEL", resourceCulture);
             }
         }
         

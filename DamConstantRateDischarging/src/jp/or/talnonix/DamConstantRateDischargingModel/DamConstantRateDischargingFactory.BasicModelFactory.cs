@@ -72,8 +72,6 @@ namespace jp.or.talnonix.DamConstantRateDischargingModel
             }
             //プロパティーの生成
             McCellModelPropertyInfo model = null;
-            // Compared with == while CreateCalModel and CreateCalInfo use Equals; which model
-            // kinds match here depends on how HySObjectKind defines ==.
             if (csModelKind == DamConstantRateDischargingDefine.DamConstantRateDischarging_MODEL_KIND)
             {
                 model = new DamConstantRateDischargingPropertyInfo(csLibraryID, csModelKind);
@@ -86,14 +84,12 @@ namespace jp.or.talnonix.DamConstantRateDischargingModel
                 model.SetInfo("m_dQc", 300.0d);
                 //定率放流率[1/day]
                 model.AddInfoType("m_da", Properties.Resources.STRING_RATE, McDefine.ValKind.VT_DOUBLE);
-                // Rate is per day, so 0.5 means half a day's worth per day; convert to the 600 s
-                // step before applying (600 / 86400 of a day).
                 model.SetInfo("m_da", 0.5d);
                 //最大放流量[m3/s]
                 model.AddInfoType("m_dQmax", Properties.Resources.STRING_MAXIMUM_OUTFLOW, McDefine.ValKind.VT_DOUBLE);
                 model.SetInfo("m_dQmax", 1500.0d);
                 //ルール曲線満水位[m]
-                model.AddInfoType("m_dDamH1", Properties.Resources.STRING_ROBISOS_LEVEL, McDefine.ValKind.VT_DOUBLE);
+                model.AddInfoType("m_dDamH1", Properties.Resources.STRING_RULE_CURVE_LEVEL, McDefine.ValKind.VT_DOUBLE);
                 model.SetInfo("m_dDamH1", 150.0d);
                 //ダム水位判定[-]
                 model.AddInfoType("m_bato", Properties.Resources.STRING_CONDITION, McDefine.ValKind.VT_BOOL);
@@ -198,7 +194,7 @@ namespace jp.or.talnonix.DamConstantRateDischargingModel
                 return null;
             }
             // data stays null for an unknown kind, so the caller receives null.
-            McInitialInfo data = null; ;
+            McInitialInfo data = null;
             if (csModelKind.Equals(DamConstantRateDischargingDefine.DamConstantRateDischarging_MODEL_KIND))
             {
                 data = new DamConstantRateDischargingInitialData(csLibraryID, csModelKind);
@@ -216,10 +212,9 @@ namespace jp.or.talnonix.DamConstantRateDischargingModel
         /// <returns>HySDataLinkedList モデルの情報</returns>
         public override HySDataLinkedList GetCalModelInfoList()
         {
-            McModelInfo moi = null;
             // Lists the model under the CAL_DAM_MODELS group in the catalogue, with its kind and
             // display name.
-            moi = new McModelInfo(this.GetFactoryID(), McModelLibraryDefine.DIVISION_CALCULATION_MODEL, new HySObjectKind("CAL_DAM_MODELS"),
+            McModelInfo moi = new McModelInfo(this.GetFactoryID(), McModelLibraryDefine.DIVISION_CALCULATION_MODEL, new HySObjectKind("CAL_DAM_MODELS"),
                     DamConstantRateDischargingDefine.DamConstantRateDischarging_MODEL_KIND, DamConstantRateDischargingDefine.DamConstantRateDischarging_MODEL_NAME);
             moi.SetVersionInf(Properties.Resources.STRING_VERSION);
             moi.SetSummaryInf(Properties.Resources.STRING_STATEMODEL_INFO);
