@@ -19,7 +19,7 @@ namespace CommonMP.HYMCO.Interface
         {
             DOUBLE = 0, VT_DOUBLE = 0, VALKIND_DOUBLE = 0, VAL_KIND_DOUBLE = 0, HyeValKind05_f2345 = 0,
             LONG = 1, VAL_KIND_INTEGER = 1,
-            STRING = 2, VT_STRING = 2, eString = 2,
+            STRING = 2, VT_STRING = 2,
             VT_BOOL = 3,
             DIR_PATH = 4
         }

@@ -45,7 +45,7 @@ namespace jp.or.talnonix.DamNoGateDischarging
             // Any other model kind yields null, so callers must handle a null model.
             if( csModelKind.Equals(DamNoGateDischargingDefine.NATURAL_MODEL_KIND))
             {
-                pCalModel = (McBasicCalculateModelBase)new DamNoGateDischargingModel();
+                pCalModel = new DamNoGateDischargingModel();
             }
             return pCalModel;
         }
@@ -61,7 +61,7 @@ namespace jp.or.talnonix.DamNoGateDischarging
             // Same rule as CreateCalModel: an unknown kind returns null.
             if( csModelKind.Equals(DamNoGateDischargingDefine.NATURAL_MODEL_KIND) )
             {
-                pCalInfo = (McCalInfo)new DamNoGateDischargingCalInfo( );
+                pCalInfo = new DamNoGateDischargingCalInfo( );
             }
             return pCalInfo;
         }
@@ -84,9 +84,6 @@ namespace jp.or.talnonix.DamNoGateDischarging
             //--生成
             DamNoGateDischargingPropertyData pModelProperty = null;
 
-            // This compares references with ==, unlike the Equals used elsewhere, so only the
-            // shared NATURAL_MODEL_KIND instance matches; an equal but distinct kind object
-            // returns null.
             if( csModelKind == DamNoGateDischargingDefine.NATURAL_MODEL_KIND)
             {
                 pModelProperty = new DamNoGateDischargingPropertyData(csLibraryID, csModelKind);
@@ -108,23 +105,22 @@ namespace jp.or.talnonix.DamNoGateDischarging
                 pModelProperty.SetInfo("m_lHQtbl", (long)iNum);
 
                 pModelProperty.AddInfoType("m_dDamcon", Resources.STRING_IN_EQ_OUT_LEVEL, McDefine.ValKind.DOUBLE);
-                // Level offset between the inflow point and the discharge point, with a default of
-                // 200.0.
+                // Crest level at which the outflow equals the inflow, with a default of 200.0.
                 pModelProperty.SetInfo("m_dDamcon", 200.0);
                 
-                var info3 = new SortedList<string, Object>();
+                var infoData = new SortedList<string, Object>();
                 string[] strArray = { "HQtable01.csv", "HQtable02.csv", "HQtable03.csv" };
                 // The discharge table file names are stored as a string array in a separate info
                 // list instead of as typed entries, so they do not appear through AddInfoType.
-                info3.Add("m_s2", strArray);
-                pModelProperty.SetInfoData(info3);
+                infoData.Add("m_s2", strArray);
+                pModelProperty.SetInfoData(infoData);
 
                 // Each port follows the same order: create the pattern, describe one data cell
                 // (index 0) with its kind and unit, attach it, then register it as receive or
                 // send.
                 McTranInfoPattern pTranPattern = (McTranInfoPattern)pModelProperty.CreateTranInforPattern(DamNoGateDischargingDefine.IN_PATTERN, McTranInfoDefine.D1_CELL_SERIAL, Resources.STRING_QUANTITY_IN);
                 HySDataCharacteristicInCell pCellDataCharacteristic = pTranPattern.CreateCellDataCharacteristic(1);
-                pCellDataCharacteristic.SetDataKind(0, (string)Resources.STRING_QUANTITY_IN, HySDataKindDefine.QUANTITY_OF_WATER_FLOW, "m3/s");
+                pCellDataCharacteristic.SetDataKind(0, Resources.STRING_QUANTITY_IN, HySDataKindDefine.QUANTITY_OF_WATER_FLOW, "m3/s");
                 pTranPattern.SetCellDataCharacteristic(pCellDataCharacteristic);
                 // Inflow is received with linear interpolation so the model can read values at its
                 // own time step when the sender's step differs.
@@ -133,7 +129,7 @@ namespace jp.or.talnonix.DamNoGateDischarging
 
                 pTranPattern = (McTranInfoPattern)pModelProperty.CreateTranInforPattern(DamNoGateDischargingDefine.IN_PATTERN_P, McTranInfoDefine.SINGLE_CELL_SERIAL, Resources.STRING_QUANTITY_IN);
                 pCellDataCharacteristic = pTranPattern.CreateCellDataCharacteristic(1);
-                pCellDataCharacteristic.SetDataKind(0, (string)Resources.STRING_QUANTITY_IN, HySDataKindDefine.QUANTITY_OF_WATER_FLOW, "m3/s");
+                pCellDataCharacteristic.SetDataKind(0, Resources.STRING_QUANTITY_IN, HySDataKindDefine.QUANTITY_OF_WATER_FLOW, "m3/s");
                 pTranPattern.SetCellDataCharacteristic(pCellDataCharacteristic);
                 pTranPattern.SetInterpolateType(HySDefine.InterpolateType.LINEAR_INTERPOLATE);
                 pModelProperty.AddReceivePattern(pTranPattern);
@@ -141,38 +137,38 @@ namespace jp.or.talnonix.DamNoGateDischarging
                 // Send patterns set no interpolation type; only the received inflow ports set one.
                 pTranPattern = (McTranInfoPattern)pModelProperty.CreateTranInforPattern(DamNoGateDischargingDefine.OUT_FLOW_PATTERN, McTranInfoDefine.D1_CELL_SERIAL, Resources.STRING_QUANTITY_OUT);
                 pCellDataCharacteristic = pTranPattern.CreateCellDataCharacteristic(1);
-                pCellDataCharacteristic.SetDataKind(0, (string)Resources.STRING_QUANTITY_OUT, HySDataKindDefine.QUANTITY_OF_WATER_FLOW, "m3/s");
+                pCellDataCharacteristic.SetDataKind(0, Resources.STRING_QUANTITY_OUT, HySDataKindDefine.QUANTITY_OF_WATER_FLOW, "m3/s");
                 pTranPattern.SetCellDataCharacteristic(pCellDataCharacteristic);
                 pModelProperty.AddSendPattern(pTranPattern);
 
                 pTranPattern = (McTranInfoPattern)pModelProperty.CreateTranInforPattern(DamNoGateDischargingDefine.OUT_FLOW_PATTERN_P, McTranInfoDefine.SINGLE_CELL_SERIAL, Resources.STRING_QUANTITY_OUT);
                 pCellDataCharacteristic = pTranPattern.CreateCellDataCharacteristic(1);
-                pCellDataCharacteristic.SetDataKind(0, (string)Resources.STRING_QUANTITY_OUT, HySDataKindDefine.QUANTITY_OF_WATER_FLOW, "m3/s");
+                pCellDataCharacteristic.SetDataKind(0, Resources.STRING_QUANTITY_OUT, HySDataKindDefine.QUANTITY_OF_WATER_FLOW, "m3/s");
                 pTranPattern.SetCellDataCharacteristic(pCellDataCharacteristic);
                 pModelProperty.AddSendPattern(pTranPattern);
 
                 pTranPattern = (McTranInfoPattern)pModelProperty.CreateTranInforPattern(DamNoGateDischargingDefine.OUT_STAGE_PATTERN, McTranInfoDefine.D1_CELL_SERIAL, Resources.STRING_RESERVOIR_LEVEL);
                 pCellDataCharacteristic = pTranPattern.CreateCellDataCharacteristic(1);
-                pCellDataCharacteristic.SetDataKind(0, (string)Resources.STRING_RESERVOIR_LEVEL, HySDataKindDefine.WATER_LEVEL, "m");
+                pCellDataCharacteristic.SetDataKind(0, Resources.STRING_RESERVOIR_LEVEL, HySDataKindDefine.WATER_LEVEL, "m");
                 pTranPattern.SetCellDataCharacteristic(pCellDataCharacteristic);
                 pModelProperty.AddSendPattern(pTranPattern);
 
                 pTranPattern = (McTranInfoPattern)pModelProperty.CreateTranInforPattern(DamNoGateDischargingDefine.OUT_STAGE_PATTERN_P, McTranInfoDefine.SINGLE_CELL_SERIAL, Resources.STRING_RESERVOIR_LEVEL);
                 pCellDataCharacteristic = pTranPattern.CreateCellDataCharacteristic(1);
-                pCellDataCharacteristic.SetDataKind(0, (string)Resources.STRING_RESERVOIR_LEVEL, HySDataKindDefine.WATER_LEVEL, "m");
+                pCellDataCharacteristic.SetDataKind(0, Resources.STRING_RESERVOIR_LEVEL, HySDataKindDefine.WATER_LEVEL, "m");
                 pTranPattern.SetCellDataCharacteristic(pCellDataCharacteristic);
                 pModelProperty.AddSendPattern(pTranPattern);
 
                 pTranPattern = (McTranInfoPattern)pModelProperty.CreateTranInforPattern(DamNoGateDischargingDefine.OUT_STORAGE_PATTERN, McTranInfoDefine.D1_CELL_SERIAL, Resources.STRING_STORAGE_VOLUME);
                 pCellDataCharacteristic = pTranPattern.CreateCellDataCharacteristic(1);
                 // Storage is sent as a volume in m3, while flow is in m3/s and level in m.
-                pCellDataCharacteristic.SetDataKind(0, (string)Resources.STRING_STORAGE_VOLUME, HySDataKindDefine.WATER_VOLUME, "m3");
+                pCellDataCharacteristic.SetDataKind(0, Resources.STRING_STORAGE_VOLUME, HySDataKindDefine.WATER_VOLUME, "m3");
                 pTranPattern.SetCellDataCharacteristic(pCellDataCharacteristic);
                 pModelProperty.AddSendPattern(pTranPattern);
 
                 pTranPattern = (McTranInfoPattern)pModelProperty.CreateTranInforPattern(DamNoGateDischargingDefine.OUT_STORAGE_PATTERN_P, McTranInfoDefine.SINGLE_CELL_SERIAL, Resources.STRING_STORAGE_VOLUME);
                 pCellDataCharacteristic = pTranPattern.CreateCellDataCharacteristic(1);
-                pCellDataCharacteristic.SetDataKind(0, (string)Resources.STRING_STORAGE_VOLUME, HySDataKindDefine.WATER_VOLUME, "m3");
+                pCellDataCharacteristic.SetDataKind(0, Resources.STRING_STORAGE_VOLUME, HySDataKindDefine.WATER_VOLUME, "m3");
                 pTranPattern.SetCellDataCharacteristic(pCellDataCharacteristic);
                 pModelProperty.AddSendPattern(pTranPattern);
 
@@ -198,18 +194,18 @@ namespace jp.or.talnonix.DamNoGateDischarging
             }
 
             //--生成
-            McInitialInfo pInitilInfo = null;
+            McInitialInfo pInitialInfo = null;
             if( csModelKind.Equals(DamNoGateDischargingDefine.NATURAL_MODEL_KIND))
             {
 
-                pInitilInfo = new McInitialInfo(csLibraryID, csModelKind);
-                pInitilInfo.AddInfoType("m_dInitStage", Properties.Resources.STRING_RESERVOIR_LEVEL_INI2, McDefine.ValKind.DOUBLE);
+                pInitialInfo = new McInitialInfo(csLibraryID, csModelKind);
+                pInitialInfo.AddInfoType("m_dInitStage", Properties.Resources.STRING_RESERVOIR_LEVEL_INI2, McDefine.ValKind.DOUBLE);
                 // Default initial reservoir level of 100.0; it is the only initial value
                 // registered.
-                pInitilInfo.SetInfo("m_dInitStage", 100.0);
+                pInitialInfo.SetInfo("m_dInitStage", 100.0);
 
             }
-            return pInitilInfo;
+            return pInitialInfo;
         }
 
         //-******************************************************
@@ -220,11 +216,9 @@ namespace jp.or.talnonix.DamNoGateDischarging
         /// <returns>モデル一覧リスト</returns>
         public override HySDataLinkedList GetCalModelInfoList()
         {
-            McModelInfo pInfo = null;
-
             // Lists the model under the dam model group "CAL_DAM_MODELS" as a calculation model,
             // with this library's ID and kind.
-            pInfo = new McModelInfo(this.GetFactoryID(), McModelLibraryDefine.DIVISION_CALCULATION_MODEL,      new HySObjectKind("CAL_DAM_MODELS"), DamNoGateDischargingDefine.NATURAL_MODEL_KIND, DamNoGateDischargingDefine.NATURAL_MODEL_NAME);
+            McModelInfo pInfo = new McModelInfo(this.GetFactoryID(), McModelLibraryDefine.DIVISION_CALCULATION_MODEL, new HySObjectKind("CAL_DAM_MODELS"), DamNoGateDischargingDefine.NATURAL_MODEL_KIND, DamNoGateDischargingDefine.NATURAL_MODEL_NAME);
             pInfo.SetVersionInf("Ver1.0 ");
             pInfo.SetSummaryInf(Properties.Resources.STRING_STATEMODEL_INFO);
             pInfo.SetCreatorInf(Properties.Resources.STRING_Dev);

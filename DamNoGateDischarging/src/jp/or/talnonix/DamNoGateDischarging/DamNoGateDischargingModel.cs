@@ -10,7 +10,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text;
 
-namespace jp.@or.talnonix.DamNoGateDischarging
+namespace jp.or.talnonix.DamNoGateDischarging
 {
     /// <summary>
     /// 無堰式調整池モデル
@@ -63,7 +63,6 @@ namespace jp.@or.talnonix.DamNoGateDischarging
                 long iInNum = 0;
                 for (long iRecv = 0; iRecv < lInputDataNum; iRecv++)
                 {
-                    McModelCellCorrespondenceInf srcValueList = csInputCellData[iRecv].GetCellIDData();
                     if (DamNoGateDischargingDefine.IN_PATTERN.Equals(csInputCellData[iRecv].GetReceivePatternID()) || DamNoGateDischargingDefine.IN_PATTERN_P.Equals(csInputCellData[iRecv].GetReceivePatternID()))
                     {
                         // IN
@@ -91,22 +90,22 @@ namespace jp.@or.talnonix.DamNoGateDischarging
             m_csRMInf.m_lOutStageIndx = new long[lOutputDataNum];
             m_csRMInf.m_lOutStorageDataNum = 0;
             m_csRMInf.m_lOutStorageIndx = new long[lOutputDataNum];
-            for (long iRect = 0; iRect < lOutputDataNum; iRect++)
+            for (long iSend = 0; iSend < lOutputDataNum; iSend++)
             {
-                if (DamNoGateDischargingDefine.OUT_FLOW_PATTERN.Equals(csOutputCellData[iRect].GetSendPatternID()) || DamNoGateDischargingDefine.OUT_FLOW_PATTERN_P.Equals(csOutputCellData[iRect].GetSendPatternID()))
+                if (DamNoGateDischargingDefine.OUT_FLOW_PATTERN.Equals(csOutputCellData[iSend].GetSendPatternID()) || DamNoGateDischargingDefine.OUT_FLOW_PATTERN_P.Equals(csOutputCellData[iSend].GetSendPatternID()))
                 {
                     // OUT_FLOW
-                    m_csRMInf.m_lOutFlowIndx[m_csRMInf.m_lOutFlowDataNum++] = iRect;
+                    m_csRMInf.m_lOutFlowIndx[m_csRMInf.m_lOutFlowDataNum++] = iSend;
                 }
-                else if (DamNoGateDischargingDefine.OUT_STAGE_PATTERN.Equals(csOutputCellData[iRect].GetSendPatternID()) || DamNoGateDischargingDefine.OUT_STAGE_PATTERN_P.Equals(csOutputCellData[iRect].GetSendPatternID()))
+                else if (DamNoGateDischargingDefine.OUT_STAGE_PATTERN.Equals(csOutputCellData[iSend].GetSendPatternID()) || DamNoGateDischargingDefine.OUT_STAGE_PATTERN_P.Equals(csOutputCellData[iSend].GetSendPatternID()))
                 {
                     // OUT_STAGE
-                    m_csRMInf.m_lOutStageIndx[m_csRMInf.m_lOutStageDataNum++] = iRect;
+                    m_csRMInf.m_lOutStageIndx[m_csRMInf.m_lOutStageDataNum++] = iSend;
                 }
-                else if (DamNoGateDischargingDefine.OUT_STORAGE_PATTERN.Equals(csOutputCellData[iRect].GetSendPatternID()) || DamNoGateDischargingDefine.OUT_STORAGE_PATTERN_P.Equals(csOutputCellData[iRect].GetSendPatternID()))
+                else if (DamNoGateDischargingDefine.OUT_STORAGE_PATTERN.Equals(csOutputCellData[iSend].GetSendPatternID()) || DamNoGateDischargingDefine.OUT_STORAGE_PATTERN_P.Equals(csOutputCellData[iSend].GetSendPatternID()))
                 {
                     // OUT_STORAGE
-                    m_csRMInf.m_lOutStorageIndx[m_csRMInf.m_lOutStorageDataNum++] = iRect;
+                    m_csRMInf.m_lOutStorageIndx[m_csRMInf.m_lOutStorageDataNum++] = iSend;
                 }
                 else
                 {
@@ -248,7 +247,7 @@ namespace jp.@or.talnonix.DamNoGateDischarging
             bool bRes = false;
             // m_csRMInf is set here, so SetProperty must run before the connection checks and
             // Initialize, which write into it.
-            m_csRMInf = ((DamNoGateDischargingCalInfo)m_csCalInfo);
+            m_csRMInf = (DamNoGateDischargingCalInfo)m_csCalInfo;
 
             // 取得した値をメンバーに格納しておく
             DamNoGateDischargingPropertyData proItem = csCellMdlPropertyInfo as DamNoGateDischargingPropertyData;
@@ -261,7 +260,7 @@ namespace jp.@or.talnonix.DamNoGateDischarging
                 proItem.GetInfo("m_dDamcon", ref m_csRMInf.m_dDamcon);
                 SortedList<string, object> damHQ = new SortedList<string, object>();
                 proItem.GetInfoData(ref damHQ);
-                string[] m_s2 = (string[])damHQ["m_s2"];
+                string[] hqFiles = (string[])damHQ["m_s2"];
                 bRes = true;
 
                 //--------------
@@ -283,11 +282,11 @@ namespace jp.@or.talnonix.DamNoGateDischarging
                 // HQファイル
                 //--------------
                 m_csRMInf.m_sHqFile = new string[m_csRMInf.m_lHQtbl];
-                // The number of H–Q files comes from m_lHQtbl. m_s2 must hold at least that many
+                // The number of H–Q files comes from m_lHQtbl. The "m_s2" list must hold at least that many
                 // entries, or indexing throws.
                 for (tbl_id = 0; tbl_id < m_csRMInf.m_lHQtbl; tbl_id++)
                 {
-                    string tmp = m_s2[tbl_id];
+                    string tmp = hqFiles[tbl_id];
                     tmp = tmp.Replace(@".\", "");
                     tmp = GetProjectGroupDirectory().ToString() + @"\" + tmp;
                     if (!File.Exists(tmp))
@@ -322,8 +321,7 @@ namespace jp.@or.talnonix.DamNoGateDischarging
                 {
                     while ((rb = sr.ReadLine()) != null)
                     {
-                        string s = rb;
-                        string[] line = s.Split(',');
+                        string[] line = rb.Split(',');
                         // The first line of the H–V file is a header whose second field gives the
                         // row count. That count sizes both arrays.
                         if (m_csRMInf.m_ldamHV == 0)
@@ -370,8 +368,7 @@ namespace jp.@or.talnonix.DamNoGateDischarging
                     {
                         while ((rb = sr.ReadLine()) != null)
                         {
-                            string s = rb;
-                            string[] line = s.Split(',');
+                            string[] line = rb.Split(',');
                             // The first line of each H–Q file is a header whose second field gives
                             // its row count. A count of 0 makes the next line be treated as a
                             // header too.

@@ -7,9 +7,9 @@ using CommonMP.HYSSOP.CoreImpl.HSTools;
 using CommonMP.HYSSOP.Interface.HSData;
 using System;
 using System.Collections.Generic;
-using static jp.@or.talnonix.DamNoGateDischarging.DamNoGateDischargingPropertyData;
+using static jp.or.talnonix.DamNoGateDischarging.DamNoGateDischargingPropertyData;
 
-namespace jp.@or.talnonix.DamNoGateDischarging
+namespace jp.or.talnonix.DamNoGateDischarging
 {
     /// <summary>
     /// 無堰式調整池プロパティデータ
@@ -105,7 +105,7 @@ namespace jp.@or.talnonix.DamNoGateDischarging
 
             // ===== プロパティデータの出力処理 =====
             table = new StructXmlTable(csXmlWriter, "m_csData", "H-Qテーブルファイル入力", false, true, false);
-            table.AddSchema("m_s2", "ファイル名パス", ValKind.eString, false);
+            table.AddSchema("m_s2", "ファイル名パス", ValKind.STRING, false);
             // A list without the "m_s2" key is written as an empty table.
             if (m_csData != null && m_csData.ContainsKey("m_s2"))
             {
