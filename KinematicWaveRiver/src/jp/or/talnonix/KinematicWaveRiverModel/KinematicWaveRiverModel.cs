@@ -116,7 +116,7 @@ public class KinematicWaveRiverModel : McForecastModelBase
             for (long i = 0; i < lInputDataNum; i++)
             {
                 csMdlCelInfo  =
-                          csInputCellData[i].GetCellIDData() as McModelCellCorrespondenceInf;
+                          csInputCellData[i].GetCellIDData();
                 if (KinematicWaveRiverDefine.IN_PATTERN_TOP.Equals(csInputCellData[i].GetReceivePatternID()) ||
                      KinematicWaveRiverDefine.IN_PATTERN_TOP_P.Equals(csInputCellData[i].GetReceivePatternID()))
                 {
@@ -130,15 +130,15 @@ public class KinematicWaveRiverModel : McForecastModelBase
                     m_KMdlInf.m_lSideInIdx[kl] = i;
                     if (csMdlCelInfo != null)
                     {
-                        long  lTemp = 0;
-                        McModelCellCorrespondenceInf.McCellIdxInf[] m_CellIdx =  csMdlCelInfo.GetCellIdxInf(ref lTemp);
+                        long  lCellIdxNum = 0;
+                        McModelCellCorrespondenceInf.McCellIdxInf[] csCellIdx =  csMdlCelInfo.GetCellIdxInf(ref lCellIdxNum);
 
-                        if (lTemp > 0)
+                        if (lCellIdxNum > 0)
                         {
                             // A lateral port is placed at the lower-model cell index of its first
                             // correspondence entry. Without correspondence data it falls back to
                             // m_lDefaultInLQ from the properties.
-                            m_KMdlInf.m_lInQIdx[kl] = m_CellIdx[0].m_lLowerModelCellIndexDim1;
+                            m_KMdlInf.m_lInQIdx[kl] = csCellIdx[0].m_lLowerModelCellIndexDim1;
                         }
                         else
                         {
@@ -455,7 +455,7 @@ public class KinematicWaveRiverModel : McForecastModelBase
         }
         for (long i = 0; i < m_KMdlInf.m_lCelNumber; i++) {
 	        // Velocity and discharge are recomputed from the new depths only after every depth has
-	        // been updated. The next step's line 407 then uses velocities that match this step's
+	        // been updated. The next step's upwind term then uses velocities that match this step's
 	        // depths.
 	        m_KMdlInf.m_dV[i] = ( 1.0/ m_KMdlInf.m_dRough[i]) * Math.Pow(m_KMdlInf.m_dH[i],2.0/3.0) * Math.Pow(m_KMdlInf.m_dSlope[i],0.5);
 			m_KMdlInf.m_dQ[i] = m_KMdlInf.m_dV[i] * m_KMdlInf.m_dH[i] * m_KMdlInf.m_dWidth;
@@ -619,9 +619,7 @@ public class KinematicWaveRiverModel : McForecastModelBase
                 m_KMdlInf.m_dInQ[i] = 0;
             }
             m_KMdlInf.m_dLength = 100000;        // 100 km
-            // This is integer division on a long. 100000 / 50 gives 2000 m per cell, and a count
-            // that does not divide evenly would truncate.
-            m_KMdlInf.m_dCelLength = 100000 / m_KMdlInf.m_lCelNumber;
+            m_KMdlInf.m_dCelLength = m_KMdlInf.m_dLength / m_KMdlInf.m_lCelNumber;
             m_KMdlInf.m_dWidth = 200;            // 200 m
             // The default lateral cell index must stay below the 50 cells set above.
             m_KMdlInf.m_lDefaultInLQ = 20;
@@ -643,10 +641,6 @@ public class KinematicWaveRiverModel : McForecastModelBase
     public override bool SetOnlineProperty(
         McCellModelPropertyIF csCellMdlPropertyInfo)
     {
-        //----------
-        // 入力保存
-        //----------
-        McCellModelPropertyInfo  csMdlProperty = csCellMdlPropertyInfo as McCellModelPropertyInfo;
         return true;
     }
 }
