@@ -379,14 +379,13 @@ namespace jp.or.talnonix
                 writer.Flush();
             }
             /// <summary>
-            /// Fixed format right-aligned in num1 columns. A leading zero is dropped: 0.25 with
-            /// num2 = 2 becomes " .25" and -0.25 becomes "-.25". Replace acts on every "0." in the
-            /// string, and a value shorter than num1 adds no padding.
+            /// Fixed format right-aligned in width columns. A leading zero is dropped: 0.25 with
+            /// decimals = 2 becomes " .25" and -0.25 becomes "-.25". Replace acts on every "0." in the
+            /// string, and a value shorter than width adds no padding.
             /// </summary>
-            public void WRITE_DOUBLE(double val, int num1, int num2)
+            public void WRITE_DOUBLE(double val, int width, int decimals)
             {
-                string num = num2.ToString();
-                string buffer_Org = String.Format("{0:F" + num + "}", val), buffer;
+                string buffer_Org = String.Format("{0:F" + decimals + "}", val), buffer;
 
                 if (-1.0 < val && val < 0.0)
                 {
@@ -400,32 +399,32 @@ namespace jp.or.talnonix
                     buffer_Org = buffer_Org.Replace("0.", " .");                    
                 }
                 int size = buffer_Org.Length;
-                WRITE_SPACE(num1 - size);
+                WRITE_SPACE(width - size);
                 writer.Write(buffer_Org);
                 writer.Flush();
             }
-            public void WRITE_DOUBLE_E(double val, int num1, int num2)
+            public void WRITE_DOUBLE_E(double val, int width, int decimals)
             {
                 double a = 1.0;
-                string num = "";
-                for (int i = 0; i < num2; i++)
+                string zeros = "";
+                for (int i = 0; i < decimals; i++)
                 {
-                    num += "0";
+                    zeros += "0";
                     a = a / 10.0;
                 }
                 string buffer = "";
-                // Values that are at least 0.1, or smaller in magnitude than 10^-num2, use the
+                // Values that are at least 0.1, or smaller in magnitude than 10^-decimals, use the
                 // explicit "+" exponent sign; others use the sign-only-when-negative form.
                 if (val >= 0.1 || (Math.Abs(val) <  a))
                 {
-                    buffer = String.Format("{0:." + num + "E+00}", val);
+                    buffer = String.Format("{0:." + zeros + "E+00}", val);
                 }
                 else
                 {
-                    buffer = String.Format("{0:." + num + "E-00}", val);
+                    buffer = String.Format("{0:." + zeros + "E-00}", val);
                 }
                 int size = buffer.Length;
-                WRITE_SPACE(num1 - size);
+                WRITE_SPACE(width - size);
                 writer.Write(buffer);
                 writer.Flush();
             }
@@ -1140,10 +1139,10 @@ namespace jp.or.talnonix
         /// </summary>
         protected override bool Initialize(ref McPropertyInfoRoot csInitialData, long lInputDataNum, ref McReceiveCellDataIF[] csInputCellData)
         {
-            string directory = Path.Combine(m_sWorkingDir, calc_log);
-            if (File.Exists(directory))
+            string logFile = Path.Combine(m_sWorkingDir, calc_log);
+            if (File.Exists(logFile))
             {
-                File.Delete(directory);
+                File.Delete(logFile);
             }
             this.WriteCalcLog("Init:" + this.ModelCalInfo.loopCount.ToString() + " start at " + System.DateTime.Now.ToString());
 
@@ -1183,7 +1182,7 @@ namespace jp.or.talnonix
                 // The downstream level goes to the section with HonshiCode 0 only. Each other
                 // receive pattern t carries flows for the river with HonshiCode t, and
                 // interpolated cell j is taken as record j of that river.
-                if (McQuasi2DSteadyFlowModelDefine.RECEIVE_PATTERN_HOSEN_KARYUTAN_SUII_NAME.Equals(csInputCellData[i].GetReceivePatternID())) //下流端水位
+                if (McQuasi2DSteadyFlowModelDefine.RECEIVE_PATTERN_HONSEN_KARYUTAN_SUII_NAME.Equals(csInputCellData[i].GetReceivePatternID())) //下流端水位
                 {
                     HySCellData cell = csInputCellData[i].GetInterpolatedCell(0);
                     for (int s = 0; s < this.inputFiles.throughFile.sections.Count; s++)
@@ -1198,9 +1197,9 @@ namespace jp.or.talnonix
                 }
                 else
                 {
-                    // Flow patterns are matched against the first 11 names of
+                    // Flow patterns are matched against the names of
                     // RECEIVE_PATTERN_HONSHISEN_RYUHAI_NAME_ARRAY.
-                    for (int t = 0; t < 11; t++)
+                    for (int t = 0; t < McQuasi2DSteadyFlowModelDefine.RECEIVE_PATTERN_HONSHISEN_RYUHAI_NAME_ARRAY.Length; t++)
                     {
                         if (McQuasi2DSteadyFlowModelDefine.RECEIVE_PATTERN_HONSHISEN_RYUHAI_NAME_ARRAY[t].Equals(csInputCellData[i].GetReceivePatternID()))
                         {
@@ -1274,7 +1273,7 @@ namespace jp.or.talnonix
             {
                 m_csDltTime = new HySTime(csCellMdlPropInfo.GetStepTime());
                 // 自源セルモデルのプロパティ設定
-                ret = csCellMdlPropInfo.GetInfo(McQuasi2DSteadyFlowModelDefine.PROPERTY_KEY_WORkING_DIR, ref this.m_sWorkingDir);
+                ret = csCellMdlPropInfo.GetInfo(McQuasi2DSteadyFlowModelDefine.PROPERTY_KEY_WORKING_DIR, ref this.m_sWorkingDir);
                 // An empty path becomes the project group directory. A path containing ":" or ".."
                 // is used as given; any other path is joined onto the project group directory.
                 if (this.m_sWorkingDir == "")
@@ -1347,7 +1346,7 @@ namespace jp.or.talnonix
             {
                 m_csDltTime = new HySTime(csCellMdlPropInfo.GetStepTime());
                 // 自源セルモデルのプロパティ設定
-                ret = csCellMdlPropInfo.GetInfo(McQuasi2DSteadyFlowModelDefine.PROPERTY_KEY_WORkING_DIR, ref this.m_sWorkingDir);
+                ret = csCellMdlPropInfo.GetInfo(McQuasi2DSteadyFlowModelDefine.PROPERTY_KEY_WORKING_DIR, ref this.m_sWorkingDir);
                 if (this.m_sWorkingDir == "")
                 {
                     this.m_sWorkingDir = this.GetProjectGroupDirectory() + "";
@@ -3317,7 +3316,7 @@ namespace jp.or.talnonix
             double GRAD = InitGrad;
 
             double gosa = 0.01;
-            int num1;
+            int ib;
             double QQT = this.ModelCalInfo.COMCAL_QQ[ID];
 
             double[] uuu0 = new double[NBUN];
@@ -3361,9 +3360,9 @@ namespace jp.or.talnonix
                     this.Set_JACOBI(ID, HH, GRAD, ref jaco, ref bmat);
                     this.Solve_JACOBI(ref jaco, ref bmat, ref cmat);
                     double sum = 0;
-                    for (num1 = 0; num1 < NBUN; num1++)
+                    for (ib = 0; ib < NBUN; ib++)
                     {
-                        sum = sum + cmat[num1] * cmat[num1];
+                        sum = sum + cmat[ib] * cmat[ib];
 
                     }
                     // The convergence test is the RMS-like norm sqrt(sum dU^2) / NBUN below 0.01
@@ -3373,14 +3372,14 @@ namespace jp.or.talnonix
                     {
                         break;
                     }
-                    for (num1 = 0; num1 < NBUN; num1++)
+                    for (ib = 0; ib < NBUN; ib++)
                     {
-                        this.ModelCalInfo.COMUUU_U[num1, ID] = this.ModelCalInfo.COMUUU_U[num1, ID] - cmat[num1];
+                        this.ModelCalInfo.COMUUU_U[ib, ID] = this.ModelCalInfo.COMUUU_U[ib, ID] - cmat[ib];
                         // The model is in U^2, so a negative root is possible. A non-positive
                         // velocity is reset to the start value instead of being kept.
-                        if (this.ModelCalInfo.COMUUU_U[num1, ID] <= 0.0)
+                        if (this.ModelCalInfo.COMUUU_U[ib, ID] <= 0.0)
                         {
-                            this.ModelCalInfo.COMUUU_U[num1, ID] = uuu0[num1];
+                            this.ModelCalInfo.COMUUU_U[ib, ID] = uuu0[ib];
                         }
                     }
                 }
@@ -3451,9 +3450,9 @@ namespace jp.or.talnonix
             // profile, but the last gradient is still stored.
             if (Math.Abs(QRatio - 1.0) > eps)
             {
-                for (num1 = 0; num1 < NBUN; num1++)
+                for (ib = 0; ib < NBUN; ib++)
                 {
-                    this.ModelCalInfo.COMUUU_U[num1, ID] = uuu0[num1];
+                    this.ModelCalInfo.COMUUU_U[ib, ID] = uuu0[ib];
                 }
             }
             this.ModelCalInfo.COMCAL_EGRD[ID] = GRAD; // ここでエネルギー勾配に上書きされている。

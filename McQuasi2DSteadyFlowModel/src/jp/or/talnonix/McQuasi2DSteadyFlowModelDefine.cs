@@ -27,12 +27,12 @@ namespace jp.or.talnonix {
         /**
          * 結果確認用フォルダのプロパティ
          */
-        public static readonly String PROPERTY_KEY_WORkING_DIR = "WorkingDir";
+        public static readonly String PROPERTY_KEY_WORKING_DIR = "WorkingDir";
         /// <summary>
         /// The KEY strings are stored lookup keys and must stay fixed for saved settings to load;
         /// the NAME strings are only display labels.
         /// </summary>
-        public static readonly String PROPERTY_NAME_WORkING_DIR = "結果確認用フォルダ";
+        public static readonly String PROPERTY_NAME_WORKING_DIR = "結果確認用フォルダ";
 
         /**
          * 標準横断ファイルのプロパティ
@@ -66,7 +66,7 @@ namespace jp.or.talnonix {
         /**
          * 接続している本支川の処理を示す
          */
-        public static readonly HySID RECEIVE_PATTERN_HOSEN_KARYUTAN_SUII_NAME = new HySID("honsenkaryutansuii");
+        public static readonly HySID RECEIVE_PATTERN_HONSEN_KARYUTAN_SUII_NAME = new HySID("honsenkaryutansuii");
         /// <summary>
         /// Receive IDs for flows from up to eleven connected main or branch channels; each string
         /// must match the pattern name used by the connecting side, or no data is exchanged.

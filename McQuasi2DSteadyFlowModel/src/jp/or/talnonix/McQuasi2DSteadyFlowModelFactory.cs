@@ -95,9 +95,9 @@ namespace jp.or.talnonix
                 csPropertyInfo = new McCellModelPropertyInfo( csLibraryID, csModelKind );
                 
                 //作業ディレクトリ
-                csPropertyInfo.AddInfoType( McQuasi2DSteadyFlowModelDefine.PROPERTY_KEY_WORkING_DIR,
-                    McQuasi2DSteadyFlowModelDefine.PROPERTY_NAME_WORkING_DIR, McDefine.ValKind.DIR_PATH );
-                csPropertyInfo.SetInfo(McQuasi2DSteadyFlowModelDefine.PROPERTY_KEY_WORkING_DIR, "" );
+                csPropertyInfo.AddInfoType( McQuasi2DSteadyFlowModelDefine.PROPERTY_KEY_WORKING_DIR,
+                    McQuasi2DSteadyFlowModelDefine.PROPERTY_NAME_WORKING_DIR, McDefine.ValKind.DIR_PATH );
+                csPropertyInfo.SetInfo(McQuasi2DSteadyFlowModelDefine.PROPERTY_KEY_WORKING_DIR, "" );
 	            //入力ファイル１
                 csPropertyInfo.AddInfoType(McQuasi2DSteadyFlowModelDefine.PROPERTY_KEY_INPUT_FILE1,
                     McQuasi2DSteadyFlowModelDefine.PROPERTY_NAME_INPUT_FILE1, McDefine.ValKind.DIR_PATH);
@@ -119,13 +119,13 @@ namespace jp.or.talnonix
                 #region モデルの入力データ情報
                 //入力パターン（本川下流端水位）
                 McTranInfoPattern csTranPattern = csPropertyInfo.CreateTranInforPattern(
-                    McQuasi2DSteadyFlowModelDefine.RECEIVE_PATTERN_HOSEN_KARYUTAN_SUII_NAME,
+                    McQuasi2DSteadyFlowModelDefine.RECEIVE_PATTERN_HONSEN_KARYUTAN_SUII_NAME,
                     McTranInfoDefine.SINGLE_CELL_SERIAL, "本川下流端水位") as McTranInfoPattern;
                 // One data item per cell, so slot 0 set just below is the only characteristic this
                 // pattern carries.
-                HySDataCharacteristicInCell csCharactar = csTranPattern.CreateCellDataCharacteristic(1);
-                csCharactar.SetDataKind( 0, "下流端水位", HySDataKindDefine.WATER_LEVEL, "m" );
-                csTranPattern.SetCellDataCharacteristic(csCharactar);
+                HySDataCharacteristicInCell csCharacter = csTranPattern.CreateCellDataCharacteristic(1);
+                csCharacter.SetDataKind( 0, "下流端水位", HySDataKindDefine.WATER_LEVEL, "m" );
+                csTranPattern.SetCellDataCharacteristic(csCharacter);
                 // Received values are interpolated with SLANT when the sender's time points differ
                 // from this model's.
                 csTranPattern.SetInterpolateType(HySDefine.InterpolateType.SLANT);
@@ -133,19 +133,18 @@ namespace jp.or.talnonix
                 // always comes first among the receive patterns.
                 csPropertyInfo.AddReceivePattern(csTranPattern);
 
-                // Eleven branches, numbered 00 to 10, so
-                // RECEIVE_PATTERN_HONSHISEN_RYUHAI_NAME_ARRAY needs at least 11 entries or this
-                // throws IndexOutOfRangeException.
-                for (int i = 0; i < 11; i++)
+                // Eleven branches, numbered 00 to 10, one for each entry of
+                // RECEIVE_PATTERN_HONSHISEN_RYUHAI_NAME_ARRAY.
+                for (int i = 0; i < McQuasi2DSteadyFlowModelDefine.RECEIVE_PATTERN_HONSHISEN_RYUHAI_NAME_ARRAY.Length; i++)
                 {
                     //流配の作成
                     //本川・支川　流配　00流配_01流配_02流配_03流配_04流配_05流配_06流配_07流配_08流配_09流配_10流配
                     csTranPattern = csPropertyInfo.CreateTranInforPattern(
                         McQuasi2DSteadyFlowModelDefine.RECEIVE_PATTERN_HONSHISEN_RYUHAI_NAME_ARRAY[i], McTranInfoDefine.D1_CELL_SERIAL, i.ToString("0#") + "本支川流配") as McTranInfoPattern;
-                    csCharactar = csTranPattern.CreateCellDataCharacteristic(1);
+                    csCharacter = csTranPattern.CreateCellDataCharacteristic(1);
                     // Flow is in m3/sec, while water levels in this file are in m.
-                    csCharactar.SetDataKind(0, "流配", HySDataKindDefine.QUANTITY_OF_WATER_FLOW, "m3/sec");
-                    csTranPattern.SetCellDataCharacteristic(csCharactar);
+                    csCharacter.SetDataKind(0, "流配", HySDataKindDefine.QUANTITY_OF_WATER_FLOW, "m3/sec");
+                    csTranPattern.SetCellDataCharacteristic(csCharacter);
                     csTranPattern.SetInterpolateType(HySDefine.InterpolateType.SLANT);
                     csPropertyInfo.AddReceivePattern(csTranPattern);
                 }
@@ -153,14 +152,14 @@ namespace jp.or.talnonix
 
                 #region モデルの出力データ情報
                 //出力パターン//00本支川水位～10本支川水位
-                for (int i = 0; i < 11; i++)
+                for (int i = 0; i < McQuasi2DSteadyFlowModelDefine.SEND_PATTERN_HONSHISEN_SUII_NAME_ARRAY.Length; i++)
                 {
                     //水位の作成
                     csTranPattern = csPropertyInfo.CreateTranInforPattern(
                         McQuasi2DSteadyFlowModelDefine.SEND_PATTERN_HONSHISEN_SUII_NAME_ARRAY[i], McTranInfoDefine.D1_CELL_SERIAL, i.ToString("0#") + "本支川水位") as McTranInfoPattern;
-                    csCharactar = csTranPattern.CreateCellDataCharacteristic(1);
-                    csCharactar.SetDataKind(0, "水位", HySDataKindDefine.WATER_LEVEL, "m");
-                    csTranPattern.SetCellDataCharacteristic(csCharactar);
+                    csCharacter = csTranPattern.CreateCellDataCharacteristic(1);
+                    csCharacter.SetDataKind(0, "水位", HySDataKindDefine.WATER_LEVEL, "m");
+                    csTranPattern.SetCellDataCharacteristic(csCharacter);
                     csTranPattern.SetInterpolateType(HySDefine.InterpolateType.SLANT);
                     csPropertyInfo.AddSendPattern(csTranPattern);
                 }

@@ -72,7 +72,7 @@ namespace jp.or.talnonix
                 // unchanged, the previous value carries into the next box.
                 string inputstr = null;
 
-                csPropertyInfo.GetInfo(McQuasi2DSteadyFlowModelDefine.PROPERTY_KEY_WORkING_DIR, ref inputstr);
+                csPropertyInfo.GetInfo(McQuasi2DSteadyFlowModelDefine.PROPERTY_KEY_WORKING_DIR, ref inputstr);
 				m_tbWorkingFolder.Text = inputstr;
 
 				csPropertyInfo.GetInfo(McQuasi2DSteadyFlowModelDefine.PROPERTY_KEY_INPUT_FILE1, ref inputstr);
@@ -399,13 +399,13 @@ namespace jp.or.talnonix
 			string editText = null;
 			// GetInfo has to succeed before a value is compared. If a key is absent, that field is
 			// never written here.
-			if (prop.GetInfo(McQuasi2DSteadyFlowModelDefine.PROPERTY_KEY_WORkING_DIR, ref editText))
+			if (prop.GetInfo(McQuasi2DSteadyFlowModelDefine.PROPERTY_KEY_WORKING_DIR, ref editText))
 			{
                 // Text is compared after trimming, so a value that differs only by surrounding
                 // spaces counts as unchanged.
                 if(m_tbWorkingFolder.Text.Trim() != editText)
                 {
-				     prop.SetInfo(McQuasi2DSteadyFlowModelDefine.PROPERTY_KEY_WORkING_DIR, m_tbWorkingFolder.Text.Trim());
+				     prop.SetInfo(McQuasi2DSteadyFlowModelDefine.PROPERTY_KEY_WORKING_DIR, m_tbWorkingFolder.Text.Trim());
 				     bSetData = true;
                 }
 			}
