@@ -94,19 +94,19 @@ namespace jp.or.talnonix
                 for (int i = 0; i < this.throughFile.sections.Count; i++)
                 {
                     ThroughFileSection throughFileSection = this.throughFile.sections[i];
-                    SignpostFileSection signpoint = this.signpostFile.sections[i];
+                    SignpostFileSection signpostSection = this.signpostFile.sections[i];
 
                     //河川名とTopoIdのチェック
-                    if (!(throughFileSection.records[0].RiverName.Equals(signpoint.records[0].RiverName) && throughFileSection.records[0].TopoId.Equals(signpoint.records[0].TopoId)))
+                    if (!(throughFileSection.records[0].RiverName.Equals(signpostSection.records[0].RiverName) && throughFileSection.records[0].TopoId.Equals(signpostSection.records[0].TopoId)))
                     {
                         // A marker section is moved forward when its river name and TopoId match.
                         for (int j = i + 1; j < this.signpostFile.sections.Count; j++)
                         {
-                            signpoint = this.signpostFile.sections[j];
-                            if (throughFileSection.records[0].RiverName.Equals(signpoint.records[0].RiverName) && throughFileSection.records[0].TopoId.Equals(signpoint.records[0].TopoId))
+                            signpostSection = this.signpostFile.sections[j];
+                            if (throughFileSection.records[0].RiverName.Equals(signpostSection.records[0].RiverName) && throughFileSection.records[0].TopoId.Equals(signpostSection.records[0].TopoId))
                             {
                                 this.signpostFile.sections.RemoveAt(j);
-                                this.signpostFile.sections.Insert(i, signpoint);
+                                this.signpostFile.sections.Insert(i, signpostSection);
                                 break;
                             }
                         }
@@ -114,22 +114,22 @@ namespace jp.or.talnonix
 
                     for (int j = 0; j < throughFileSection.records.Count; j++)
                     {
-                        ThroughFileRecord throughFileRecords = throughFileSection.records[j];
-                        SignpostFileRecord signpostFileRcords = signpoint.records[j];
+                        ThroughFileRecord throughFileRecord = throughFileSection.records[j];
+                        SignpostFileRecord signpostFileRecord = signpostSection.records[j];
 
                         //河川名、TopoId、断面IDのチェック
-                        if (!(throughFileRecords.RiverName.Equals(signpostFileRcords.RiverName) && throughFileRecords.TopoId.Equals(signpostFileRcords.TopoId) && throughFileRecords.DanmenId.Equals(signpostFileRcords.DanmenId)))
+                        if (!(throughFileRecord.RiverName.Equals(signpostFileRecord.RiverName) && throughFileRecord.TopoId.Equals(signpostFileRecord.TopoId) && throughFileRecord.DanmenId.Equals(signpostFileRecord.DanmenId)))
                         {
                             // A marker record is moved into position j to match the through
                             // record. Only records after j are searched, so one with no match
                             // stays where it is.
-                            for (int k = j + 1; k < signpoint.records.Count; k++)
+                            for (int k = j + 1; k < signpostSection.records.Count; k++)
                             {
-                                signpostFileRcords = signpoint.records[k];
-                                if (throughFileRecords.RiverName.Equals(signpostFileRcords.RiverName) && throughFileRecords.TopoId.Equals(signpostFileRcords.TopoId) && throughFileRecords.DanmenId.Equals(signpostFileRcords.DanmenId))
+                                signpostFileRecord = signpostSection.records[k];
+                                if (throughFileRecord.RiverName.Equals(signpostFileRecord.RiverName) && throughFileRecord.TopoId.Equals(signpostFileRecord.TopoId) && throughFileRecord.DanmenId.Equals(signpostFileRecord.DanmenId))
                                 {
-                                    signpoint.records.RemoveAt(k);
-                                    signpoint.records.Insert(j, signpostFileRcords);
+                                    signpostSection.records.RemoveAt(k);
+                                    signpostSection.records.Insert(j, signpostFileRecord);
                                     break;
                                 }
                             }
@@ -137,12 +137,12 @@ namespace jp.or.talnonix
 
                         //河川名、TopoId、断面IDのチェック
                         CrossFileSection crossSection = this.crossFile.sections[m];
-                        if (!(throughFileRecords.RiverName.Equals(crossSection.RiverName) && throughFileRecords.TopoId.Equals(crossSection.TopoId) && throughFileRecords.DanmenId.Equals(crossSection.DanmenId)))
+                        if (!(throughFileRecord.RiverName.Equals(crossSection.RiverName) && throughFileRecord.TopoId.Equals(crossSection.TopoId) && throughFileRecord.DanmenId.Equals(crossSection.DanmenId)))
                         {
                             for (int k = m + 1; k < this.crossFile.sections.Count; k++)
                             {
                                 crossSection = this.crossFile.sections[k];
-                                if (throughFileRecords.RiverName.Equals(crossSection.RiverName) && throughFileRecords.TopoId.Equals(crossSection.TopoId) && throughFileRecords.DanmenId.Equals(crossSection.DanmenId))
+                                if (throughFileRecord.RiverName.Equals(crossSection.RiverName) && throughFileRecord.TopoId.Equals(crossSection.TopoId) && throughFileRecord.DanmenId.Equals(crossSection.DanmenId))
                                 {
                                     this.crossFile.sections.RemoveAt(k);
                                     this.crossFile.sections.Insert(m, crossSection);
@@ -700,8 +700,8 @@ namespace jp.or.talnonix
                 {
                     for (int i = 0; i < this.section.file.inputFiles.crossFile.sections.Count; i++)
                     {
-                        CrossFileSection currnetCrossedSection = this.section.file.inputFiles.crossFile.sections[i];
-                        if (object.ReferenceEquals(currnetCrossedSection.getThroughRecord(), this))
+                        CrossFileSection currentCrossedSection = this.section.file.inputFiles.crossFile.sections[i];
+                        if (object.ReferenceEquals(currentCrossedSection.getThroughRecord(), this))
                         {
                             break;
                         }
@@ -788,7 +788,7 @@ namespace jp.or.talnonix
             public String KasyoDaka=String.Empty;
             public String KasyoKoubai=String.Empty;
             public String LeftBankTeinaiJibanDaka=String.Empty;
-            public String RightBankTeinakJibanDaka=String.Empty;
+            public String RightBankTeinaiJibanDaka=String.Empty;
             public String Kaseki=String.Empty;
             public String LeftBankKousuiziki=String.Empty;
             public String RightBankKousuiziki=String.Empty;
@@ -914,7 +914,7 @@ namespace jp.or.talnonix
                             record.KasyoDaka = section[i][j++].Trim();
                             record.KasyoKoubai = section[i][j++].Trim();
                             record.LeftBankTeinaiJibanDaka = section[i][j++].Trim();
-                            record.RightBankTeinakJibanDaka = section[i][j++].Trim();
+                            record.RightBankTeinaiJibanDaka = section[i][j++].Trim();
                             record.Kaseki = section[i][j++].Trim();
                             record.LeftBankKousuiziki = section[i][j++].Trim();
                             record.RightBankKousuiziki = section[i][j++].Trim();
@@ -999,8 +999,8 @@ namespace jp.or.talnonix
                 {
                     for (int i = 0; i < this.section.file.inputFiles.crossFile.sections.Count; i++)
                     {
-                        CrossFileSection currnetCrossedSection = this.section.file.inputFiles.crossFile.sections[i];
-                        if (object.ReferenceEquals(currnetCrossedSection.getSignpostRecord(), this))
+                        CrossFileSection currentCrossedSection = this.section.file.inputFiles.crossFile.sections[i];
+                        if (object.ReferenceEquals(currentCrossedSection.getSignpostRecord(), this))
                         {
                             break;
                         }
