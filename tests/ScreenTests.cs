@@ -68,12 +68,12 @@ namespace Tests
             string g = Group("004_tiny");
             File.Copy(Path.Combine(g, "through.csv"), Path.Combine(g, "through2.csv"));
             Form form = Open("McQuasi2DSteadyFlowModelPropertyScreen.dll", "McQuasi2DSteadyFlowModel.dll", Paths4(g));
-            Assert.Equal("3600", Find<TextBox>(form, "textBox1").Text);
+            Assert.Equal("3600", Find<TextBox>(form, "m_tbStepTime").Text);
             Assert.Equal(new[] { "work", "cross.csv", "through.csv", "signpost.csv", "result.csv" },
                 new[] { "m_tbWorkingFolder", "m_tbInputFile1", "m_tbInputFile2", "m_tbInputFile3", "m_tbOutputFile" }.Select(n => Find<TextBox>(form, n).Text));
             Find<TextBox>(form, "m_tbInputFile2").Text = "through2.csv";
             Find<TextBox>(form, "m_tbOutputFile").Text = "result2.csv";
-            Find<TextBox>(form, "textBox1").Text = "600";
+            Find<TextBox>(form, "m_tbStepTime").Text = "600";
             Assert.Empty(Click(form, "DecideButton"));
             Assert.Equal(DialogResult.OK, form.DialogResult);
             Assert.Equal("through2.csv", Value("InputFile2"));
@@ -110,7 +110,7 @@ namespace Tests
         public void Quasi2DScreenStaysOpenForAMissingStoredOrTypedInputFile()
         {
             Form form = Open("McQuasi2DSteadyFlowModelPropertyScreen.dll", "McQuasi2DSteadyFlowModel.dll", Concat(Paths4(Group("004_tiny")), "--set", "InputFile2=missing.csv"));
-            Find<TextBox>(form, "textBox1").Text = "600";
+            Find<TextBox>(form, "m_tbStepTime").Text = "600";
             Assert.Single(Click(form, "DecideButton"));
             Assert.True(form.Visible);
             Assert.Equal(3600, m_csProp.GetStepTime());

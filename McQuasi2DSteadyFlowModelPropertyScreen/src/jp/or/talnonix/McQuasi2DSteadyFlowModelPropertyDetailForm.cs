@@ -36,9 +36,9 @@ namespace jp.or.talnonix
 		private System.Windows.Forms.Button m_btOutputFile;
 		private System.Windows.Forms.TextBox m_tbOutputFile;
 		private System.Windows.Forms.Label m_lbInputFile;
-		private Label label1;
-		private TextBox textBox1;
-		private Label label2;
+		private Label m_lbStepTime;
+		private TextBox m_tbStepTime;
+		private Label m_lbResultFile;
         string sWorkingFolder_fullpath = "";   
 		string sInputFile1_fullpath = "";
 		string sInputFile2_fullpath = "";
@@ -67,7 +67,7 @@ namespace jp.or.talnonix
 			McModelPropertyInfo csPropertyInfo = m_csPropertyInfo as McModelPropertyInfo;
 			if (csPropertyInfo != null)
 			{
-				textBox1.Text = csPropertyInfo.GetStepTime().ToString();
+				m_tbStepTime.Text = csPropertyInfo.GetStepTime().ToString();
                 // The same variable is reused for every key. If a GetInfo call leaves it
                 // unchanged, the previous value carries into the next box.
                 string inputstr = null;
@@ -377,19 +377,19 @@ namespace jp.or.talnonix
 					return;
 				}
 			}
-			if (textBox1.Text.Trim().Length < 1)
+			if (m_tbStepTime.Text.Trim().Length < 1)
 			{
 				MessageBox.Show("計算間隔が指定されていません。", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-				textBox1.Focus();
+				m_tbStepTime.Focus();
 				return;
 			}
 			double dStepTime;
 			// The number is parsed with the current culture. The unit is seconds, as the label
 			// states, and no range is enforced, so zero or negative values pass.
-			if (!double.TryParse(textBox1.Text.Trim(), out dStepTime))
+			if (!double.TryParse(m_tbStepTime.Text.Trim(), out dStepTime))
 			{
 				MessageBox.Show("計算間隔に数値が指定されていません。", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-				textBox1.Focus();
+				m_tbStepTime.Focus();
 				return;
 			}
 			McModelPropertyInfo prop = m_csPropertyInfo as McModelPropertyInfo;
@@ -618,9 +618,9 @@ namespace jp.or.talnonix
             this.m_btOutputFile = new System.Windows.Forms.Button();
             this.m_tbOutputFile = new System.Windows.Forms.TextBox();
             this.m_lbInputFile = new System.Windows.Forms.Label();
-            this.label1 = new System.Windows.Forms.Label();
-            this.textBox1 = new System.Windows.Forms.TextBox();
-            this.label2 = new System.Windows.Forms.Label();
+            this.m_lbStepTime = new System.Windows.Forms.Label();
+            this.m_tbStepTime = new System.Windows.Forms.TextBox();
+            this.m_lbResultFile = new System.Windows.Forms.Label();
             this.SuspendLayout();
             // 
             // m_lbWorkingFolder
@@ -782,30 +782,30 @@ namespace jp.or.talnonix
             this.m_lbInputFile.TabIndex = 0;
             this.m_lbInputFile.Text = "入力ファイル ：";
             // 
-            // label1
+            // m_lbStepTime
             // 
-            this.label1.AutoSize = true;
-            this.label1.Location = new System.Drawing.Point(25, 263);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(118, 13);
-            this.label1.TabIndex = 15;
-            this.label1.Text = "計算間隔（単位：秒） ：";
+            this.m_lbStepTime.AutoSize = true;
+            this.m_lbStepTime.Location = new System.Drawing.Point(25, 263);
+            this.m_lbStepTime.Name = "m_lbStepTime";
+            this.m_lbStepTime.Size = new System.Drawing.Size(118, 13);
+            this.m_lbStepTime.TabIndex = 15;
+            this.m_lbStepTime.Text = "計算間隔（単位：秒） ：";
             // 
-            // textBox1
+            // m_tbStepTime
             // 
-            this.textBox1.Location = new System.Drawing.Point(333, 261);
-            this.textBox1.Name = "textBox1";
-            this.textBox1.Size = new System.Drawing.Size(103, 20);
-            this.textBox1.TabIndex = 16;
+            this.m_tbStepTime.Location = new System.Drawing.Point(333, 261);
+            this.m_tbStepTime.Name = "m_tbStepTime";
+            this.m_tbStepTime.Size = new System.Drawing.Size(103, 20);
+            this.m_tbStepTime.TabIndex = 16;
             // 
-            // label2
+            // m_lbResultFile
             // 
-            this.label2.AutoSize = true;
-            this.label2.Location = new System.Drawing.Point(42, 175);
-            this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(98, 13);
-            this.label2.TabIndex = 0;
-            this.label2.Text = "計算結果ファイル ：";
+            this.m_lbResultFile.AutoSize = true;
+            this.m_lbResultFile.Location = new System.Drawing.Point(42, 175);
+            this.m_lbResultFile.Name = "m_lbResultFile";
+            this.m_lbResultFile.Size = new System.Drawing.Size(98, 13);
+            this.m_lbResultFile.TabIndex = 0;
+            this.m_lbResultFile.Text = "計算結果ファイル ：";
             // 
             // McQuasi2DSteadyFlowModelPropertyDetailForm
             // 
@@ -814,7 +814,7 @@ namespace jp.or.talnonix
             this.ClientSize = new System.Drawing.Size(542, 355);
             this.Controls.Add(this.AbortButton);
             this.Controls.Add(this.DecideButton);
-            this.Controls.Add(this.textBox1);
+            this.Controls.Add(this.m_tbStepTime);
             this.Controls.Add(this.m_tbOutputFile);
             this.Controls.Add(this.m_tbInputFile3);
             this.Controls.Add(this.m_btOutputFile);
@@ -823,7 +823,7 @@ namespace jp.or.talnonix
             this.Controls.Add(this.m_tbInputFile2);
             this.Controls.Add(this.m_btInputFile1);
             this.Controls.Add(this.m_tbInputFile1);
-            this.Controls.Add(this.label1);
+            this.Controls.Add(this.m_lbStepTime);
             this.Controls.Add(this.m_btWorkingFolder);
             this.Controls.Add(this.m_lbOutputFile);
             this.Controls.Add(this.m_tbWorkingFolder);
@@ -831,7 +831,7 @@ namespace jp.or.talnonix
             this.Controls.Add(this.m_lbInputFile2);
             this.Controls.Add(this.m_lbInputFile1);
             this.Controls.Add(this.m_lbInputFile);
-            this.Controls.Add(this.label2);
+            this.Controls.Add(this.m_lbResultFile);
             this.Controls.Add(this.m_lbWorkingFolder);
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.MaximizeBox = false;
