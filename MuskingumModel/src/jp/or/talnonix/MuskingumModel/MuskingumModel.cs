@@ -32,7 +32,7 @@ namespace jp.or.talnonix.MuskingumModel
             {
                 // 入力ポートが接続されていない
                 csErrorInf.AddCheckErrorData(m_csElement.GetID(),
-                    (HySKind)MuskingumModelDefine.M_KIND, "No Receive Port");
+                    MuskingumModelDefine.M_KIND, "No Receive Port");
                 isResult = false;
             }
 
@@ -50,14 +50,14 @@ namespace jp.or.talnonix.MuskingumModel
                     // A 1D inflow link must be one-dimensional with at least one cell in the first
                     // and last extents. Calculate reads cell 0 unchecked, so an empty link would
                     // fail there.
-                    long dataKit = 0, detaI = 0, dataJ = 0, dataK = 0;
-                    long dim = csReceiveCellDataIF.GetDimension(ref dataKit, ref detaI, ref dataJ, ref dataK);
+                    long dataKit = 0, dataI = 0, dataJ = 0, dataK = 0;
+                    long dim = csReceiveCellDataIF.GetDimension(ref dataKit, ref dataI, ref dataJ, ref dataK);
 
                     if ((dim != 1) || (dataKit < 1) || (dataK < 1))
                     {
                         isResult = false;
                         csErrorInf.AddCheckErrorData(m_csElement.GetID(),
-                            (HySKind)MuskingumModelDefine.M_KIND, "Unexpected receive pattern. " +
+                            MuskingumModelDefine.M_KIND, "Unexpected receive pattern. " +
                             "(Received from " + csReceiveCellDataIF.GetUpperElementID() + ")");
                     }
                 }
@@ -65,7 +65,7 @@ namespace jp.or.talnonix.MuskingumModel
                 {
                     isResult = false;
                     csErrorInf.AddCheckErrorData(m_csElement.GetID(),
-                        (HySKind)MuskingumModelDefine.M_KIND, "Unexpected receive pattern. " +
+                        MuskingumModelDefine.M_KIND, "Unexpected receive pattern. " +
                         "(Received from " + csReceiveCellDataIF.GetUpperElementID() + ")");
                 }
             }
@@ -91,7 +91,7 @@ namespace jp.or.talnonix.MuskingumModel
             {
                 // 出力ポートが接続されていない
                 csErrorInf.AddCheckWarningData(this.GetID(),
-                    (HySKind)MuskingumModelDefine.M_KIND, "No send port.");
+                    MuskingumModelDefine.M_KIND, "No send port.");
             }
 
             // 出力ポート情報により、対応する処理を行う。
@@ -107,14 +107,14 @@ namespace jp.or.talnonix.MuskingumModel
                 {
                     // Same shape rule as the 1D inflow: one dimension and at least one cell.
                     // DataFusion writes cell 0 without a length check.
-                    long dataKit = 0, detaI = 0, dataJ = 0, dataK = 0;
-                    long dim = csSendCellDataIF.GetDimension(ref dataKit, ref detaI, ref dataJ, ref dataK);
+                    long dataKit = 0, dataI = 0, dataJ = 0, dataK = 0;
+                    long dim = csSendCellDataIF.GetDimension(ref dataKit, ref dataI, ref dataJ, ref dataK);
 
                     if ((dim != 1) || (dataKit < 1) || (dataK < 1))
                     {
                         isResult = false;
                         csErrorInf.AddCheckErrorData(this.GetID(),
-                            (HySKind)MuskingumModelDefine.M_KIND, "Unexpected send pattern. " +
+                            MuskingumModelDefine.M_KIND, "Unexpected send pattern. " +
                             "(Send to " + csSendCellDataIF.GetLowerElementID() + ")");
                     }
                 }
@@ -123,14 +123,14 @@ namespace jp.or.talnonix.MuskingumModel
                 {
                     // The state port needs at least one cell. DataFusion fills only as many of its
                     // three values as there are cells.
-                    long dataKit = 0, detaI = 0, dataJ = 0, dataK = 0;
-                    long dim = csSendCellDataIF.GetDimension(ref dataKit, ref detaI, ref dataJ, ref dataK);
+                    long dataKit = 0, dataI = 0, dataJ = 0, dataK = 0;
+                    long dim = csSendCellDataIF.GetDimension(ref dataKit, ref dataI, ref dataJ, ref dataK);
 
                     if ((dim != 1) || (dataKit < 1) || (dataK < 1))
                     {
                         isResult = false;
                         csErrorInf.AddCheckErrorData(this.GetID(),
-                            (HySKind)MuskingumModelDefine.M_KIND, "Unexpected send pattern. " +
+                            MuskingumModelDefine.M_KIND, "Unexpected send pattern. " +
                             "(Send to " + csSendCellDataIF.GetLowerElementID() + ")");
                     }
                 }
@@ -138,7 +138,7 @@ namespace jp.or.talnonix.MuskingumModel
                 {
                     isResult = false;
                     csErrorInf.AddCheckErrorData(this.GetID(),
-                        (HySKind)MuskingumModelDefine.M_KIND, "Unexpected send pattern. " +
+                        MuskingumModelDefine.M_KIND, "Unexpected send pattern. " +
                         "(Send to " + csSendCellDataIF.GetLowerElementID() + ")");
                 }
             }
@@ -387,7 +387,7 @@ namespace jp.or.talnonix.MuskingumModel
             {
                 if(csErrorInfo != null)
                 {
-                    csErrorInfo.AddCheckErrorData(m_csElement.GetID(), (HySKind)MuskingumModelDefine.M_KIND, Properties.Resources.STRING_COEFS_OF_C_INVALID);
+                    csErrorInfo.AddCheckErrorData(m_csElement.GetID(), MuskingumModelDefine.M_KIND, Properties.Resources.STRING_COEFS_OF_C_INVALID);
                 }
                 McLog.DebugOut(GetSimulationTime(), this.GetID(), McLog.SYSTEM, 
                     " SetProperty Exception Catch", 

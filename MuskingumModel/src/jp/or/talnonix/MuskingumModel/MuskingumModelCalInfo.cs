@@ -6,8 +6,8 @@ namespace jp.or.talnonix.MuskingumModel
     /// <summary>
     /// モデルの計算情報クラス。
     /// </summary>
-    [global::System.Serializable]
-    public class MuskingumModelCalInfo : CommonMP.HYMCO.Interface.Data.McCalInfo
+    [Serializable]
+    public class MuskingumModelCalInfo : McCalInfo
     {
         public double m_CoefC0;
         public double m_CoefC1;
@@ -16,7 +16,7 @@ namespace jp.or.talnonix.MuskingumModel
         /// Starts at 1 so there is a defined value before SetProperty computes the real
         /// denominator.
         /// </summary>
-        public double m_CoefCDenominator = (double)1.0;
+        public double m_CoefCDenominator = 1.0;
         public double m_CoefK;
         public double m_CoefX;
         public double m_TimeStep;

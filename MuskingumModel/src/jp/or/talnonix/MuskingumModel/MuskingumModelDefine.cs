@@ -1,4 +1,3 @@
-using System.Windows.Forms;
 using CommonMP.HYSSOP.Interface.HSData;
 using CommonMP.HYSSOP.CoreImpl.HSData;
 

@@ -88,7 +88,7 @@ namespace jp.or.talnonix.MuskingumModel
                     MuskingumModelDefine.IN_DISCHARGE_POINT_PTN,
                     McTranInfoDefine.SINGLE_CELL_SERIAL,
                     Properties.Resources.STRING_DISCHARGE_WITH_UOM) as McTranInfoPattern;
-                HySDataCharacteristicInCell flowDataCharacteristic = pattern.CreateCellDataCharacteristic((long)1);
+                HySDataCharacteristicInCell flowDataCharacteristic = pattern.CreateCellDataCharacteristic(1);
                 flowDataCharacteristic.SetDataKind(0, Properties.Resources.STRING_DISCHARGE, HySDataKindDefine.QUANTITY_OF_WATER_FLOW, Properties.Resources.STRING_UOM_M3_PER_S);
                 pattern.SetCellDataCharacteristic(flowDataCharacteristic);
                 // Inflows are interpolated across the source cell's time span, because the
@@ -99,9 +99,9 @@ namespace jp.or.talnonix.MuskingumModel
                 // 流入流量パターン情報：1次元
                 pattern = csInfo.CreateTranInforPattern(
                     MuskingumModelDefine.IN_DISCHARGE_1D_PTN,
-                    CommonMP.HYMCO.Interface.McTranInfoDefine.D1_CELL_SERIAL,
+                    McTranInfoDefine.D1_CELL_SERIAL,
                     Properties.Resources.STRING_DISCHARGE_WITH_UOM) as McTranInfoPattern;
-                flowDataCharacteristic = pattern.CreateCellDataCharacteristic((long)1);
+                flowDataCharacteristic = pattern.CreateCellDataCharacteristic(1);
                 flowDataCharacteristic.SetDataKind(0, Properties.Resources.STRING_DISCHARGE, HySDataKindDefine.QUANTITY_OF_WATER_FLOW, Properties.Resources.STRING_UOM_M3_PER_S);
                 pattern.SetCellDataCharacteristic(flowDataCharacteristic);
                 pattern.SetInterpolateType(HySDefine.InterpolateType.ORGCELLBASE_LR);
@@ -110,9 +110,9 @@ namespace jp.or.talnonix.MuskingumModel
                 // 出力流量パターン情報：地点のみ
                 pattern = csInfo.CreateTranInforPattern(
                     MuskingumModelDefine.OUT_DISCHARGE_POINT_PTN,
-                    CommonMP.HYMCO.Interface.McTranInfoDefine.SINGLE_CELL_SERIAL,
+                    McTranInfoDefine.SINGLE_CELL_SERIAL,
                     Properties.Resources.STRING_DISCHARGE_WITH_UOM) as McTranInfoPattern;
-                flowDataCharacteristic = pattern.CreateCellDataCharacteristic((long)1);
+                flowDataCharacteristic = pattern.CreateCellDataCharacteristic(1);
                 flowDataCharacteristic.SetDataKind(0, Properties.Resources.STRING_DISCHARGE, HySDataKindDefine.QUANTITY_OF_WATER_FLOW, Properties.Resources.STRING_UOM_M3_PER_S);
                 pattern.SetCellDataCharacteristic(flowDataCharacteristic);
                 csInfo.AddSendPattern(pattern);
@@ -120,9 +120,9 @@ namespace jp.or.talnonix.MuskingumModel
                 // 出力流量パターン情報：1次元
                 pattern = csInfo.CreateTranInforPattern(
                     MuskingumModelDefine.OUT_DISCHARGE_1D_PTN,
-                    CommonMP.HYMCO.Interface.McTranInfoDefine.D1_CELL_SERIAL,
+                    McTranInfoDefine.D1_CELL_SERIAL,
                     Properties.Resources.STRING_DISCHARGE_WITH_UOM) as McTranInfoPattern;
-                flowDataCharacteristic = pattern.CreateCellDataCharacteristic((long)1);
+                flowDataCharacteristic = pattern.CreateCellDataCharacteristic(1);
                 flowDataCharacteristic.SetDataKind(0, Properties.Resources.STRING_DISCHARGE, HySDataKindDefine.QUANTITY_OF_WATER_FLOW, Properties.Resources.STRING_UOM_M3_PER_S);
                 pattern.SetCellDataCharacteristic(flowDataCharacteristic);
                 csInfo.AddSendPattern(pattern);
@@ -130,9 +130,9 @@ namespace jp.or.talnonix.MuskingumModel
                 // 出力貯留量更新パターン情報：1次元
                 pattern = csInfo.CreateTranInforPattern(
                     MuskingumModelDefine.OUT_MODEL_STATE_1D_PTN,
-                    CommonMP.HYMCO.Interface.McTranInfoDefine.D1_CELL_SERIAL,
+                    McTranInfoDefine.D1_CELL_SERIAL,
                     Properties.Resources.STRING_MODEL_STATE) as McTranInfoPattern;
-                flowDataCharacteristic = pattern.CreateCellDataCharacteristic((long)1);
+                flowDataCharacteristic = pattern.CreateCellDataCharacteristic(1);
                 // A single cell is declared here, yet DataFusion can write up to three values when
                 // more cells exist.
                 flowDataCharacteristic.SetDataKind(0, Properties.Resources.STRING_MODEL_STATE, HySDataKindDefine.QUANTITY_OF_WATER_FLOW, Properties.Resources.STRING_UOM_NONE);
@@ -151,7 +151,7 @@ namespace jp.or.talnonix.MuskingumModel
         /// <param name="csLibraryID">生成する計算モデルのライブラリID.</param>
         /// <param name="csModelKind">生成する計算モデルの種類.</param>
         /// <returns>対応する初期値情報のインスタンス参照先.</returns>
-        public override McPropertyInfoRoot CreateModelInitialInfo(HySID csLibraryID, CommonMP.HYSSOP.CoreImpl.HSData.HySObjectKind csModelKind)
+        public override McPropertyInfoRoot CreateModelInitialInfo(HySID csLibraryID, HySObjectKind csModelKind)
         {
             if (EqualFactory(csLibraryID) && csModelKind.Equals(MuskingumModelDefine.M_KIND))
             {
@@ -177,7 +177,7 @@ namespace jp.or.talnonix.MuskingumModel
         {
             // モデル情報を作成する
             McModelInfo infTemp = new McModelInfo(
-                (HySID)GetFactoryID(), 
+                GetFactoryID(), 
                 McModelLibraryDefine.DIVISION_CALCULATION_MODEL,
                 new HySObjectKind("CAL_RIVER_MODELS"),
                 MuskingumModelDefine.M_KIND,
