@@ -59,11 +59,11 @@ namespace jp.or.talnonix.StorageFunctionBasinForDevelop
                     if (StorageFunctionBasinDefine.IN_RAINFALL.Equals(csInputCellData[0].GetReceivePatternID())==true)
                     {
                         bResult = true;
-						long lX = 0, lY = 0, lWidth = 0, lHeight = 0;
-						csInputCellData[0].GetDimension(ref lX, ref lY, ref lWidth, ref lHeight);
+						long lCellNum = 0, lDim2 = 0, lDim3 = 0, lDataNum = 0;
+						csInputCellData[0].GetDimension(ref lCellNum, ref lDim2, ref lDim3, ref lDataNum);
 						// Calculate reads cell 0 of the D1 array, so a time-series input whose X
 						// dimension is below 1 is rejected.
-						if(lX < 1)
+						if(lCellNum < 1)
 						{
                             bResult = false;
 							csErrorInf.AddCheckErrorData(m_csElement.GetID(), StorageFunctionBasinDefine.SF_BASIN_KIND, "Unexpected receive data type. (Received from " + m_csInputData[0].GetUpperElementID().ToString() + ")");
@@ -123,7 +123,7 @@ namespace jp.or.talnonix.StorageFunctionBasinForDevelop
 		/// 初期化処理を行う（流入ポイントが、先頭判定されていない状態で呼ばれる）
 		/// </summary>
 		/// <returns></returns>
-		protected override bool Initialize(	ref CommonMP.HYMCO.Interface.Data.McPropertyInfoRoot csInitialData,
+		protected override bool Initialize(	ref McPropertyInfoRoot csInitialData,
 											long lInputDataNum, ref McReceiveCellDataIF[] csInputCellData)
 		{
 			// 計算用情報の初期化（数値計算用パラメータ出力情報　各出力の初期値確認）
@@ -134,11 +134,11 @@ namespace jp.or.talnonix.StorageFunctionBasinForDevelop
 
 			// All state starts at zero, so the first step begins with no stored rainfall and no
 			// runoff. With no rain, its output is just m_dQb.
-			m_SFBinf.m_dSr					=0.0f;
-			m_SFBinf.m_dQ1					=0.0f;
-			m_SFBinf.m_dQ2					=0.0f;
-			m_SFBinf.m_dRc					=0.0f;
-			m_SFBinf.m_dQout				=0.0f;
+			m_SFBinf.m_dSr					=0.0;
+			m_SFBinf.m_dQ1					=0.0;
+			m_SFBinf.m_dQ2					=0.0;
+			m_SFBinf.m_dRc					=0.0;
+			m_SFBinf.m_dQout				=0.0;
 
 			return true;
 		}
@@ -148,7 +148,7 @@ namespace jp.or.talnonix.StorageFunctionBasinForDevelop
         /// モデルの初期化を行う（リアルタイム用）
         /// </summary>
         /// <returns>True：問題なし</returns>
-        protected override bool OnlineInitialize(   ref CommonMP.HYMCO.Interface.Data.McPropertyInfoRoot csInitialData,
+        protected override bool OnlineInitialize(   ref McPropertyInfoRoot csInitialData,
 													long lInputDataNum, ref McReceiveCellDataIF[] csInputCellData)
         {
             return true;
@@ -179,25 +179,23 @@ namespace jp.or.talnonix.StorageFunctionBasinForDevelop
 			// Lag by Tl hours. Example: with Tl = 0.5 the read time is 0.5 * 3600 = 1800 s before
 			// the last output time. The rainfall found there drives this step.
 			csLastCalTime.AddTime(m_SFBinf.m_dTl * 3600 * (-1));
-			HySCalendar.ToString(csLastCalTime, HySCalendar.FORMAT.HMS_ALL);
 			// 流入データのGetTranInfo()
 			McTranInfo csTranInfo = csInputCellData[i].GetTranInfo();
 			// データの時系列管理を行うマネージャー　（mm/hr）
 			McTimeSeriesD1CellArrayTranInfo csTimeSeriesD1CellInfo = csTranInfo as McTimeSeriesD1CellArrayTranInfo;
             McTimeSeriesSingleCellTranInfo csTimeSeriesSingleCellInfo = csTranInfo as McTimeSeriesSingleCellTranInfo;
 			// １つのカーソルを移動する形で入力データを利用するには以下を１回行えば良い
-			long lCound = csTimeSeriesD1CellInfo != null ? csTimeSeriesD1CellInfo.SetCursor(csLastCalTime) : csTimeSeriesSingleCellInfo.SetCursor(csLastCalTime);
+			long lCount = csTimeSeriesD1CellInfo != null ? csTimeSeriesD1CellInfo.SetCursor(csLastCalTime) : csTimeSeriesSingleCellInfo.SetCursor(csLastCalTime);
 			HySCellData csCell = null;
 			// Walks forward to the first record whose last time is at or after the lagged time. If
 			// no such record exists, dR stays 0 for this step.
-			for(long lLoop = 0; lLoop < lCound; lLoop++)
+			for(long lLoop = 0; lLoop < lCount; lLoop++)
 			{
 				// マネージャーが参照している現在のデータを取得する
                 csCell = csTimeSeriesD1CellInfo != null ? ((HySD1CellArrayData)csTimeSeriesD1CellInfo.GetCursorData()).GetCellData()[0] : csTimeSeriesSingleCellInfo.GetCursorData();
 				///////////////////////////////////////////////////
 				// 前回演算における入力データの最終時刻(dt時間先)以降に入力データが来ているかを判定して対応する
                 csBeforeCalTime = csTimeSeriesD1CellInfo != null ? ((HySCellArray)csTimeSeriesD1CellInfo.GetCursorData()).GetLastTime() : csTimeSeriesSingleCellInfo.GetLastTime();
-				HySCalendar.ToString(csBeforeCalTime, HySCalendar.FORMAT.HMS_ALL);
 				if( csBeforeCalTime.Equals(csLastCalTime) == true )
 				{
 					// マネージャーが参照している現在のデータの最終時刻=演算の最終時刻ならば
@@ -250,7 +248,7 @@ namespace jp.or.talnonix.StorageFunctionBasinForDevelop
 			// Upper limit on Newton iterations per Disch1 call.
 			int iLoop=1000;
 			// Passed to Disch2 as FSA, so Q2 is weighted by 1 - F1.
-			double dOutFlow=1.0f;
+			double dOutFlow=1.0;
 
 			////////////////////////////
 			// QOUTの計算
@@ -275,7 +273,7 @@ namespace jp.or.talnonix.StorageFunctionBasinForDevelop
 		/// データの融合・設定
 		/// </summary>
 		/// <returns></returns>
-		protected override long DataFusion(	long lOutputDataNum, ref CommonMP.HYMCO.Interface.Data.McSendCellDataIF[] csOutputCellData)
+		protected override long DataFusion(	long lOutputDataNum, ref McSendCellDataIF[] csOutputCellData)
 		{
 			////////////////////////////////////////////////
 			// モデルで計算したデータを送信する先で利用する形に整形する

@@ -170,9 +170,9 @@ namespace jp.or.talnonix.StorageFunctionBasinForDevelop.Properties {
         /// <summary>
         ///   貯留関数法による流域モデル に類似しているローカライズされた文字列を検索します。
         /// </summary>
-        internal static string STRING_STORAGE_MODEL_NAM {
+        internal static string STRING_STORAGE_MODEL_NAME {
             get {
-                return ResourceManager.GetString("STRING_STORAGE_MODEL_NAM", resourceCulture);
+                return ResourceManager.GetString("STRING_STORAGE_MODEL_NAME", resourceCulture);
             }
         }
     }

@@ -295,7 +295,7 @@ namespace jp.or.talnonix.StorageFunctionBasinForDevelop
         /// be used everywhere.
         /// </summary>
         public static readonly HySObjectKind SF_BASIN_KIND = new HySObjectKind("jp.or.talnonix.StorageFunctionBasin_Model");
-        public static readonly HySString SFB_MODEL_NAME = new HySString(Properties.Resources.STRING_STORAGE_MODEL_NAM);
+        public static readonly HySString SFB_MODEL_NAME = new HySString(Properties.Resources.STRING_STORAGE_MODEL_NAME);
 
         // 入力点でのデータのやり取りに使うデータキー（入力）
         public static readonly HySID IN_RAINFALL_P = new HySID("Rainfall.Point");
