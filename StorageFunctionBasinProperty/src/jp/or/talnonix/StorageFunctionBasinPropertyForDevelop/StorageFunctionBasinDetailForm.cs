@@ -36,12 +36,12 @@ namespace jp.or.talnonix.StorageFunctionBasinPropertyForDevelop
         private jp.or.talnonix.storagefunctionbasin.CommonControlLibrary.ExTextBox txtK;
         private jp.or.talnonix.storagefunctionbasin.CommonControlLibrary.ExTextBox txtA;
         private jp.or.talnonix.storagefunctionbasin.CommonControlLibrary.ExTextBox txtSec;
-        private System.Windows.Forms.Label label1;
-        private System.Windows.Forms.Label label4;
-        private System.Windows.Forms.Label label5;
-        private System.Windows.Forms.GroupBox groupBox1;
-        private System.Windows.Forms.GroupBox groupBox2;
-        private System.Windows.Forms.GroupBox groupBox3;
+        private System.Windows.Forms.Label lblSaturationTani;
+        private System.Windows.Forms.Label lblSecTani;
+        private System.Windows.Forms.Label lblStorageP;
+        private System.Windows.Forms.GroupBox groupBoxSec;
+        private System.Windows.Forms.GroupBox groupBoxArea;
+        private System.Windows.Forms.GroupBox groupBoxQb;
 
 
         /// <summary>
@@ -80,7 +80,7 @@ namespace jp.or.talnonix.StorageFunctionBasinPropertyForDevelop
             this.btnCancel = new System.Windows.Forms.Button();
             this.btnOK = new System.Windows.Forms.Button();
             this.groupBox = new System.Windows.Forms.GroupBox();
-            this.label1 = new System.Windows.Forms.Label();
+            this.lblSaturationTani = new System.Windows.Forms.Label();
             this.txtRsa = new jp.or.talnonix.storagefunctionbasin.CommonControlLibrary.ExTextBox();
             this.txtF1 = new jp.or.talnonix.storagefunctionbasin.CommonControlLibrary.ExTextBox();
             this.txtTl = new jp.or.talnonix.storagefunctionbasin.CommonControlLibrary.ExTextBox();
@@ -90,21 +90,21 @@ namespace jp.or.talnonix.StorageFunctionBasinPropertyForDevelop
             this.lblDrain = new System.Windows.Forms.Label();
             this.lblDelayTani = new System.Windows.Forms.Label();
             this.lblDelay = new System.Windows.Forms.Label();
-            this.label5 = new System.Windows.Forms.Label();
+            this.lblStorageP = new System.Windows.Forms.Label();
             this.lblStorage = new System.Windows.Forms.Label();
             this.txtQb = new jp.or.talnonix.storagefunctionbasin.CommonControlLibrary.ExTextBox();
             this.txtA = new jp.or.talnonix.storagefunctionbasin.CommonControlLibrary.ExTextBox();
             this.lblFlowTani = new System.Windows.Forms.Label();
             this.lblBasinTani = new System.Windows.Forms.Label();
             this.txtSec = new jp.or.talnonix.storagefunctionbasin.CommonControlLibrary.ExTextBox();
-            this.label4 = new System.Windows.Forms.Label();
-            this.groupBox1 = new System.Windows.Forms.GroupBox();
-            this.groupBox2 = new System.Windows.Forms.GroupBox();
-            this.groupBox3 = new System.Windows.Forms.GroupBox();
+            this.lblSecTani = new System.Windows.Forms.Label();
+            this.groupBoxSec = new System.Windows.Forms.GroupBox();
+            this.groupBoxArea = new System.Windows.Forms.GroupBox();
+            this.groupBoxQb = new System.Windows.Forms.GroupBox();
             this.groupBox.SuspendLayout();
-            this.groupBox1.SuspendLayout();
-            this.groupBox2.SuspendLayout();
-            this.groupBox3.SuspendLayout();
+            this.groupBoxSec.SuspendLayout();
+            this.groupBoxArea.SuspendLayout();
+            this.groupBoxQb.SuspendLayout();
             this.SuspendLayout();
             // 
             // btnCancel
@@ -125,7 +125,7 @@ namespace jp.or.talnonix.StorageFunctionBasinPropertyForDevelop
             // groupBox
             // 
             resources.ApplyResources(this.groupBox, "groupBox");
-            this.groupBox.Controls.Add(this.label1);
+            this.groupBox.Controls.Add(this.lblSaturationTani);
             this.groupBox.Controls.Add(this.txtRsa);
             this.groupBox.Controls.Add(this.txtF1);
             this.groupBox.Controls.Add(this.txtTl);
@@ -135,15 +135,15 @@ namespace jp.or.talnonix.StorageFunctionBasinPropertyForDevelop
             this.groupBox.Controls.Add(this.lblDrain);
             this.groupBox.Controls.Add(this.lblDelayTani);
             this.groupBox.Controls.Add(this.lblDelay);
-            this.groupBox.Controls.Add(this.label5);
+            this.groupBox.Controls.Add(this.lblStorageP);
             this.groupBox.Controls.Add(this.lblStorage);
             this.groupBox.Name = "groupBox";
             this.groupBox.TabStop = false;
             // 
-            // label1
+            // lblSaturationTani
             // 
-            resources.ApplyResources(this.label1, "label1");
-            this.label1.Name = "label1";
+            resources.ApplyResources(this.lblSaturationTani, "lblSaturationTani");
+            this.lblSaturationTani.Name = "lblSaturationTani";
             // 
             // txtRsa
             // 
@@ -206,11 +206,11 @@ namespace jp.or.talnonix.StorageFunctionBasinPropertyForDevelop
             resources.ApplyResources(this.lblDelay, "lblDelay");
             this.lblDelay.Name = "lblDelay";
             // 
-            // label5
+            // lblStorageP
             // 
-            resources.ApplyResources(this.label5, "label5");
-            this.label5.Name = "label5";
-            this.label5.Click += new System.EventHandler(this.lblStorage_Click);
+            resources.ApplyResources(this.lblStorageP, "lblStorageP");
+            this.lblStorageP.Name = "lblStorageP";
+            this.lblStorageP.Click += new System.EventHandler(this.lblStorage_Click);
             // 
             // lblStorage
             // 
@@ -254,44 +254,44 @@ namespace jp.or.talnonix.StorageFunctionBasinPropertyForDevelop
             this.txtSec.Name = "txtSec";
             this.txtSec.TextChanged += new System.EventHandler(this.txtSec_TextChanged);
             // 
-            // label4
+            // lblSecTani
             // 
-            resources.ApplyResources(this.label4, "label4");
-            this.label4.Name = "label4";
-            this.label4.Click += new System.EventHandler(this.label4_Click);
+            resources.ApplyResources(this.lblSecTani, "lblSecTani");
+            this.lblSecTani.Name = "lblSecTani";
+            this.lblSecTani.Click += new System.EventHandler(this.lblSecTani_Click);
             // 
-            // groupBox1
+            // groupBoxSec
             // 
-            resources.ApplyResources(this.groupBox1, "groupBox1");
-            this.groupBox1.Controls.Add(this.txtSec);
-            this.groupBox1.Controls.Add(this.label4);
-            this.groupBox1.Name = "groupBox1";
-            this.groupBox1.TabStop = false;
-            this.groupBox1.Enter += new System.EventHandler(this.groupBox1_Enter);
+            resources.ApplyResources(this.groupBoxSec, "groupBoxSec");
+            this.groupBoxSec.Controls.Add(this.txtSec);
+            this.groupBoxSec.Controls.Add(this.lblSecTani);
+            this.groupBoxSec.Name = "groupBoxSec";
+            this.groupBoxSec.TabStop = false;
+            this.groupBoxSec.Enter += new System.EventHandler(this.groupBoxSec_Enter);
             // 
-            // groupBox2
+            // groupBoxArea
             // 
-            resources.ApplyResources(this.groupBox2, "groupBox2");
-            this.groupBox2.Controls.Add(this.txtA);
-            this.groupBox2.Controls.Add(this.lblBasinTani);
-            this.groupBox2.Name = "groupBox2";
-            this.groupBox2.TabStop = false;
+            resources.ApplyResources(this.groupBoxArea, "groupBoxArea");
+            this.groupBoxArea.Controls.Add(this.txtA);
+            this.groupBoxArea.Controls.Add(this.lblBasinTani);
+            this.groupBoxArea.Name = "groupBoxArea";
+            this.groupBoxArea.TabStop = false;
             // 
-            // groupBox3
+            // groupBoxQb
             // 
-            resources.ApplyResources(this.groupBox3, "groupBox3");
-            this.groupBox3.Controls.Add(this.txtQb);
-            this.groupBox3.Controls.Add(this.lblFlowTani);
-            this.groupBox3.Name = "groupBox3";
-            this.groupBox3.TabStop = false;
+            resources.ApplyResources(this.groupBoxQb, "groupBoxQb");
+            this.groupBoxQb.Controls.Add(this.txtQb);
+            this.groupBoxQb.Controls.Add(this.lblFlowTani);
+            this.groupBoxQb.Name = "groupBoxQb";
+            this.groupBoxQb.TabStop = false;
             // 
             // StorageFunctionBasinDetailForm
             // 
             resources.ApplyResources(this, "$this");
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.Controls.Add(this.groupBox3);
-            this.Controls.Add(this.groupBox2);
-            this.Controls.Add(this.groupBox1);
+            this.Controls.Add(this.groupBoxQb);
+            this.Controls.Add(this.groupBoxArea);
+            this.Controls.Add(this.groupBoxSec);
             this.Controls.Add(this.groupBox);
             this.Controls.Add(this.btnCancel);
             this.Controls.Add(this.btnOK);
@@ -299,12 +299,12 @@ namespace jp.or.talnonix.StorageFunctionBasinPropertyForDevelop
             this.Load += new System.EventHandler(this.StorageFunctionBasinDetailForm_Load);
             this.groupBox.ResumeLayout(false);
             this.groupBox.PerformLayout();
-            this.groupBox1.ResumeLayout(false);
-            this.groupBox1.PerformLayout();
-            this.groupBox2.ResumeLayout(false);
-            this.groupBox2.PerformLayout();
-            this.groupBox3.ResumeLayout(false);
-            this.groupBox3.PerformLayout();
+            this.groupBoxSec.ResumeLayout(false);
+            this.groupBoxSec.PerformLayout();
+            this.groupBoxArea.ResumeLayout(false);
+            this.groupBoxArea.PerformLayout();
+            this.groupBoxQb.ResumeLayout(false);
+            this.groupBoxQb.PerformLayout();
             this.ResumeLayout(false);
         }
 
@@ -580,13 +580,13 @@ namespace jp.or.talnonix.StorageFunctionBasinPropertyForDevelop
 
         }
 
-        private void label1_Click(object sender, EventArgs e)
+        private void lblSaturationTani_Click(object sender, EventArgs e)
         {
 
 
         }
 
-        private void label4_Click(object sender, EventArgs e)
+        private void lblSecTani_Click(object sender, EventArgs e)
         {
 
         }
@@ -596,7 +596,7 @@ namespace jp.or.talnonix.StorageFunctionBasinPropertyForDevelop
 
         }
 
-        private void groupBox1_Enter(object sender, EventArgs e)
+        private void groupBoxSec_Enter(object sender, EventArgs e)
         {
 
         }

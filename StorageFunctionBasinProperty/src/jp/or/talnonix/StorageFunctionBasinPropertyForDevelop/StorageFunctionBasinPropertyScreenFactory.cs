@@ -47,14 +47,14 @@ namespace jp.or.talnonix.StorageFunctionBasinPropertyForDevelop
         /// <param name="csModelKind">モデルの種類</param>
         /// <returns>プロパティスクリーン</returns>
         public override McModelPropertyScreen CreatePropertyScreen(
-            CommonMP.HYSSOP.Interface.HSData.HySKind csModelKind)
+            HySKind csModelKind)
         {
             // Stays null when the kind does not match, so callers get null for any model kind
             // other than the storage-function basin.
             McModelPropertyScreen csModelProperty = null;
 
             //モデルの種類によって、プロパティスクリーンを変化させる。
-            if (csModelKind.Equals((CommonMP.HYSSOP.Interface.HSData.HySKind)StorageFunctionBasinDefine.SF_BASIN_KIND))
+            if (csModelKind.Equals(StorageFunctionBasinDefine.SF_BASIN_KIND))
             {
     
                     // A new screen is built on each call; no screen is reused between calls.
