@@ -61,7 +61,7 @@ namespace jp.or.talnonix.StorageFunctionRiver
             double[] ak = new double[sk.GetLength(0)];
             double[] al = new double[sk.GetLength(0)];
 
-            long tmpM = 0;
+            long mq = 0;
 
             double[] e=new double[sk.GetLength(0)];
 
@@ -116,10 +116,10 @@ namespace jp.or.talnonix.StorageFunctionRiver
                         mm++;
                     }
 
-                    tmpM = 0;
+                    mq = 0;
                     for (long lm = 0; lm < nlim; lm++)
                     {
-                        tmpM = lm;
+                        mq = lm;
                         if (Q <= qlim[lm])
                             break;
                     }
@@ -130,11 +130,11 @@ namespace jp.or.talnonix.StorageFunctionRiver
                     // When the trial outflow falls in another segment than the previous one, the
                     // storage difference at the shared limit is removed so storage stays
                     // continuous.
-                    if (ml != tmpM)
+                    if (ml != mq)
                     {
-                        long n = Math.Min(ml, tmpM);
+                        long n = Math.Min(ml, mq);
                         double s1 = qtos(qlim[n], sk[ml], p[ml], tl);
-                        double s2 = qtos(qlim[n], sk[tmpM], p[tmpM], tl);
+                        double s2 = qtos(qlim[n], sk[mq], p[mq], tl);
 
                         S1 = s2 - s1;
                     }
@@ -250,17 +250,17 @@ namespace jp.or.talnonix.StorageFunctionRiver
                         mm++;
                     }
 
-                    tmpM = 0;
+                    mq = 0;
                     for (long lm = 0; lm < nlim; lm++)
                     {
-                        tmpM = lm;
+                        mq = lm;
                         if (Q <= qlim[lm])
                             break;
                     }
 
                     // With a linear segment and k below tl storage cannot rise with Q, so outflow
                     // is set to inflow.
-                    if (p[tmpM] > 0.99999 && p[tmpM] < 1.00001 && sk[tmpM] < tl)
+                    if (p[mq] > 0.99999 && p[mq] < 1.00001 && sk[mq] < tl)
                     {
                         Q2 = qinxx;
                     }
@@ -268,16 +268,16 @@ namespace jp.or.talnonix.StorageFunctionRiver
                     {
                         stable(ref S, Q, sk, p, tl, ref qlim, nlim, ref LSUG);
 
-                        if (Q > ak[tmpM])
+                        if (Q > ak[mq])
                         {
-                            S = al[tmpM];
+                            S = al[mq];
                         }
 
                         S1 = 0.0;
 
-                        if (ml != tmpM)
+                        if (ml != mq)
                         {
-                            long n = Math.Min(ml, tmpM);
+                            long n = Math.Min(ml, mq);
                             double s1 = qtos(qlim[n], sk[ml], p[ml], tl);
                             
 
@@ -286,10 +286,10 @@ namespace jp.or.talnonix.StorageFunctionRiver
                                 s1 = al[ml];
                             }
 
-                            double s2 = qtos(qlim[n], sk[tmpM], p[tmpM], tl);
-                            if (qlim[n] > ak[tmpM])
+                            double s2 = qtos(qlim[n], sk[mq], p[mq], tl);
+                            if (qlim[n] > ak[mq])
                             {
-                                s2 = al[tmpM];
+                                s2 = al[mq];
                             }
 
 
@@ -301,7 +301,7 @@ namespace jp.or.talnonix.StorageFunctionRiver
                     }
 
                     // Inflow below the segment's threshold e passes straight through.
-                    if (qinxx < e[tmpM])
+                    if (qinxx < e[mq])
                     {
                         Q2 = qinxx;
                     }
@@ -335,10 +335,10 @@ namespace jp.or.talnonix.StorageFunctionRiver
             qoutxx = (Q + Q2) * 0.5;
             // Past the storage peak, outflow falls back to inflow; the sx change does not reach
             // the caller.
-            if (tl > 0 && qoutxx > ak[tmpM])
+            if (tl > 0 && qoutxx > ak[mq])
             {
                 qoutxx = qinxx;
-                sx = al[tmpM];
+                sx = al[mq];
             }
             
 

@@ -223,9 +223,9 @@ namespace jp.or.talnonix.StorageFunctionRiver
                 for (int i = m_csSFRInf.m_hashQout.Count - 2; i >= 0; i--)
                 {
                     string key = m_csSFRInf.m_hashQout.Keys[i];
-                    DateTime Key = DateTime.Parse(key);
+                    DateTime keyTime = DateTime.Parse(key);
 
-                    if (CLOTime > Key)
+                    if (CLOTime > keyTime)
                     {
                         //CLOTime > lastkey 最終キーより前
                         //more than last-key
@@ -277,7 +277,7 @@ namespace jp.or.talnonix.StorageFunctionRiver
             StorageFunctionRiverPropertyInfo info = csCellMdlPropertyInfo as StorageFunctionRiverPropertyInfo;
             if (null != info)
             {
-                m_csDltTime = new HySTime((Double)info.GetStepTime());
+                m_csDltTime = new HySTime(info.GetStepTime());
 
                 bRtn = true;
                 info.GetInfo("m_lParaNum", ref m_csSFRInf.m_lParaNum);

@@ -38,7 +38,7 @@ namespace jp.or.talnonix.StorageFunctionRiver
         public static readonly HySID OUTFLOW_P =new HySID("OutFlow_P");
 
         //プロパティ画面の種類（kind）
-        public static readonly HySObjectKind StorageFunctionRiver_MODEL_KIND = new HySObjectKind("storagefunctionriverPrptyScrnFactory");
+        public static readonly HySObjectKind PROPERTY_SCREEN_KIND = new HySObjectKind("storagefunctionriverPrptyScrnFactory");
 
     }//public class StorageFunctionRiverDefine {
 }//namespace StorageFunctionRiver {

@@ -125,13 +125,13 @@ namespace jp.or.talnonix.StorageFunctionRiver {
 				McTranInfoPattern csTranInfoPattern;
 				csTranInfoPattern = csNewProperty.CreateTranInforPattern(
 					StorageFunctionRiverDefine.INFLOW,
-					CommonMP.HYMCO.Interface.McTranInfoDefine.D1_CELL_SERIAL,
+					McTranInfoDefine.D1_CELL_SERIAL,
 					Resources.STRING_INPUT_CATEGORY) as McTranInfoPattern;
 				HySDataCharacteristicInCell csDataCharInCell;
 				// Inputs carry one value per cell: a flow in m3/s.
 				csDataCharInCell = csTranInfoPattern.CreateCellDataCharacteristic(1);
 				csDataCharInCell.SetDataKind(
-					(long)0, Resources.STRING_INPUT_DATA,
+					0, Resources.STRING_INPUT_DATA,
 					HySDataKindDefine.QUANTITY_OF_WATER_FLOW, "m3/s");
 				csTranInfoPattern.SetCellDataCharacteristic(csDataCharInCell);
 				// Linear interpolation is set for received inflow between time points.
@@ -147,7 +147,7 @@ namespace jp.or.talnonix.StorageFunctionRiver {
 					Resources.STRING_INPUT_CATEGORY) as McTranInfoPattern;
 				csDataCharInCell = csTranInfoPattern.CreateCellDataCharacteristic(1);
 				csDataCharInCell.SetDataKind(
-					(long)0, Resources.STRING_INPUT_DATA,
+					0, Resources.STRING_INPUT_DATA,
 					HySDataKindDefine.QUANTITY_OF_WATER_FLOW, "m3/s");
 				csTranInfoPattern.SetCellDataCharacteristic(csDataCharInCell);
 				csTranInfoPattern.SetInterpolateType(HySDefine.InterpolateType.LINEAR);
@@ -164,13 +164,13 @@ namespace jp.or.talnonix.StorageFunctionRiver {
 				// volume in m3; receivers depend on this order.
 				csDataCharInCell = csTranInfoPattern.CreateCellDataCharacteristic(3);
 				csDataCharInCell.SetDataKind(
-					(long)0, Resources.STRING_OUTPUT_DATA1,
+					0, Resources.STRING_OUTPUT_DATA1,
 					HySDataKindDefine.QUANTITY_OF_WATER_FLOW, "m3/s");
 				csDataCharInCell.SetDataKind(
-					(long)1, Resources.STRING_OUTPUT_DATA2,
+					1, Resources.STRING_OUTPUT_DATA2,
 					HySDataKindDefine.QUANTITY_OF_WATER_FLOW, "m3/s");
 				csDataCharInCell.SetDataKind(
-					(long)2, Resources.STRING_OUTPUT_DATA3,
+					2, Resources.STRING_OUTPUT_DATA3,
 					HySDataKindDefine.WATER_VOLUME, "m3");
 				csTranInfoPattern.SetCellDataCharacteristic(csDataCharInCell);
 				//モデルへ追加
@@ -183,13 +183,13 @@ namespace jp.or.talnonix.StorageFunctionRiver {
 					Resources.STRING_OUTPUT_CATEGORY) as McTranInfoPattern;
 				csDataCharInCell = csTranInfoPattern.CreateCellDataCharacteristic(3);
 				csDataCharInCell.SetDataKind(
-					(long)0, Resources.STRING_OUTPUT_DATA1,
+					0, Resources.STRING_OUTPUT_DATA1,
 					HySDataKindDefine.QUANTITY_OF_WATER_FLOW, "m3/s");
 				csDataCharInCell.SetDataKind(
-					(long)1, Resources.STRING_OUTPUT_DATA2,
+					1, Resources.STRING_OUTPUT_DATA2,
 					HySDataKindDefine.QUANTITY_OF_WATER_FLOW, "m3/s");
 				csDataCharInCell.SetDataKind(
-					(long)2, Resources.STRING_OUTPUT_DATA3,
+					2, Resources.STRING_OUTPUT_DATA3,
 					HySDataKindDefine.WATER_VOLUME, "m3");
 				csTranInfoPattern.SetCellDataCharacteristic(csDataCharInCell);
 				//モデルへ追加
@@ -248,7 +248,7 @@ namespace jp.or.talnonix.StorageFunctionRiver {
 			McModelInfo csNewInfo = null;
 			//計算モデル
 			csNewInfo = new McModelInfo(
-				(HySID)(GetFactoryID()),
+				GetFactoryID(),
 				McModelLibraryDefine.DIVISION_CALCULATION_MODEL,				//モデル分野
 				McModelLibraryDefine.MODEL_CLASSIFICATION_CAL_RIVER,				//モデル分類
 				StorageFunctionRiverDefine.SFR_MODEL_KIND,						//モデル種別
