@@ -17,7 +17,7 @@ namespace CommonMP.HYMCO.Interface
         /// <summary>The kind of a property value.</summary>
         public enum ValKind
         {
-            DOUBLE = 0, VT_DOUBLE = 0, VALKIND_DOUBLE = 0, VAL_KIND_DOUBLE = 0, HyeValKind05_f2345 = 0,
+            DOUBLE = 0, VT_DOUBLE = 0, VALKIND_DOUBLE = 0, VAL_KIND_DOUBLE = 0,
             LONG = 1, VAL_KIND_INTEGER = 1,
             STRING = 2, VT_STRING = 2,
             VT_BOOL = 3,

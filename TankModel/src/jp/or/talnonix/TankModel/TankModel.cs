@@ -193,7 +193,7 @@ namespace jp.or.talnonix.TankModel
 			// Time step is in seconds and rates are per hour, so 600 s gives 600 / 3600 ≈ 0.1667
 			// h. The same factor turns rainfall and evaporation rates into depths and tank outflow
 			// rates into depth lost this step.
-			double dDeltaHour = ((double) csCalInfo.m_TimeStep) / 3600.0;
+			double dDeltaHour = csCalInfo.m_TimeStep / 3600.0;
 
 			//*** 必要データ計算 ***
 			//---------------------

@@ -93,62 +93,62 @@ namespace jp.or.talnonix.TankModel
                 // its own; 100L keeps it a long rather than a double.
                 modelPropertyInfo.SetInfo("m_lArrayNum", 100L);
 
-                modelPropertyInfo.AddInfoType("m_LateralCoef1", Resources.STRING_COEF_HOLE_1_WITH_UOM, ValKind.HyeValKind05_f2345);
+                modelPropertyInfo.AddInfoType("m_LateralCoef1", Resources.STRING_COEF_HOLE_1_WITH_UOM, ValKind.DOUBLE);
                 // 1.25E-2 is 1/80. The lateral defaults fall by tenths from here: 1/80, 1/240,
                 // 1/240, 1/800, 1/8000. The keys "m_LateralCoef1".."m_LateralCoef5" must match the
                 // names the model reads, so renaming one here alone leaves that value unset.
                 modelPropertyInfo.SetInfo("m_LateralCoef1", 1.25E-2);
 
-                modelPropertyInfo.AddInfoType("m_LateralCoef2", Resources.STRING_COEF_HOLE_2_WITH_UOM, ValKind.HyeValKind05_f2345);
+                modelPropertyInfo.AddInfoType("m_LateralCoef2", Resources.STRING_COEF_HOLE_2_WITH_UOM, ValKind.DOUBLE);
                 // 0.0041666666666666666 is 1/240, the same value used for the second lateral hole;
                 // 1/240 is also the default here and for the second vertical hole.
                 modelPropertyInfo.SetInfo("m_LateralCoef2", 0.0041666666666666666);
 
-                modelPropertyInfo.AddInfoType("m_LateralCoef3", Resources.STRING_COEF_HOLE_3_WITH_UOM, ValKind.HyeValKind05_f2345);
+                modelPropertyInfo.AddInfoType("m_LateralCoef3", Resources.STRING_COEF_HOLE_3_WITH_UOM, ValKind.DOUBLE);
                 modelPropertyInfo.SetInfo("m_LateralCoef3", 0.0041666666666666666);
 
-                modelPropertyInfo.AddInfoType("m_LateralCoef4", Resources.STRING_COEF_HOLE_4_WITH_UOM, ValKind.HyeValKind05_f2345);
+                modelPropertyInfo.AddInfoType("m_LateralCoef4", Resources.STRING_COEF_HOLE_4_WITH_UOM, ValKind.DOUBLE);
                 // 0.00125 is 1/800, equal to the third vertical default. Hole 4 and hole 5 have no
                 // matching height entry, since only four lateral heights are registered.
                 modelPropertyInfo.SetInfo("m_LateralCoef4", 0.00125);
 
-                modelPropertyInfo.AddInfoType("m_LateralCoef5", Resources.STRING_COEF_HOLE_5_WITH_UOM, ValKind.HyeValKind05_f2345);
+                modelPropertyInfo.AddInfoType("m_LateralCoef5", Resources.STRING_COEF_HOLE_5_WITH_UOM, ValKind.DOUBLE);
                 // 1.25E-4 is 1/8000, ten times smaller than hole 4.
                 modelPropertyInfo.SetInfo("m_LateralCoef5", 1.25E-4);
 
 
-                modelPropertyInfo.AddInfoType("m_VerticalCoef1", Resources.STRING_COEF_VERTICAL_HOLE_1_WITH_UOM, ValKind.HyeValKind05_f2345);
+                modelPropertyInfo.AddInfoType("m_VerticalCoef1", Resources.STRING_COEF_VERTICAL_HOLE_1_WITH_UOM, ValKind.DOUBLE);
                 // 0.0083333333333333332 is 1/120, twice the lateral 1/240 defaults.
                 modelPropertyInfo.SetInfo("m_VerticalCoef1", 0.0083333333333333332);
 
-                modelPropertyInfo.AddInfoType("m_VerticalCoef2", Resources.STRING_COEF_VERTICAL_HOLE_2_WITH_UOM, ValKind.HyeValKind05_f2345);
+                modelPropertyInfo.AddInfoType("m_VerticalCoef2", Resources.STRING_COEF_VERTICAL_HOLE_2_WITH_UOM, ValKind.DOUBLE);
                 modelPropertyInfo.SetInfo("m_VerticalCoef2", 0.0041666666666666666);
 
 
-                modelPropertyInfo.AddInfoType("m_VerticalCoef3", Resources.STRING_COEF_VERTICAL_HOLE_3_WITH_UOM, ValKind.HyeValKind05_f2345);
+                modelPropertyInfo.AddInfoType("m_VerticalCoef3", Resources.STRING_COEF_VERTICAL_HOLE_3_WITH_UOM, ValKind.DOUBLE);
                 modelPropertyInfo.SetInfo("m_VerticalCoef3", 0.00125);
 
 
-                modelPropertyInfo.AddInfoType("m_LateralHeight1", Resources.STRING_HEIGHT_HOLE_1_WITH_UOM, ValKind.HyeValKind05_f2345);
+                modelPropertyInfo.AddInfoType("m_LateralHeight1", Resources.STRING_HEIGHT_HOLE_1_WITH_UOM, ValKind.DOUBLE);
                 // The height defaults decrease with the index: 40, 15, 10, 5. Each AddInfoType
                 // must come before the SetInfo with the same key so the value has a declared type
                 // and label.
                 modelPropertyInfo.SetInfo("m_LateralHeight1", 40.0);
 
 
-                modelPropertyInfo.AddInfoType("m_LateralHeight2", Resources.STRING_HEIGHT_HOLE_2_WITH_UOM, ValKind.HyeValKind05_f2345);
+                modelPropertyInfo.AddInfoType("m_LateralHeight2", Resources.STRING_HEIGHT_HOLE_2_WITH_UOM, ValKind.DOUBLE);
                 modelPropertyInfo.SetInfo("m_LateralHeight2", 15.0);
 
 
-                modelPropertyInfo.AddInfoType("m_LateralHeight3", Resources.STRING_HEIGHT_HOLE_3_WITH_UOM, ValKind.HyeValKind05_f2345);
+                modelPropertyInfo.AddInfoType("m_LateralHeight3", Resources.STRING_HEIGHT_HOLE_3_WITH_UOM, ValKind.DOUBLE);
                 modelPropertyInfo.SetInfo("m_LateralHeight3", 10.0);
 
 
-                modelPropertyInfo.AddInfoType("m_LateralHeight4", Resources.STRING_HEIGHT_HOLE_4_WITH_UOM, ValKind.HyeValKind05_f2345);
+                modelPropertyInfo.AddInfoType("m_LateralHeight4", Resources.STRING_HEIGHT_HOLE_4_WITH_UOM, ValKind.DOUBLE);
                 modelPropertyInfo.SetInfo("m_LateralHeight4", 5.0);
 
 
-                modelPropertyInfo.AddInfoType("m_Area", Resources.STRING_AREA_WITH_UOM, ValKind.HyeValKind05_f2345);
+                modelPropertyInfo.AddInfoType("m_Area", Resources.STRING_AREA_WITH_UOM, ValKind.DOUBLE);
                 modelPropertyInfo.SetInfo("m_Area", 1.0);
 
 
@@ -295,16 +295,16 @@ namespace jp.or.talnonix.TankModel
 
                 // The starting depths rise from 5 to 500 for tanks 1 to 4, and tank 3 and tank 4
                 // start well above every lateral hole height registered in the property info.
-                modelInitialInfo.AddInfoType("m_InitDepth1",Resources.STRING_DEPTH_AT_TANK_1_INIT_WITH_UOM, ValKind.HyeValKind05_f2345);
+                modelInitialInfo.AddInfoType("m_InitDepth1",Resources.STRING_DEPTH_AT_TANK_1_INIT_WITH_UOM, ValKind.DOUBLE);
                 modelInitialInfo.SetInfo("m_InitDepth1", 5.0);
 
-                modelInitialInfo.AddInfoType("m_InitDepth2", Resources.STRING_DEPTH_AT_TANK_2_INIT_WITH_UOM, ValKind.HyeValKind05_f2345);
+                modelInitialInfo.AddInfoType("m_InitDepth2", Resources.STRING_DEPTH_AT_TANK_2_INIT_WITH_UOM, ValKind.DOUBLE);
                 modelInitialInfo.SetInfo("m_InitDepth2", 10.0);
 
-                modelInitialInfo.AddInfoType("m_InitDepth3", Resources.STRING_DEPTH_AT_TANK_3_INIT_WITH_UOM, ValKind.HyeValKind05_f2345);
+                modelInitialInfo.AddInfoType("m_InitDepth3", Resources.STRING_DEPTH_AT_TANK_3_INIT_WITH_UOM, ValKind.DOUBLE);
                 modelInitialInfo.SetInfo("m_InitDepth3", 150.0);
 
-                modelInitialInfo.AddInfoType("m_InitDepth4", Resources.STRING_DEPTH_AT_TANK_4_INIT_WITH_UOM, ValKind.HyeValKind05_f2345);
+                modelInitialInfo.AddInfoType("m_InitDepth4", Resources.STRING_DEPTH_AT_TANK_4_INIT_WITH_UOM, ValKind.DOUBLE);
                 modelInitialInfo.SetInfo("m_InitDepth4", 500.0);
                 return modelInitialInfo;
             }
@@ -318,7 +318,7 @@ namespace jp.or.talnonix.TankModel
         {
             // Each call appends one more entry to the inherited list and returns that same list,
             // so calling it twice lists the model twice.
-            McModelInfo dInfo = new McModelInfo((HySID)GetFactoryID(),
+            McModelInfo dInfo = new McModelInfo(GetFactoryID(),
                                                  McModelLibraryDefine.DIVISION_CALCULATION_MODEL,
                                                  new HySObjectKind("CAL_HYDROLOGICAL_MODELS"),
                                                  TankModelDefine.M_KIND, TankModelDefine.M_NAME);
