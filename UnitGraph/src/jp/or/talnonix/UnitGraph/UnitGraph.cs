@@ -168,30 +168,30 @@ namespace jp.or.talnonix.UnitGraph
             double dt = work.m_TimeStep / 3600.0;   // Time Step (s -> h)
             // Rainfall from every connected port is summed into one value, so several upstream
             // inputs act as one combined rainfall.
-            double qIn = 0.0;
+            double rainIn = 0.0;
             foreach (McReceiveCellDataIF cell in csInputCellData)
             {
                 if (cell.GetReceivePatternID().Equals(UnitGraphDefine.IN_RAINFALL_POINT_PTN))
                 {
                     HySCellData cellData = cell.GetInterpolatedCell(0);
-                    qIn += cell.Data(cellData, 0);
+                    rainIn += cell.Data(cellData, 0);
                 }
                 else if (cell.GetReceivePatternID().Equals(UnitGraphDefine.IN_RAINFALL_1D_PTN))
                 {
                     HySCellData[] cells1d = cell.GetInterpolatedCellD1();
                     // Only the first cell of a 1-D input is read. ReceiveConnectionCheck requires
                     // at least one cell, so index 0 exists.
-                    qIn += cell.Data(cells1d[0], 0);
+                    rainIn += cell.Data(cells1d[0], 0);
                 }
             }
 
             //-----------------------------------------------------
-            // 2) Add qIn to array
+            // 2) Add rainIn to array
             if (work.m_PrecipArray.Count == UnitGraphCalInfo.RecordSize)
             {
                 work.m_PrecipArray.Dequeue();
             }
-            work.m_PrecipArray.Enqueue(qIn);
+            work.m_PrecipArray.Enqueue(rainIn);
 
             //-----------------------------------------------------
             // 3) Calculate

@@ -201,8 +201,8 @@ namespace jp.or.talnonix.UnitGraph
         /// ********************************************************************
         public override HySDataLinkedList GetCalModelInfoList()
 		{
-            McModelInfo modelInfo = new McModelInfo(GetFactoryID() as HySID,
-                CommonMP.HYMCO.Interface.McModelLibraryDefine.DIVISION_CALCULATION_MODEL,
+            McModelInfo modelInfo = new McModelInfo(GetFactoryID(),
+                McModelLibraryDefine.DIVISION_CALCULATION_MODEL,
                 new HySObjectKind("CAL_HYDROLOGICAL_MODELS"),
                 UnitGraphDefine.M_KIND,
                 UnitGraphDefine.M_NAME);
