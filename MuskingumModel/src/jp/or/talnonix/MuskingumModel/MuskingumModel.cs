@@ -39,12 +39,12 @@ namespace jp.or.talnonix.MuskingumModel
             // 入力ポート情報により、対応する処理を行う。
             foreach (McReceiveCellDataIF csReceiveCellDataIF in csInputCellData)
             {
-                // 01-1-1: 流量入力データ
+                // 流量入力データ
                 if (csReceiveCellDataIF.GetReceivePatternID().Equals(MuskingumModelDefine.IN_DISCHARGE_POINT_PTN))
                 {
                     // 特に接続確認は行わない
                 }
-                // 01-1-2: 流量入力データ（1次元）
+                // 流量入力データ（1次元）
                 else if (csReceiveCellDataIF.GetReceivePatternID().Equals(MuskingumModelDefine.IN_DISCHARGE_1D_PTN))
                 {
                     // A 1D inflow link must be one-dimensional with at least one cell in the first
@@ -97,12 +97,12 @@ namespace jp.or.talnonix.MuskingumModel
             // 出力ポート情報により、対応する処理を行う。
             foreach (McSendCellDataIF csSendCellDataIF in csOutputCellData)
             {
-                // 02-1-1: 流出出力データ
+                // 流出出力データ
                 if (csSendCellDataIF.GetSendPatternID().Equals(MuskingumModelDefine.OUT_DISCHARGE_POINT_PTN))
                 {
                     // 特に接続確認は行わない
                 }
-                // 02-1-2: 流出出力データ（1次元）
+                // 流出出力データ（1次元）
                 else if (csSendCellDataIF.GetSendPatternID().Equals(MuskingumModelDefine.OUT_DISCHARGE_1D_PTN))
                 {
                     // Same shape rule as the 1D inflow: one dimension and at least one cell.
@@ -118,7 +118,7 @@ namespace jp.or.talnonix.MuskingumModel
                             "(Send to " + csSendCellDataIF.GetLowerElementID() + ")");
                     }
                 }
-                // 02-1-3: 状態出力データ（1次元）
+                // 状態出力データ（1次元）
                 else if (csSendCellDataIF.GetSendPatternID().Equals(MuskingumModelDefine.OUT_MODEL_STATE_1D_PTN))
                 {
                     // The state port needs at least one cell. DataFusion fills only as many of its
