@@ -202,7 +202,7 @@ namespace jp.or.talnonix.DamNoGateDischarging
         }
 
         /// <summary>
-        /// モデル出力データの計算： Step４
+        /// モデル出力データの計算
         /// </summary>
         /// <param name="lOutputDataNum">出力セル数</param>
         /// <param name="csOutputCellData">出力セル</param>
