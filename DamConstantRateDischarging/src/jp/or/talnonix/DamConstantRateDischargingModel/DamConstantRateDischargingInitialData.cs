@@ -34,7 +34,6 @@ namespace jp.or.talnonix.DamConstantRateDischargingModel {
         //---------------------------
         protected override void CopyInf(McPropertyInfoRoot csOrgObj) {
             base.CopyInf(csOrgObj);
-            DamConstantRateDischargingInitialData csOrgInfo = csOrgObj as DamConstantRateDischargingInitialData;
             try {
                 //---------------------------------------------
                 // コピー処理

@@ -49,9 +49,6 @@ namespace jp.or.talnonix.DamConstantRateDischargingModel{
         protected override void CopyInf(McPropertyInfoRoot csOrgObj) {
             base.CopyInf(csOrgObj);
 
-            DamConstantRateDischargingPropertyInfo csOrgInfo =
-                csOrgObj as DamConstantRateDischargingPropertyInfo;
-
             try {
                 //---------------------------------------------
                 // コピー処理
