@@ -46,9 +46,6 @@ namespace jp.or.talnonix.StorageFunctionRiver {
 			//継承元の呼出
 			base.CopyInf(csOrgObj);
 
-			// This class adds no fields of its own, so the cast result is unused and only the base
-			// copy takes effect.
-			StorageFunctionRiverInitialData csPrpty = csOrgObj as StorageFunctionRiverInitialData;
 		}
 
 		/// <summary>
