@@ -266,35 +266,35 @@ namespace jp.or.talnonix.DamNoGateDischarging
                 //--------------
                 // HVファイル
                 //--------------
-                string tmpp = m_csRMInf.m_sHvFile;
+                string hvFile = m_csRMInf.m_sHvFile;
                 // A leading ".\" is stripped so that the path is resolved under the project group
                 // directory.
-                tmpp = tmpp.Replace(@".\", "");
-                tmpp = GetProjectGroupDirectory().ToString() + @"\" + tmpp;
-                if (!File.Exists(tmpp))
+                hvFile = hvFile.Replace(@".\", "");
+                hvFile = GetProjectGroupDirectory().ToString() + @"\" + hvFile;
+                if (!File.Exists(hvFile))
                 {
-                    McLog.DebugOut(m_csSimTime, m_csElement.GetID(), "DamNoGateDischargingModel", "SetProperty", "Cannot open data file(" + tmpp + ")");
+                    McLog.DebugOut(m_csSimTime, m_csElement.GetID(), "DamNoGateDischargingModel", "SetProperty", "Cannot open data file(" + hvFile + ")");
                     return false;
                 }
-                m_csRMInf.m_sHvFile = tmpp;
+                m_csRMInf.m_sHvFile = hvFile;
 
                 //--------------
                 // HQファイル
                 //--------------
                 m_csRMInf.m_sHqFile = new string[m_csRMInf.m_lHQtbl];
-                // The number of H–Q files comes from m_lHQtbl. The "m_s2" list must hold at least that many
-                // entries, or indexing throws.
+                // The number of H–Q files comes from m_lHQtbl. The "m_s2" list must hold at least
+                // that many entries, or indexing throws.
                 for (tbl_id = 0; tbl_id < m_csRMInf.m_lHQtbl; tbl_id++)
                 {
-                    string tmp = hqFiles[tbl_id];
-                    tmp = tmp.Replace(@".\", "");
-                    tmp = GetProjectGroupDirectory().ToString() + @"\" + tmp;
-                    if (!File.Exists(tmp))
+                    string hqFile = hqFiles[tbl_id];
+                    hqFile = hqFile.Replace(@".\", "");
+                    hqFile = GetProjectGroupDirectory().ToString() + @"\" + hqFile;
+                    if (!File.Exists(hqFile))
                     {
-                        McLog.DebugOut(m_csSimTime, m_csElement.GetID(), "DamNoGateDischargingModel", "SetProperty", "Cannot open data file(" + tmp + ")");
+                        McLog.DebugOut(m_csSimTime, m_csElement.GetID(), "DamNoGateDischargingModel", "SetProperty", "Cannot open data file(" + hqFile + ")");
                         return false;
                     }
-                    m_csRMInf.m_sHqFile[tbl_id] = tmp;
+                    m_csRMInf.m_sHqFile[tbl_id] = hqFile;
                 }
             }
             else
