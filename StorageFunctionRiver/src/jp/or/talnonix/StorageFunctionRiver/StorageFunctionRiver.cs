@@ -199,15 +199,15 @@ namespace jp.or.talnonix.StorageFunctionRiver
 
             string qkey = HySCalendar.GetString(m_csSFRInf.m_csLastDataOutTime, HySCalendar.FORMAT.YMDhms).ToString();
 
-            HySTime tmpTime = new HySTime(0);
+            HySTime lagTime = new HySTime(0);
             
-            tmpTime.SetTime(m_csSFRInf.m_csLastDataOutTime);
+            lagTime.SetTime(m_csSFRInf.m_csLastDataOutTime);
             // The lag m_dTlz is in hours; e.g. 1.5 h stores this step's outflow under the key now
             // + 5400 s.
-            tmpTime.AddTime(m_csSFRInf.m_dTlz * 3600);
-            string tmpkey = HySCalendar.GetString(tmpTime, HySCalendar.FORMAT.YMDhms).ToString();
+            lagTime.AddTime(m_csSFRInf.m_dTlz * 3600);
+            string lagKey = HySCalendar.GetString(lagTime, HySCalendar.FORMAT.YMDhms).ToString();
 
-            m_csSFRInf.m_hashQout[tmpkey] = q2;
+            m_csSFRInf.m_hashQout[lagKey] = q2;
 
             // An exact key match gives the outflow stored m_dTlz hours earlier for the current
             // time.
@@ -235,9 +235,8 @@ namespace jp.or.talnonix.StorageFunctionRiver
                 }
             }
 
-            Double tmpSec = m_csDltTime.TotalSec();
             // The clock advances after the lookup, so the next step's keys are one step later.
-            m_csSFRInf.m_csLastDataOutTime.AddTime(tmpSec);
+            m_csSFRInf.m_csLastDataOutTime.AddTime(m_csDltTime.TotalSec());
 
             
 
