@@ -209,7 +209,7 @@ namespace CommonMP.HYSSOP.CoreImpl.HSTools
     /// <summary>Time as calendar text.</summary>
     public static class HySCalendar
     {
-        public enum FORMAT { YMDhms, HMS_ALL }
+        public enum FORMAT { YMDhms }
         private static readonly DateTime EPOCH = new DateTime(1970, 1, 1, 0, 0, 0);
         public static HySString GetString(HySTime csTime, FORMAT eFormat) { return new HySString(ToString(csTime, eFormat)); }
         public static string ToString(HySTime csTime, FORMAT eFormat)
