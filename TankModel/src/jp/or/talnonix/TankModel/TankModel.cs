@@ -512,29 +512,29 @@ namespace jp.or.talnonix.TankModel
 			//モデル計算情報の取得
 			TankModelCalInfo csCalInfo = (TankModelCalInfo)m_csCalInfo;
 
-			McCellModelPropertyInfo csize = csCellMdlPropertyInfo as McCellModelPropertyInfo;
+			McCellModelPropertyInfo csPropertyInfo = csCellMdlPropertyInfo as McCellModelPropertyInfo;
 
-			if (csize != null)
+			if (csPropertyInfo != null)
 			{
 				// The same step time feeds both the framework's time step and the dDeltaHour used
 				// in Calculate.
-				m_csDltTime = new HySTime(csize.GetStepTime());
-				csCalInfo.m_TimeStep = csize.GetStepTime();
+				m_csDltTime = new HySTime(csPropertyInfo.GetStepTime());
+				csCalInfo.m_TimeStep = csPropertyInfo.GetStepTime();
 
 				//パラメータ取り込み
-				csize.GetInfo("m_LateralCoef1",ref csCalInfo.m_LateralCoef1);
-				csize.GetInfo("m_LateralCoef2",ref csCalInfo.m_LateralCoef2);
-				csize.GetInfo("m_LateralCoef3",ref csCalInfo.m_LateralCoef3);
-				csize.GetInfo("m_LateralCoef4",ref csCalInfo.m_LateralCoef4);
-				csize.GetInfo("m_LateralCoef5",ref csCalInfo.m_LateralCoef5);
-				csize.GetInfo("m_VerticalCoef1",ref csCalInfo.m_VerticalCoef1);
-				csize.GetInfo("m_VerticalCoef2",ref csCalInfo.m_VerticalCoef2);
-				csize.GetInfo("m_VerticalCoef3",ref csCalInfo.m_VerticalCoef3);
-				csize.GetInfo("m_LateralHeight1",ref csCalInfo.m_LateralHeight1);
-				csize.GetInfo("m_LateralHeight2",ref csCalInfo.m_LateralHeight2);
-				csize.GetInfo("m_LateralHeight3",ref csCalInfo.m_LateralHeight3);
-				csize.GetInfo("m_LateralHeight4",ref csCalInfo.m_LateralHeight4);
-				csize.GetInfo("m_Area",ref csCalInfo.m_Area);
+				csPropertyInfo.GetInfo("m_LateralCoef1",ref csCalInfo.m_LateralCoef1);
+				csPropertyInfo.GetInfo("m_LateralCoef2",ref csCalInfo.m_LateralCoef2);
+				csPropertyInfo.GetInfo("m_LateralCoef3",ref csCalInfo.m_LateralCoef3);
+				csPropertyInfo.GetInfo("m_LateralCoef4",ref csCalInfo.m_LateralCoef4);
+				csPropertyInfo.GetInfo("m_LateralCoef5",ref csCalInfo.m_LateralCoef5);
+				csPropertyInfo.GetInfo("m_VerticalCoef1",ref csCalInfo.m_VerticalCoef1);
+				csPropertyInfo.GetInfo("m_VerticalCoef2",ref csCalInfo.m_VerticalCoef2);
+				csPropertyInfo.GetInfo("m_VerticalCoef3",ref csCalInfo.m_VerticalCoef3);
+				csPropertyInfo.GetInfo("m_LateralHeight1",ref csCalInfo.m_LateralHeight1);
+				csPropertyInfo.GetInfo("m_LateralHeight2",ref csCalInfo.m_LateralHeight2);
+				csPropertyInfo.GetInfo("m_LateralHeight3",ref csCalInfo.m_LateralHeight3);
+				csPropertyInfo.GetInfo("m_LateralHeight4",ref csCalInfo.m_LateralHeight4);
+				csPropertyInfo.GetInfo("m_Area",ref csCalInfo.m_Area);
 
 				return true;
 			}
@@ -547,9 +547,9 @@ namespace jp.or.talnonix.TankModel
 		{
 			//プロパティデータかどうかの判断
 			bool bRet = false;
-			McCellModelPropertyInfo csize = csCellMdlPropertyInfo as McCellModelPropertyInfo;
+			McCellModelPropertyInfo csPropertyInfo = csCellMdlPropertyInfo as McCellModelPropertyInfo;
 
-			if (csize != null)
+			if (csPropertyInfo != null)
 			{
 				bRet = true;
 			}
