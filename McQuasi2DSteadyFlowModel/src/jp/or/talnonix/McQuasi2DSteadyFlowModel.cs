@@ -1017,9 +1017,9 @@ namespace jp.or.talnonix
             public String TopoId=String.Empty;
             public String DanmenId=String.Empty;
             public String LeftBankLatitude=String.Empty;
-            public String LeftBankLongtitude=String.Empty;
+            public String LeftBankLongitude=String.Empty;
             public String RightBankLatitude=String.Empty;
-            public String RightBankLongtitude = String.Empty;
+            public String RightBankLongitude = String.Empty;
         }
         class SignpostFileSection
         {
@@ -1082,9 +1082,9 @@ namespace jp.or.talnonix
                         try
                         {
                             record.LeftBankLatitude = section[i][j++].Trim();
-                            record.LeftBankLongtitude = section[i][j++].Trim();
+                            record.LeftBankLongitude = section[i][j++].Trim();
                             record.RightBankLatitude = section[i][j++].Trim();
-                            record.RightBankLongtitude = section[i][j++].Trim();
+                            record.RightBankLongitude = section[i][j++].Trim();
                         }
                         catch
                         {
