@@ -13,7 +13,7 @@ using CommonMP.HYMCO.CoreOptions.McViewer.DotNetViewer;
 namespace jp.or.talnonix
 {
 	/// <summary>
-	/// 準２次元不定流モデルのプロパティの詳細情報を表示する画面
+	/// 準２次元不等流モデルのプロパティの詳細情報を表示する画面
 	/// </summary>
 	public class McQuasi2DSteadyFlowModelPropertyDetailForm : McDotNetModelCellPropertyDetailBaseForm ,
 		McModelCellPropertyDetailFormIF
