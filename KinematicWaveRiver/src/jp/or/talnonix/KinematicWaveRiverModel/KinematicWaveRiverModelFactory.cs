@@ -72,8 +72,8 @@ namespace jp.or.talnonix.KinematicWaveRiverModel
 					csResult.SetInfo("m_dSlope", 0.0005);
 					csResult.AddInfoType("m_dRough", Resources.STRING_ROUGHNESS, CommonMP.HYMCO.Interface.McDefine.ValKind.DOUBLE);
 					csResult.SetInfo("m_dRough", 0.03);
-					// Lateral inflow setting is declared as LONG, so it holds whole numbers only,
-					// unlike the other physical settings.
+					// The default cell of lateral inflow is declared as LONG, because it is a cell
+					// index rather than a physical quantity.
 					csResult.AddInfoType("m_inLQ", Resources.STRING_INFLOW, CommonMP.HYMCO.Interface.McDefine.ValKind.LONG);
 
 					//受取ﾊﾟﾀｰﾝ
